@@ -1,0 +1,132 @@
+using Studio;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the level-up boost button once the player is a repeat player on this level and has used
+/// half the shots.
+/// </summary>
+public class LevelUpBoostVisibility : StudioUpdater
+{
+	public TweenMe content;
+
+	[SerializeField]
+	private Image levelUpIconImage;
+
+	[SerializeField]
+	private Image levelUpButtonBase;
+
+	[SerializeField]
+	private Material matLocked;
+
+	[SerializeField]
+	private Material matUnlocked;
+
+	[SerializeField]
+	private Animator levelupUnlocked;
+
+	[SerializeField]
+	private GameObject particlesLevelup;
+
+	[SerializeField]
+	private StudioAudioSource audioSource;
+
+	private bool canShowLevelUp;
+
+	private const float MAX_ADD_PERCENT = 0.75f;
+
+	private bool ishiding;
+
+	/// <summary>
+	/// 50 is used until the real shot count is read a second after start.
+	/// </summary>
+	private int origBubble = 50;
+
+	public GameplayController controller
+	{
+		get
+		{
+			return StudioSingletonScene<GameplayController>.Instance;
+		}
+	}
+
+	private void Awake()
+	{
+		content.gameObject.SetActive(false);
+		base.gameObject.SetActive(GlobalData.IsValidLevel());
+		levelUpIconImage.sprite = StudioSingletonSafe<SpriteLoader>.Instance.GetLevelUpIcon();
+	}
+
+	private void Start()
+	{
+		// Waits one second so the controller has set remainBubbleShoot before it is taken as the
+		// baseline.
+		LeanTween.delayedCall(base.gameObject, 1f, (Action)delegate
+		{
+			if (GlobalData.IsValidLevel())
+			{
+				canShowLevelUp = LevelUpMonitor.Instance.CheckLevelUpPopup(GlobalData.GetCurrentLevel());
+				if (controller != null)
+				{
+					origBubble = controller.remainBubbleShoot;
+				}
+			}
+		});
+		Hide();
+	}
+
+	private void Hide()
+	{
+		ishiding = false;
+		audioSource.Stop();
+		levelUpIconImage.GetComponent<RectTransform>().sizeDelta = new Vector2(150f, 143f);
+		levelUpIconImage.GetComponent<Button>().enabled = false;
+		levelUpIconImage.material = matLocked;
+		levelUpButtonBase.material = matLocked;
+		levelUpIconImage.transform.localScale = Vector3.one;
+		levelupUnlocked.enabled = false;
+		particlesLevelup.gameObject.SetActive(false);
+		content.gameObject.SetActive(false);
+	}
+
+	public void Show()
+	{
+		audioSource.Play(StudioSingletonSafe<BaseManager>.Instance.sfxBoosts.levelUpActive);
+		levelUpIconImage.GetComponent<RectTransform>().sizeDelta = new Vector2(170f, 170f);
+		levelUpIconImage.GetComponent<Button>().enabled = true;
+		levelUpButtonBase.material = matUnlocked;
+		levelUpIconImage.material = matUnlocked;
+		levelupUnlocked.enabled = true;
+		LeanTween.delayedCall(1f, (Action)delegate
+		{
+			particlesLevelup.gameObject.SetActive(true);
+		});
+		content.gameObject.SetActive(true);
+	}
+
+	private void OnDestroy()
+	{
+		// Cancels the delayed call tied to this object; the untied one in Show is not cancelled.
+		LeanTween.cancel(base.gameObject);
+	}
+
+	protected override void StudioUpdate()
+	{
+		base.StudioUpdate();
+		// Shows once remaining shots fall to half the baseline, e.g. 40 shots gives 20 or fewer.
+		if (canShowLevelUp && !content.gameObject.activeSelf && controller.IsGameTouchable() && (float)controller.remainBubbleShoot <= (float)origBubble / 2f)
+		{
+			Show();
+		}
+		else if (content.gameObject.activeSelf && !controller.IsGameActive() && !ishiding)
+		{
+			Hide();
+		}
+		// Stops the unlock animation while level-up is in use.
+		if (LevelSelectController.UsingLevelUp && levelupUnlocked.enabled)
+		{
+			levelupUnlocked.enabled = false;
+		}
+	}
+}
