@@ -1,0 +1,151 @@
+// The host entry of the Unity engine stand-in (not Unity's API): what the engine itself does outside the
+// scripts. The start program and the tests register what a scene or a Resources prefab holds, run frames
+// of virtual time, send pause, resume and quit, tap buttons, and reset everything between tests.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace StandIn
+{
+    public static class Engine
+    {
+        /// <summary>Raised by Reset and Restart, for the other stand-ins to clear what they hold.</summary>
+        internal static event Action Resetting;
+
+        /// <summary>Seconds of game time that one frame lasts.</summary>
+        public static float FrameTime { get { return Runtime.frameStep; } set { Runtime.frameStep = value; } }
+
+        public static RuntimePlatform Platform { get { return Application.currentPlatform; } set { Application.currentPlatform = value; } }
+
+        public static SystemLanguage SystemLanguage { get { return Application.language; } set { Application.language = value; } }
+
+        public static bool LogToConsole { get { return UnityEngine.Debug.toConsole; } set { UnityEngine.Debug.toConsole = value; } }
+
+        /// <summary>Exceptions that the game's code threw into the engine (logged as Unity logs them) since the last reset.</summary>
+        public static IReadOnlyList<Exception> Exceptions { get { return UnityEngine.Debug.exceptions; } }
+
+        /// <summary>Folder that Application.persistentDataPath names (PlayerPrefs are saved there).</summary>
+        public static string PersistentDataPath
+        {
+            get { return Application.persistentDataPath; }
+            set { Application.persistentPath = value; PlayerPrefs.Reset(); }
+        }
+
+        /// <summary>A new install: everything is cleared and the saved data starts empty, in a folder of its own.</summary>
+        public static void Reset()
+        {
+            Restart();
+            string folder = Path.Combine(Path.GetTempPath(), "game-standin", Guid.NewGuid().ToString("N"));
+            Application.persistentPath = Path.Combine(folder, "persistent");
+            Application.cachePath = Path.Combine(folder, "cache");
+        }
+
+        /// <summary>The app closed and started again: every object and registration is gone, the saved data stays.</summary>
+        public static void Restart()
+        {
+            Runtime.Reset();
+            Resources.Reset();
+            PlayerPrefs.Reset();
+            Application.Reset();
+            SceneManager.ClearEvents();
+            Input.held.Clear();
+            WWW.Reset();
+            UnityEngine.Debug.exceptions.Clear();
+            if (Resetting != null) Resetting();
+        }
+
+        public static void RegisterScene(int buildIndex, string name, Action build)
+        {
+            SceneData.registry.Add(new SceneData { buildIndex = buildIndex, name = name, build = build });
+        }
+
+        public static void RegisterScene(string name, Action build) { RegisterScene(-1, name, build); }
+
+        public static void RegisterPrefab(string resourcePath, Func<GameObject> build) { Resources.prefabBuilders[resourcePath] = build; }
+
+        /// <summary>Makes a prefab: an asset that is never active itself, for Instantiate to clone.</summary>
+        public static GameObject Prefab(Func<GameObject> build)
+        {
+            Runtime.BeginDefer();
+            GameObject go;
+            try
+            {
+                go = build();
+                go.isAsset = true;
+                go.MoveToScene(null);
+            }
+            finally { Runtime.EndDefer(); }
+            return go;
+        }
+
+        /// <summary>Creates objects as a scene holds them: their Awake and OnEnable run once the builder has set their fields.</summary>
+        public static T Build<T>(Func<T> build)
+        {
+            Runtime.BeginDefer();
+            try { return build(); }
+            finally { Runtime.EndDefer(); }
+        }
+
+        public static void Frame() { Runtime.Frame(); }
+
+        public static void Frames(int count) { for (int i = 0; i < count; i++) Runtime.Frame(); }
+
+        /// <summary>Runs frames until the given seconds of unscaled time have passed.</summary>
+        public static void Run(float seconds)
+        {
+            double end = Runtime.unscaledTime + seconds - Runtime.frameStep / 2;
+            do Runtime.Frame(); while (Runtime.unscaledTime < end);
+        }
+
+        /// <summary>Runs frames until the condition holds or the seconds run out; tells whether it held.</summary>
+        public static bool RunUntil(Func<bool> condition, float maxSeconds)
+        {
+            double end = Runtime.unscaledTime + maxSeconds;
+            while (!condition())
+            {
+                if (Runtime.unscaledTime >= end) return false;
+                Runtime.Frame();
+            }
+            return true;
+        }
+
+        public static void Pause() { Runtime.Broadcast("OnApplicationPause", true); Runtime.Broadcast("OnApplicationFocus", false); }
+
+        public static void Resume() { Runtime.Broadcast("OnApplicationFocus", true); Runtime.Broadcast("OnApplicationPause", false); }
+
+        /// <summary>The app quits: OnApplicationQuit, then every object is destroyed.</summary>
+        public static void Quit()
+        {
+            Runtime.Broadcast("OnApplicationQuit");
+            foreach (GameObject go in Runtime.LiveObjects()) if (go.transform.parent == null) go.DestroyNow();
+        }
+
+        /// <summary>A key held down during the next frame.</summary>
+        public static void PressKey(KeyCode key)
+        {
+            Input.held.Add(key);
+            Runtime.Frame();
+            Input.held.Remove(key);
+        }
+
+        /// <summary>A player's tap on a button: its listeners run when it can be pressed.</summary>
+        public static void Click(Button button)
+        {
+            if (button != null && button.interactable && button.isActiveAndEnabled) button.onClick.Invoke();
+        }
+
+        /// <summary>What the event system sends an object's EventTrigger when the pointer acts on it.</summary>
+        public static void Pointer(GameObject target, EventTriggerType type)
+        {
+            foreach (EventTrigger trigger in target.GetComponents<EventTrigger>())
+                foreach (EventTrigger.Entry e in trigger.triggers.ToArray())
+                    if (e.eventID == type) e.callback.Invoke(new PointerEventData());
+        }
+
+        public static void Seed(int seed) { UnityEngine.Random.Seed(seed); }
+    }
+}
