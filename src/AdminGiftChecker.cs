@@ -118,7 +118,7 @@ public class AdminGiftChecker : StudioSingleton<AdminGiftChecker>
 					}
 					if (gift.UnlockTillLevel > 0)
 					{
-						StudioSingleton<ScoreManager>.Instance.CheckLevelsAreUnlocked(gift.UnlockTillLevel, onlyLevelsCompletedcheck: false);
+						StudioSingleton<ScoreManager>.Instance.CheckLevelsAreUnlocked(gift.UnlockTillLevel, setScore: false);
 					}
 					// The id is recorded and saved before Check, so the re-check treats this code
 					// as used.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Studio;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Studio;
 using UnityEngine.UI;
 
 [Obsolete("Not using")]
@@ -47,7 +48,7 @@ public class BonusFillUI : MonoBehaviour {
 
   public void Refresh()
   {
-    if (bonusEvent == TimelyEventsManager.BonusEvents.NONE)
+    if (bonusEvent == TimelyEventsManager.BonusEvents.None)
     {
       StudioLog.Error($"{ gameObject.name} Only one event should be set.");
       // Disabling stops later Updates; this frame's Update still continues.
@@ -72,7 +73,7 @@ public class BonusFillUI : MonoBehaviour {
 		// Re-read every frame so a changed next fire time is picked up at once.
 		Refresh();
 
-    if (bonusEvent != TimelyEventsManager.BonusEvents.NONE)
+    if (bonusEvent != TimelyEventsManager.BonusEvents.None)
     {
       remSeconds = (float)fireTime.Subtract(UnbiasedTime.Instance.UtcNow()).TotalSeconds;
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Studio;
 using UnityEngine.UI;
 /// <summary>
 /// Shows one boost button; with unlockedOnly it hides itself until that boost is unlocked, except

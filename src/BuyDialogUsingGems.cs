@@ -1,5 +1,5 @@
 using System;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 using Studio;
 using UnityEngine;
 using UnityEngine.UI;

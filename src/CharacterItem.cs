@@ -17,7 +17,7 @@ public class CharacterItem : MonoBehaviour, IGameplayAnim
     [SerializeField] SkeletonAnimation spineAnimation;
     [SerializeField] StudioAudioSource audioSource;
     public SkeletonAnimation handSpineAnimator;
-    private AnimationState spineAnimationState;
+    private Spine.AnimationState spineAnimationState;
     public CharacterTheme me;
 
     public bool moveMe;

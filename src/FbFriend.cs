@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Studio;
+using Studio.Studios;
 using Facebook.Unity;
 using DG.Tweening;
 

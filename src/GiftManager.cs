@@ -231,19 +231,19 @@ public class GiftManager : Studio.StudioSingleton<GiftManager> {
                 ItemManager.Instance.AddLife(mygift.quantity, true, false);
                 break;
             case GiftType.BOMB:
-                BoostManager.Instance.AddBoost(BoostType.Bomb, mygift.quantity, cost: false, reason: mygift.reason);
+                BoostManager.Instance.AddBoost(BoostType.Bomb, mygift.quantity, reasonLabel: mygift.reason);
                 break;
             case GiftType.COLORFUL:
-                BoostManager.Instance.AddBoost(BoostType.Magic, mygift.quantity, cost: false, reason: mygift.reason);
+                BoostManager.Instance.AddBoost(BoostType.Magic, mygift.quantity, reasonLabel: mygift.reason);
                 break;
             case GiftType.ARROW:
-                BoostManager.Instance.AddBoost(BoostType.Arrow, mygift.quantity, cost: false, reason: mygift.reason);
+                BoostManager.Instance.AddBoost(BoostType.Arrow, mygift.quantity, reasonLabel: mygift.reason);
                 break;
             case GiftType.PLUSBALL:
-                BoostManager.Instance.AddBoost(BoostType.PlusBalls, mygift.quantity, cost: false, reason: mygift.reason);
+                BoostManager.Instance.AddBoost(BoostType.PlusBalls, mygift.quantity, reasonLabel: mygift.reason);
                 break;
             case GiftType.SNAKE:
-                BoostManager.Instance.AddBoost(BoostType.Snake, mygift.quantity, cost: false, reason: mygift.reason);
+                BoostManager.Instance.AddBoost(BoostType.Snake, mygift.quantity, reasonLabel: mygift.reason);
                 break;
 
             default:

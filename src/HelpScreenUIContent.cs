@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Google2u;
 using UnityEngine;
+using Studio;
 
 public class HelpScreenUIContent : MonoBehaviour
 {

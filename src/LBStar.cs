@@ -35,6 +35,14 @@ public class LBStar : MonoBehaviour
         myLevelText.Set(string.Empty);
     }
 
+    /// <summary>
+    /// Shows the friend's highest level; an invitable friend has none, so the message image shows.
+    /// </summary>
+    public void Initialize(StudiosLBFriend user)
+    {
+        Set(null, user.IsInvitable ? string.Empty : user.GetMaxLevel().ToString());
+    }
+
     public void Set(Sprite sr = null, string value = "", bool setChildImage = false)
     {
         Awake();

@@ -9,7 +9,7 @@ public class LTTest : MonoBehaviour
         var children = GetComponentsInChildren<MoveMe>();
         foreach(var child in children)
         {
-            child.Show();
+            child.Show(1);
         }
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Studio;
 using UnityEngine.UI;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 
 /// <summary>
 /// Each update shows either the infinite-life countdown or the life count and the refill timer.

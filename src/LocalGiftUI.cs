@@ -2,7 +2,7 @@ using Studio;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 
 /// <summary>
 /// The map gift button. It is locked below level 6 unless in test mode, shows a countdown, and

@@ -139,8 +139,8 @@ public class SelectLevel : StudioButtonInteractable
 
             bool isPower = 
                 ID == 2700 ||
-                StudioSingleton<UnlockManager>.Instance.ToUnlockAnimal(ID) != Animal.None ||
-                StudioSingleton<UnlockManager>.Instance.ToUnlockBoost(ID) != PowerBooster.None ||
+                StudioSingleton<UnlockManager>.Instance.ToUnlockAnimal(ID) != Animals.None ||
+                StudioSingleton<UnlockManager>.Instance.ToUnlockBoost(ID) != BoostType.None ||
                 StudioSingleton<UnlockManager>.Instance.ToUnlockCharacterTheme(ID) != CharacterTheme.None ||
                 StudioSingleton<UnlockManager>.Instance.ToUnlockBabyBirdTheme(ID) != RescueBirdTheme.None;
             // IDs 1 and below never count as power levels.

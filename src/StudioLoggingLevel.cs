@@ -1,4 +1,5 @@
 using UnityEngine;
+using Studio;
 
 /// <summary>
 /// Applies the inspector-chosen logging level when the object starts.

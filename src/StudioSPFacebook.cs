@@ -198,6 +198,14 @@ public class StudioSPFacebook : StudioSingleton<StudioSPFacebook>
         OnInvitableFriendsLoaded();
     }
 
+    /// <summary>
+    /// The photo frame is worn by the signed-in player: true for their own Facebook id.
+    /// </summary>
+    public bool GetActiveFrame(string fbId)
+    {
+        return Singleton<SPFacebook>.Instance.IsLoggedIn && fbId == Singleton<SPFacebook>.Instance.UserId;
+    }
+
     public string GetProfilePicUrl(FB_UserInfo user)
     {
         if (Singleton<SPFacebook>.HasInstance) {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Studio;
+using Studio.Studios;
 using UnityEngine.UI;
 using DG.Tweening;
 using Facebook.Unity;

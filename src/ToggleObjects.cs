@@ -33,10 +33,10 @@ public class ToggleObjects : MonoBehaviour {
 				
 				if (go != null) {
 
-					if (go.GetComponent<DG.Tweening.TweenMe> () != null) {
+					if (go.GetComponent<TweenMe> () != null) {
 						// Objects with a TweenMe are closed by their tween, and the callback
 						// checks that the object has not been destroyed in the meantime.
-						go.GetComponent<DG.Tweening.TweenMe> ().Close (delegate { 
+						go.GetComponent<TweenMe> ().Close (delegate { 
 							if(go != null) {	
 								go.SetActive (false); 
 							}

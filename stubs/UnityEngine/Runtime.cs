@@ -358,7 +358,7 @@ namespace UnityEngine
                 {
                     bool engineField = t.Assembly == typeof(Runtime).Assembly;
                     bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), true);
-                    if (f.IsInitOnly || !engineField && (f.IsNotSerialized || !serialized)) continue;
+                    if (f.IsInitOnly || f.IsNotSerialized || !engineField && !serialized) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }

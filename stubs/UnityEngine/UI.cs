@@ -34,6 +34,8 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
+    public abstract class UIBehaviour : MonoBehaviour { }
+
     public class BaseEventData { }
 
     public class PointerEventData : BaseEventData { }
@@ -59,8 +61,9 @@ namespace UnityEngine.EventSystems
 namespace UnityEngine.UI
 {
     using UnityEngine.Events;
+    using UnityEngine.EventSystems;
 
-    public class Graphic : Behaviour
+    public class Graphic : UIBehaviour
     {
         public Color color { get; set; } = Color.white;
         public Material material { get; set; } = new Material();
@@ -90,7 +93,7 @@ namespace UnityEngine.UI
         public Sprite disabledSprite { get; set; }
     }
 
-    public class Selectable : Behaviour
+    public class Selectable : UIBehaviour
     {
         public enum Transition { None, ColorTint, SpriteSwap, Animation }
 
@@ -122,15 +125,15 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : Behaviour
+    public class ScrollRect : UIBehaviour
     {
         public Vector2 normalizedPosition { get; set; }
         public RectTransform content;
     }
 
-    public class GraphicRaycaster : Behaviour { }
+    public class GraphicRaycaster : UIBehaviour { }
 
-    public abstract class LayoutGroup : Behaviour { }
+    public abstract class LayoutGroup : UIBehaviour { }
 
     public class GridLayoutGroup : LayoutGroup
     {
@@ -146,7 +149,7 @@ namespace UnityEngine.UI
 
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 
-    public class LayoutElement : Behaviour
+    public class LayoutElement : UIBehaviour
     {
         public bool ignoreLayout { get; set; }
     }
