@@ -1,4 +1,5 @@
 // Stand-in for the namespaces of third-party assets that the game's files import and use no type of.
+// Compiled into the game's assembly (src/Game.csproj links it): an empty namespace is seen only there.
 namespace Candlelight { }
 namespace MarchingBytes { }
 namespace DarkTonic.MasterAudio { }

@@ -23,6 +23,9 @@ namespace StandIn
 
         public static SystemLanguage SystemLanguage { get { return Application.language; } set { Application.language = value; } }
 
+        /// <summary>The device's network: NotReachable makes it offline.</summary>
+        public static NetworkReachability Reachability { get { return Application.reachability; } set { Application.reachability = value; } }
+
         public static bool LogToConsole { get { return UnityEngine.Debug.toConsole; } set { UnityEngine.Debug.toConsole = value; } }
 
         /// <summary>Exceptions that the game's code threw into the engine (logged as Unity logs them) since the last reset.</summary>
@@ -113,14 +116,16 @@ namespace StandIn
             return true;
         }
 
-        public static void Pause() { Runtime.Broadcast("OnApplicationPause", true); Runtime.Broadcast("OnApplicationFocus", false); }
+        /// <summary>The app goes to the background: OnApplicationPause(true), and PlayerPrefs are written, as the mobile player does.</summary>
+        public static void Pause() { Runtime.Broadcast("OnApplicationPause", true); Runtime.Broadcast("OnApplicationFocus", false); PlayerPrefs.Save(); }
 
         public static void Resume() { Runtime.Broadcast("OnApplicationFocus", true); Runtime.Broadcast("OnApplicationPause", false); }
 
-        /// <summary>The app quits: OnApplicationQuit, then every object is destroyed.</summary>
+        /// <summary>The app quits: OnApplicationQuit, PlayerPrefs written, then every object is destroyed.</summary>
         public static void Quit()
         {
             Runtime.Broadcast("OnApplicationQuit");
+            PlayerPrefs.Save();
             foreach (GameObject go in Runtime.LiveObjects()) if (go.transform.parent == null) go.DestroyNow();
         }
 

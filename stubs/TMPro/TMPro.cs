@@ -13,6 +13,7 @@ namespace TMPro
         public bool isRightToLeftText { get; set; }
         public TMP_FontAsset font { get; set; }
         public Material fontMaterial { get; set; } = new Material();
+        public Vector4 margin { get; set; }
         public void UpdateMeshPadding() { }
     }
 

@@ -182,6 +182,8 @@ namespace UnityEngine
         public bool mute { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
+        public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
+        public AudioClip lastOneShot { get; private set; }
         public void Stop() { isPlaying = false; }
     }
 

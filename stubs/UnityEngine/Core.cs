@@ -37,6 +37,8 @@ namespace UnityEngine
 
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -46,9 +48,12 @@ namespace UnityEngine
         internal static RuntimePlatform currentPlatform = RuntimePlatform.Android;
         internal static SystemLanguage language = SystemLanguage.English;
         internal static string persistentPath, cachePath;
+        internal static NetworkReachability reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        internal static string bundleIdentifier = "com.example.bubbleshooter";
 
         internal static void Reset()
         {
+            reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             logMessageReceived = null;
             currentPlatform = RuntimePlatform.Android;
             language = SystemLanguage.English;
@@ -62,6 +67,8 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return currentPlatform; } }
         public static SystemLanguage systemLanguage { get { return language; } }
         public static bool isPlaying { get { return true; } }
+        public static NetworkReachability internetReachability { get { return reachability; } }
+        public static string identifier { get { return bundleIdentifier; } }
         public static bool isEditor { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
         public static string dataPath { get { return AppContext.BaseDirectory; } }

@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using Studio;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StudioFrameworkTests
+    {
+        public StudioFrameworkTests()
+        {
+            Engine.Reset();
+            UnbiasedTime.Offset = TimeSpan.Zero;
+        }
+
+        [Fact]
+        public void SettingsChangedInPlayAreSavedWhenTheAppPausesAndReadAtTheNextLaunch()
+        {
+            StudioSetting.Instance.Initialize();
+            StudioSetting.Instance.userSetting.musicOn = false;
+
+            Engine.Pause();
+            Engine.Restart();
+            StudioSetting.Instance.Initialize();
+
+            Assert.False(StudioSetting.Instance.userSetting.musicOn);
+            Assert.True(StudioSetting.Instance.userSetting.soundOn);
+        }
+
+        [Fact]
+        public void NamedTimerIsReadyAfterItsCooldownAndKeepsItsTimeAcrossARestart()
+        {
+            StudioEventManager.Instance.Initialize();
+            StudioEventManager.Instance.RegisterEvent("FreeSpin", 0, 3600);
+            Assert.True(StudioEventManager.Instance.IsReady("FreeSpin"));
+
+            StudioEventManager.Instance.ResetEvent("FreeSpin");
+            Assert.False(StudioEventManager.Instance.IsReady("FreeSpin"));
+            Assert.InRange(StudioEventManager.Instance.GetTimeRemaining("FreeSpin").TotalSeconds, 3590, 3600);
+
+            Engine.Pause();
+            Engine.Restart();
+            StudioEventManager.Instance.Initialize();
+            Assert.False(StudioEventManager.Instance.IsReady("FreeSpin"));
+
+            UnbiasedTime.Offset = TimeSpan.FromSeconds(3601);
+            Assert.True(StudioEventManager.Instance.IsReady("FreeSpin"));
+        }
+
+        [Fact]
+        public void UnregisteredTimerGivesTheDefaultAndNoTimeLeft()
+        {
+            StudioEventManager.Instance.Initialize();
+
+            Assert.True(StudioEventManager.Instance.IsReady("Unknown", true));
+            Assert.Equal(TimeSpan.Zero, StudioEventManager.Instance.GetTimeRemaining("Unknown"));
+        }
+
+        [Fact]
+        public void DialogButtonClosesItAndTellsTheCallerWhichWasPressed()
+        {
+            StudioDialog dialogs = Ui.Dialogs();
+            string pressed = "none";
+
+            StudioDialogButton dialog = dialogs.Show("Log out of Facebook?", "Log out", new[] { "Yes", "No" }, true, null, TweenMe.ShowEffect.Scale0to1, StudioPivot.None, "test", true);
+            dialog.Closed += label => pressed = label;
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal("Log out", dialog.titleText.Get());
+
+            Engine.Click(dialog.Buttons[1]);
+            Engine.Frame();
+
+            Assert.Equal("No", pressed);
+            Assert.True(dialog == null);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void BackKeyClosesOnlyTheTopDialogAndLeavesAModalOne()
+        {
+            StudioDialog dialogs = Ui.Dialogs();
+            var closed = new List<string>();
+            StudioDialogButton modal = dialogs.Show("Gift", "Admin", isModal: true);
+            StudioDialogButton lower = dialogs.Show("First", "One");
+            StudioDialogButton top = dialogs.Show("Second", "Two");
+            lower.Closed += label => closed.Add("lower:" + label);
+            top.Closed += label => closed.Add("top:" + label);
+            Engine.Run(1f);
+
+            Engine.PressKey(KeyCode.Escape);
+            Engine.PressKey(KeyCode.Escape);
+            Assert.Equal(new[] { "top:" }, closed);
+
+            Engine.Run(1f);
+            Engine.PressKey(KeyCode.Escape);
+            Engine.Run(1f);
+            Engine.PressKey(KeyCode.Escape);
+
+            Assert.Equal(new[] { "top:", "lower:" }, closed);
+            Assert.True(modal != null);
+        }
+
+        [Fact]
+        public void PopupsStopGameTimeUntilTheLastOneCloses()
+        {
+            GameObject first = Engine.Build(() => { var go = new GameObject("Shop"); go.SetActive(false); go.AddComponent<StopTime>(); return go; });
+            GameObject second = Engine.Build(() => { var go = new GameObject("Dialog"); go.SetActive(false); go.AddComponent<StopTime>(); return go; });
+
+            first.SetActive(true);
+            second.SetActive(true);
+            second.SetActive(false);
+            Assert.Equal(0f, Time.timeScale);
+
+            first.SetActive(false);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        class Ticker : StudioUpdater
+        {
+            public int ticks;
+            protected override void StudioUpdate() { base.StudioUpdate(); ticks++; }
+        }
+
+        [Fact]
+        public void UpdaterTicksAtItsIntervalWhileEnabledEvenWithTimeStopped()
+        {
+            Ticker ticker = Engine.Build(() => { var t = new GameObject("Timer").AddComponent<Ticker>(); t.delay = 1f; return t; });
+            Time.timeScale = 0f;
+
+            Engine.Run(3.5f);
+            Assert.Equal(4, ticker.ticks);
+
+            ticker.enabled = false;
+            Engine.Run(3f);
+            Assert.Equal(4, ticker.ticks);
+        }
+    }
+}
