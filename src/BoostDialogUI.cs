@@ -1,5 +1,6 @@
 using DG.Tweening;
 using Studio;
+using Constants = Studio.Constants;
 using UnityEngine;
 using UnityEngine.UI;
  

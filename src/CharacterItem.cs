@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Studio;
+using Constants = Studio.Constants;
 using Spine.Unity;
 using Spine;
 using System.Collections.Generic;

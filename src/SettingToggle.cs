@@ -1,5 +1,6 @@
 using UnityEngine;
 using Studio;
+using Constants = Studio.Constants;
 
 public class SettingToggle : MonoBehaviour {
     public CustomToggle MusicToggle;

@@ -41,7 +41,7 @@ public class LTDescr
     public LTDescr setDelay(float delay) { this.delay = delay; return this; }
     public LTDescr setEase(LeanTweenType ease) { this.ease = ease; return this; }
     public LTDescr setEase(AnimationCurve curve) { ease = LeanTweenType.animationCurve; this.curve = curve; return this; }
-    public LTDescr setIgnoreTimeScale(bool ignore) { ignoreTimeScale = ignore; return this; }
+    public LTDescr setIgnoreTimeScale(bool useUnScaledTime) { ignoreTimeScale = useUnScaledTime; return this; }
     public LTDescr setUseEstimatedTime(bool useEstimatedTime) { ignoreTimeScale = useEstimatedTime; return this; }
     public LTDescr setOvershoot(float overshoot) { this.overshoot = overshoot; return this; }
     public LTDescr setOnStart(Action onStart) { this.onStart = onStart; return this; }

@@ -12,6 +12,18 @@ namespace Spine
     {
         public string name;
         public float duration = 1f;
+        public float Duration { get { return duration; } }
+    }
+
+    /// <summary>The blank placeholder skeleton data: it has every animation asked for.</summary>
+    public class SkeletonData
+    {
+        public Animation FindAnimation(string animationName) { return new Animation { name = animationName }; }
+    }
+
+    public class Skeleton
+    {
+        public SkeletonData Data { get; } = new SkeletonData();
     }
 
     public class TrackEntry
@@ -108,6 +120,8 @@ namespace Spine.Unity
         [NonSerialized] public AnimationState state;
 
         public AnimationState AnimationState { get { return state; } }
+
+        public Skeleton Skeleton { get; } = new Skeleton();
 
         public virtual void Initialize(bool overwrite)
         {

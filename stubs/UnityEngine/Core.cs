@@ -91,6 +91,11 @@ namespace UnityEngine
         }
 
         public static void SetStackTraceLogType(LogType logType, StackTraceLogType stackTraceType) { }
+
+        /// <summary>The URLs the app asked the device to open, newest last; the stand-in opens none.</summary>
+        public static readonly System.Collections.Generic.List<string> openedUrls = new System.Collections.Generic.List<string>();
+
+        public static void OpenURL(string url) { openedUrls.Add(url); }
     }
 
     public static class Debug

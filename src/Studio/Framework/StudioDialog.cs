@@ -29,6 +29,32 @@ public class StudioDialog : StudioSingletonSafe<StudioDialog>
         return dialog;
     }
 
+    /// <summary>
+    /// A product to buy: its one button is labelled with the price, which Closed reports when
+    /// tapped; the back key cancels it. The footnote tells the free gems added.
+    /// </summary>
+    public StudioDialogButton ShowBuy(Sprite icon, string title, string message, string buyText, BillingManager.Currency reward, string freeCount, bool footnote, StudioPivot pivot, string footnoteText)
+    {
+        string text = message;
+        if (footnote)
+        {
+            text += "\n+" + freeCount + " " + footnoteText;
+        }
+        return Show(text, title, new[] { buyText }, false, icon, TweenMe.ShowEffect.Scale0to1, pivot, "Buy." + title, false);
+    }
+
+    /// <summary>
+    /// A pack to buy, with what it holds listed under its description.
+    /// </summary>
+    public StudioDialogButton ShowBuyPack(SeasonalPackManager.PackType pack, Sprite icon, string message, BillingManager.Currency reward, string title, string buyText, StudioPivot pivot)
+    {
+        string text = message + "\n" + reward.Gold + " " + TextStrings.Get(Google2u.Localization.rowIds.ID_GOLD)
+            + ", " + reward.Life + " " + TextStrings.Get(Google2u.Localization.rowIds.ID_LIVES)
+            + ", " + reward.Bomb + " " + TextStrings.Get(Google2u.Localization.rowIds.ID_BOMB)
+            + ", " + reward.Magic + " " + TextStrings.Get(Google2u.Localization.rowIds.ID_MAGIC);
+        return Show(text, title, new[] { buyText }, false, icon, TweenMe.ShowEffect.Scale0to1, pivot, "BuyPack." + pack, false);
+    }
+
     public StudioDialogButton ShowExitDialog(string message, string title, string yes, string no, bool isModal, Sprite icon)
     {
         return Show(message, title, new[] { yes, no }, isModal, icon);

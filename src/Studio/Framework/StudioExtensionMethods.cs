@@ -103,6 +103,11 @@ namespace Studio
             return text.Append("}").ToString();
         }
 
+        public static T DeserializeObject<T>(this string json)
+        {
+            return StudioJsonConvert.DeserializeObject<T>(json);
+        }
+
         public static string SerializeObject(this object value)
         {
             return StudioJsonConvert.SerializeObject(value);

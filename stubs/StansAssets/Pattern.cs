@@ -1,0 +1,154 @@
+// Stand-in for Stan's Assets' common code (SA.Common.Pattern.Singleton, SA.Common.Models.Result) and the
+// small device services the game calls: package and URL checks, permissions, native popups, immersive
+// mode, the Google+ button, app invites, the device id and the replay kit. The device has none of these
+// features: no package is installed, no permission is granted, no popup or recording is shown.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SA.Common.Pattern
+{
+    public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        static T instance;
+
+        public static bool HasInstance { get { return instance != null; } }
+
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = FindObjectOfType<T>();
+                    if (instance == null)
+                    {
+                        instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                        DontDestroyOnLoad(instance.gameObject);
+                    }
+                }
+                return instance;
+            }
+        }
+    }
+}
+
+namespace SA.Common.Models
+{
+    public class Result
+    {
+        public Result(bool succeeded) { IsSucceeded = succeeded; }
+        public bool IsSucceeded { get; private set; }
+    }
+}
+
+namespace SA.IOSNative.System
+{
+    public static class SharedApplication
+    {
+        /// <summary>Whether an app answers the URL scheme: none does on the stand-in device.</summary>
+        public static bool CheckUrl(string url) { return false; }
+    }
+}
+
+public class AN_PackageCheckResult
+{
+    public AN_PackageCheckResult(string packageName, bool installed) { this.packageName = packageName; IsSucceeded = installed; }
+    public string packageName;
+    public bool IsSucceeded { get; private set; }
+}
+
+public class AndroidNativeUtility : SA.Common.Pattern.Singleton<AndroidNativeUtility>
+{
+    public static event Action<AN_PackageCheckResult> OnPackageCheckResult = delegate { };
+
+    static AndroidNativeUtility() { StandIn.Engine.Resetting += () => OnPackageCheckResult = delegate { }; }
+
+    /// <summary>Answers that the package isn't installed.</summary>
+    public void CheckIsPackageInstalled(string packageName) { OnPackageCheckResult(new AN_PackageCheckResult(packageName, false)); }
+
+    public static void OpenSettingsPage(string packageName) { }
+}
+
+public enum AN_Permission { WRITE_EXTERNAL_STORAGE }
+
+public class AN_GrantPermissionsResult { }
+
+public class PermissionsManager : SA.Common.Pattern.Singleton<PermissionsManager>
+{
+    public static event Action<AN_GrantPermissionsResult> ActionPermissionsRequestCompleted = delegate { };
+
+    static PermissionsManager() { StandIn.Engine.Resetting += () => ActionPermissionsRequestCompleted = delegate { }; }
+
+    public static bool IsPermissionGranted(AN_Permission permission) { return false; }
+
+    public static bool ShouldShowRequestPermission(AN_Permission permission) { return true; }
+
+    /// <summary>Answers that the permission was declined.</summary>
+    public void RequestPermissions(AN_Permission permission) { ActionPermissionsRequestCompleted(new AN_GrantPermissionsResult()); }
+}
+
+/// <summary>A native popup; the device shows none, so no action is ever chosen.</summary>
+public class MNPopup
+{
+    public readonly string title, message;
+    public readonly List<string> actions = new List<string>();
+
+    public MNPopup(string title, string message) { this.title = title; this.message = message; }
+
+    public void AddAction(string title, Action action) { actions.Add(title); }
+
+    public void Show() { }
+}
+
+public class ImmersiveMode : SA.Common.Pattern.Singleton<ImmersiveMode>
+{
+    public void EnableImmersiveMode() { }
+}
+
+public enum AN_PlusBtnSize { STANDARD }
+
+public enum AN_PlusBtnAnnotation { INLINE }
+
+public class AN_PlusButton
+{
+    public event Action ButtonClicked = delegate { };
+    public AN_PlusButton(string url, AN_PlusBtnSize size, AN_PlusBtnAnnotation annotation) { }
+    public void SetGravity(TextAnchor anchor) { }
+    public void Show() { }
+    public void Hide() { }
+    public void Refresh() { }
+}
+
+public class GP_AppInviteBuilder
+{
+    public GP_AppInviteBuilder(string title) { }
+    public void SetMessage(string message) { }
+    public void SetDeepLink(string url) { }
+}
+
+public class GP_AppInvitesController : SA.Common.Pattern.Singleton<GP_AppInvitesController>
+{
+    public void StartInvitationDialog(GP_AppInviteBuilder builder) { }
+}
+
+public class ISN_DeviceGUID
+{
+    readonly byte[] bytes = Guid.NewGuid().ToByteArray();
+    public string Base64String { get { return Convert.ToBase64String(bytes); } }
+}
+
+public class ISN_Device
+{
+    static readonly ISN_Device current = new ISN_Device();
+    public static ISN_Device CurrentDevice { get { return current; } }
+    public ISN_DeviceGUID GUID { get; } = new ISN_DeviceGUID();
+}
+
+public class ISN_ReplayKit
+{
+    public static event Action<SA.Common.Models.Result> ActionRecordStarted = delegate { };
+    public static event Action<SA.Common.Models.Result> ActionRecordStoped = delegate { };
+}
+
+public class BaseIOSFeaturePreview : MonoBehaviour { }
