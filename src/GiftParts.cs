@@ -7,12 +7,11 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The timed free gift's window: three boxes with the gifts LocalGiftUI drew. The first box opened
-/// gives its gift; then the others show what they held and the window closes. The boxes' reveal
-/// takes REVEAL_SECONDS, after which the chosen box gives its gift and the others show theirs.
+/// gives its gift once its reveal animation is over; then the others show what they held and the
+/// window closes.
 /// </summary>
 public class FreeGiftUI : MonoBehaviour
 {
-    const float REVEAL_SECONDS = 1f;
     const float CLOSE_SECONDS = 2f;
 
     public LocalGiftUI localGift;
@@ -45,7 +44,7 @@ public class FreeGiftUI : MonoBehaviour
     }
 
     /// <summary>
-    /// A box was opened: the others can't be, and the chosen one gives its gift once revealed.
+    /// A box was opened: the others can't be.
     /// </summary>
     public void OnSelectReward()
     {
@@ -53,20 +52,6 @@ public class FreeGiftUI : MonoBehaviour
         foreach (GiftBox box in boxes)
         {
             box.SetInteractable(false);
-        }
-        StartCoroutine(Reveal());
-    }
-
-    IEnumerator Reveal()
-    {
-        yield return new WaitForSecondsRealtime(REVEAL_SECONDS);
-        foreach (GiftBox box in boxes)
-        {
-            if (box.GetComponent<Animator>().GetBool("reveal"))
-            {
-                box.SendMessage("AnimEvent_GiveSelectedReward");
-                break;
-            }
         }
     }
 
@@ -86,10 +71,6 @@ public class FreeGiftUI : MonoBehaviour
         foreach (GiftBox box in boxes)
         {
             box.ShowUncollectedReward();
-            if (box.GetComponent<Animator>().GetBool("reveal_without_flash"))
-            {
-                box.SendMessage("AnimEvent_ShowUncollectedReward");
-            }
         }
         yield return new WaitForSecondsRealtime(CLOSE_SECONDS);
         if (tweener != null)

@@ -52,6 +52,7 @@ namespace StandIn
         {
             Runtime.Reset();
             Resources.Reset();
+            Animator.clips.Clear();
             PlayerPrefs.Reset();
             Application.Reset();
             SceneManager.ClearEvents();
@@ -67,6 +68,15 @@ namespace StandIn
         }
 
         public static void RegisterScene(string name, Action build) { RegisterScene(-1, name, build); }
+
+        /// <summary>
+        /// An animation clip of the game's art: what plays when a state, trigger or bool of that
+        /// name starts, how long it lasts, and the animation event it sends at its end.
+        /// </summary>
+        public static void RegisterAnimation(string name, float length, string eventFunction, object eventArgument = null)
+        {
+            Animator.clips[name] = new Animator.Clip { length = length, function = eventFunction, argument = eventArgument };
+        }
 
         public static void RegisterPrefab(string resourcePath, Func<GameObject> build) { Resources.prefabBuilders[resourcePath] = build; }
 

@@ -187,17 +187,44 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
+    /// <summary>
+    /// Plays the animation clips that the host registered (StandIn.Engine.RegisterAnimation) by the
+    /// state, trigger or bool name that starts them: once the clip's length has passed, its event
+    /// is sent to the animator's object, as the clip's animation event would be. A name with no
+    /// clip plays nothing.
+    /// </summary>
     public class Animator : Behaviour
     {
+        internal class Clip
+        {
+            public float length;
+            public string function;
+            public object argument;
+        }
+
+        internal static readonly Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
+
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public string currentState { get; private set; }
         public string lastTrigger { get; private set; }
         public bool isInitialized { get { return true; } }
-        public void Play(string stateName) { currentState = stateName; }
-        public void SetBool(string name, bool value) { bools[name] = value; }
+        public void Play(string stateName) { currentState = stateName; Start(stateName); }
+        public void SetBool(string name, bool value) { bools[name] = value; if (value) Start(name); }
         public bool GetBool(string name) { bool b; return bools.TryGetValue(name, out b) && b; }
-        public void SetTrigger(string name) { lastTrigger = name; }
+        public void SetTrigger(string name) { lastTrigger = name; Start(name); }
         public void Rebind() { bools.Clear(); currentState = null; lastTrigger = null; }
+
+        void Start(string name)
+        {
+            Clip clip;
+            if (!clips.TryGetValue(name, out clip) || clip.function == null) return;
+            Runtime.Schedule(clip.length, () =>
+            {
+                if (Object.IsNull(this) || !isActiveAndEnabled) return;
+                foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+                    if (clip.argument != null) Runtime.Send(mb, clip.function, clip.argument); else Runtime.Send(mb, clip.function);
+            });
+        }
     }
 
     public class AnimationState : Object { }

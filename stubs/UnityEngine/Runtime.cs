@@ -22,6 +22,7 @@ namespace UnityEngine
         static readonly List<InvokeItem> invokes = new List<InvokeItem>();
         static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         static readonly List<GameObject> deferred = new List<GameObject>();
+        static readonly List<KeyValuePair<double, Action>> scheduled = new List<KeyValuePair<double, Action>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static int deferDepth;
 
@@ -39,7 +40,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             foreach (GameObject go in objects.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
-            objects.Clear(); live.Clear(); running.Clear(); invokes.Clear(); destroyQueue.Clear(); deferred.Clear();
+            objects.Clear(); live.Clear(); running.Clear(); invokes.Clear(); destroyQueue.Clear(); deferred.Clear(); scheduled.Clear();
             deferDepth = 0;
             time = unscaledTime = realtime = 0;
             deltaTime = unscaledDeltaTime = 0f;
@@ -129,6 +130,9 @@ namespace UnityEngine
             if (mb.enabledFlag && !mb.enabledState) { mb.enabledState = true; Send(mb, "OnEnable"); }
             else if (!mb.enabledFlag && mb.enabledState) { mb.enabledState = false; Send(mb, "OnDisable"); }
         }
+
+        /// <summary>Runs the action once the given seconds of game time have passed.</summary>
+        internal static void Schedule(float delay, Action action) { scheduled.Add(new KeyValuePair<double, Action>(time + delay, action)); }
 
         internal static void QueueDestroy(Object obj, float delay) { destroyQueue.Add(new KeyValuePair<Object, double>(obj, time + delay)); }
 
@@ -277,6 +281,12 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live.ToArray())
                 if (!mb.destroyed && mb.enabledState && mb.started) Send(mb, "Update");
             if (Updated != null) Updated();
+            foreach (KeyValuePair<double, Action> item in scheduled.ToArray())
+            {
+                if (item.Key > time) continue;
+                scheduled.Remove(item);
+                try { item.Value(); } catch (Exception e) { Debug.LogException(e); }
+            }
             RunInvokes();
             ResumeCoroutines(false);
             foreach (MonoBehaviour mb in live.ToArray())

@@ -61,7 +61,7 @@ namespace Game.Tests
         [Fact]
         public void DialogButtonClosesItAndTellsTheCallerWhichWasPressed()
         {
-            StudioDialog dialogs = Ui.Dialogs();
+            StudioDialog dialogs = Engine.Build(() => Scenes.Dialogs(null));
             string pressed = "none";
 
             StudioDialogButton dialog = dialogs.Show("Log out of Facebook?", "Log out", new[] { "Yes", "No" }, true, null, TweenMe.ShowEffect.Scale0to1, StudioPivot.None, "test", true);
@@ -80,7 +80,7 @@ namespace Game.Tests
         [Fact]
         public void BackKeyClosesOnlyTheTopDialogAndLeavesAModalOne()
         {
-            StudioDialog dialogs = Ui.Dialogs();
+            StudioDialog dialogs = Engine.Build(() => Scenes.Dialogs(null));
             var closed = new List<string>();
             StudioDialogButton modal = dialogs.Show("Gift", "Admin", isModal: true);
             StudioDialogButton lower = dialogs.Show("First", "One");

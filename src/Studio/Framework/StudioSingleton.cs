@@ -120,9 +120,10 @@ namespace Studio
     }
 
     /// <summary>
-    /// Base of scene UI that other code reaches through Instance: the one that registered in Awake,
-    /// else the one the loaded scenes hold, shown or hidden. It is never made on the fly, since it
-    /// needs what the scene gives it.
+    /// Base of the lasting UI that the first scenes hold (the popups, the loading screen, the
+    /// screens that StudioSceneActivator shows per scene) and other code reaches through Instance:
+    /// the one that registered in Awake, else the one the loaded scenes hold, shown or hidden. It
+    /// survives scene loads and is never made on the fly, since it needs what the scene gives it.
     /// </summary>
     public class StudioSingletonSafe<T> : MonoBehaviour where T : MonoBehaviour
     {
@@ -167,6 +168,10 @@ namespace Studio
             if (instance == null)
             {
                 instance = (T)(object)this;
+            }
+            if (instance == this)
+            {
+                DontDestroyOnLoad(gameObject);
             }
         }
 
