@@ -12,10 +12,7 @@ public static class Program
     public static int Main()
     {
         Engine.Restart();
-        Scenes.Register();
-        SceneManager.LoadSceneAsync(0);
-
-        bool home = Engine.RunUntil(IsHomeShown, 60f);
+        bool home = Scenes.Boot();
 
         Console.WriteLine(home ? "Home is shown: " + SceneManager.GetActiveScene().name : "Home was not shown");
         if (Engine.Exceptions.Count > 0)
@@ -24,11 +21,5 @@ public static class Program
             return 1;
         }
         return home ? 0 : 1;
-    }
-
-    public static bool IsHomeShown()
-    {
-        HomeCanvas canvas = UnityEngine.Object.FindObjectOfType<HomeCanvas>();
-        return canvas != null && UnityEngine.Object.FindObjectOfType<Loader>() == null && !SELDAVEXLoading.Instance.content.activeSelf;
     }
 }

@@ -25,6 +25,25 @@ public static class Scenes
     }
 
     /// <summary>
+    /// Starts the game from scene 0 and runs it until home is shown; tells whether it was.
+    /// </summary>
+    public static bool Boot()
+    {
+        Register();
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(0);
+        return Engine.RunUntil(IsHomeShown, 60f);
+    }
+
+    /// <summary>
+    /// Home is up, the boot object is gone and the loading screen is hidden.
+    /// </summary>
+    public static bool IsHomeShown()
+    {
+        HomeCanvas canvas = UnityEngine.Object.FindObjectOfType<HomeCanvas>();
+        return canvas != null && UnityEngine.Object.FindObjectOfType<Loader>() == null && !SELDAVEXLoading.Instance.content.activeSelf;
+    }
+
+    /// <summary>
     /// Scene 0: the texts, the boot object and the loading screen.
     /// </summary>
     public static void BootScene()

@@ -83,10 +83,9 @@ public class BonusLevelManager : StudioSingleton<BonusLevelManager>
 
 	private void SaveRewards()
 	{
-		// With nothing collected, the stored reward key is deleted instead of written.
+		// With nothing collected, the stored rewards are left as they are.
 		if (coinCount == 0 && boosterCount == 0)
 		{
-			ClearAward();
 			return;
 		}
 		// The new list replaces any loaded rewards in memory and in prefs.

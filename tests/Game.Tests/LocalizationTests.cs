@@ -7,9 +7,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class LocalizationTests
+    public class LocalizationTests : GameTest
     {
-        public LocalizationTests() { Engine.Reset(); }
 
         static LanguageUIContent LanguagePopupContent()
         {

@@ -3,9 +3,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class SmallHelperTests
+    public class SmallHelperTests : GameTest
     {
-        public SmallHelperTests() { Engine.Reset(); }
 
         [Fact]
         public void ParseFileGivesOneIntRowPerLineWithBadCellsMinusOneAndMissingCellsZero()

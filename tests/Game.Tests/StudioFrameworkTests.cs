@@ -7,13 +7,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class StudioFrameworkTests
+    public class StudioFrameworkTests : GameTest
     {
-        public StudioFrameworkTests()
-        {
-            Engine.Reset();
-            UnbiasedTime.Offset = TimeSpan.Zero;
-        }
 
         [Fact]
         public void SettingsChangedInPlayAreSavedWhenTheAppPausesAndReadAtTheNextLaunch()

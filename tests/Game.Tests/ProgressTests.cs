@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using Studio;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The bonus level's timing and rewards, the daily quest, the timed gift and the chosen themes,
+    /// on a started game.
+    /// </summary>
+    public class ProgressTests : GameTest
+    {
+        public ProgressTests()
+        {
+            Assert.True(Scenes.Boot());
+        }
+
+        [Fact]
+        public void BonusLevelRestartsItsCooldownForFreeAndCostsGemsDuringIt()
+        {
+            BonusLevelManager.Instance.Initialize();
+            Assert.False(BonusLevelManager.Instance.IsAvailable());
+            Engine.Run(AppConfig.GetBonusLevelTime() + 1);
+            Assert.True(BonusLevelManager.Instance.IsAvailable());
+
+            BonusLevelManager.Instance.BonusLevelStarted(true);
+            Assert.False(BonusLevelManager.Instance.IsAvailable());
+
+            ItemManager.Instance.AddGems(300, ReasonLabel.Unknown);
+            BonusLevelManager.Instance.PaidBounsLevel();
+            Assert.Equal(0, ItemManager.Gems);
+        }
+
+        [Fact]
+        public void BonusRoundRewardsWaitUntilCollectedEvenAcrossARestart()
+        {
+            BonusLevelManager.Instance.Initialize();
+            BonusLevelManager.Instance.StartBonusLevel();
+            Assert.True(GlobalData.IsBonusLevel());
+
+            BonusLevelManager.Instance.EndBonusLevel(4, 2);
+            Engine.Quit();
+            Engine.Restart();
+            BonusLevelManager.Instance.Initialize();
+
+            List<GiftManager.GiftReward> rewards = BonusLevelManager.Instance.GetBonusLevelReward();
+            Assert.Equal(2, rewards.Count);
+            Assert.Equal(GiftManager.GiftType.GEMS, rewards[0].type);
+            Assert.Equal(4, rewards[0].quantity);
+        }
+
+        [Fact]
+        public void TodaysQuestIsMadeAdvancedByPlayAndKeptForTheDay()
+        {
+            StudioQuest quest = StudioQuestManager.Instance.ActiveQuest;
+            Assert.InRange(quest.tasks.Count, 1, 3);
+            foreach (StudioQuestTask task in quest.tasks)
+            {
+                task.counter = task.endCounter - 1;
+            }
+
+            foreach (StudioQuestTask task in quest.tasks)
+            {
+                if (task.type == StudioQuestType.BUBBLE) StudioQuestManager.Instance.BallBursed(int.Parse(task.identifier));
+                if (task.type == StudioQuestType.STARS) StudioQuestManager.Instance.LevelWon(3);
+                if (task.type == StudioQuestType.BOOST) StudioQuestManager.Instance.BoostUsed(task.identifier.ToEnum<BoostType>());
+                if (task.type == StudioQuestType.DRAGON) StudioQuestManager.Instance.KilledDragon(task.identifier.ToEnum<EnemyTheme>());
+            }
+            Assert.True(quest.IsCompleted());
+
+            Engine.Pause();
+            Engine.Restart();
+            StudioQuestManager.Instance.Initialize();
+            Assert.True(StudioQuestManager.Instance.ActiveQuest.IsCompleted());
+        }
+
+        [Fact]
+        public void TimedGiftIsReadyOnceItsIntervalHasPassed()
+        {
+            PlayGiftManager.Instance.Reset();
+            Assert.False(PlayGiftManager.Instance.IsAvailable());
+
+            Engine.Run(PlayGiftManager.Instance.GetRemainingSeconds() + 1);
+
+            Assert.True(PlayGiftManager.Instance.IsAvailable());
+        }
+
+        [Fact]
+        public void ChosenCharacterThemeIsKeptAcrossARestart()
+        {
+            BubbleThemeManager.Instance.SetTheme(CharacterTheme.PlrCharacter_2);
+
+            Engine.Quit();
+            Engine.Restart();
+            BubbleThemeManager.Instance.Initialize();
+
+            Assert.Equal(CharacterTheme.PlrCharacter_2, BubbleThemeManager.Instance.charTheme);
+        }
+    }
+}
