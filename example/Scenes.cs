@@ -20,6 +20,16 @@ public static class Scenes
         Engine.RegisterScene(1, "Persistent", PersistentScene);
         Engine.RegisterScene(2, "Login", () => { });
         Engine.RegisterScene(3, "Home", HomeScene);
+        Engine.RegisterScene(4, "Map", MapScene);
+        Engine.RegisterScene(5, "Game", GameScene);
+        for (int world = 1; world <= 10; world++)
+        {
+            Engine.RegisterScene(string.Format("MapWorld{0:D3}", world), WorldScene);
+        }
+        foreach (CharacterTheme theme in Enum.GetValues(typeof(CharacterTheme)))
+        {
+            Engine.RegisterPrefab("Players/" + theme, Character);
+        }
         Engine.RegisterAnimation("In_Anim", 0.5f, "AnimationEvent", 0);
         Engine.RegisterAnimation("Out_Anim", 0.5f, "AnimationEvent", 1);
     }
@@ -82,10 +92,64 @@ public static class Scenes
         bgMusic.s2 = Ui.Child(music, "Source2").AddComponent<StudioAudioSource>();
         bgMusic.s1.music = bgMusic.s2.music = true;
         Ui.Child(root, "BaseManager").AddComponent<BaseManager>();
-        Ui.Child(root, "SpriteLoader").AddComponent<SpriteLoader>();
+        SpriteLoader sprites = Ui.Child(root, "SpriteLoader").AddComponent<SpriteLoader>();
+        sprites.views = new SpriteLoader.GameView[UnlockManager.UNIQUE_WORLDS];
+        for (int i = 0; i < sprites.views.Length; i++)
+        {
+            sprites.views[i] = new SpriteLoader.GameView();
+        }
+        sprites.levelSprites = new[] { new SpriteLoader.LevelButtonThemeSet() };
+        foreach (var field in typeof(SpriteLoader.Effects).GetFields())
+        {
+            field.SetValue(sprites.effects, Engine.Prefab(() => new GameObject(field.Name)));
+        }
+        sprites.effects.gateWall = Engine.Prefab(GateWall);
         Ui.Child(root, "SpineLoader").AddComponent<SpineLoader>();
         Dialogs(root);
         Toast(root);
+        Popups(root);
+    }
+
+    /// <summary>
+    /// The popup canvas: the gem shop, the life shop and the friends board.
+    /// </summary>
+    public static PopupCanvas Popups(GameObject parent)
+    {
+        PopupCanvas popups = Ui.Child(parent, "PopupCanvas").AddComponent<PopupCanvas>();
+        popups.canvas = popups.gameObject.AddComponent<Canvas>();
+
+        GameObject shopRoot = Ui.Child(popups.gameObject, "Shop");
+        GameObject shopPlane = Ui.Child(shopRoot, "Plane");
+        ShopUI shop = shopRoot.AddComponent<ShopUI>();
+        shop.myTweener = shopPlane.AddComponent<PlaneTweener>();
+        shop.gemCounter = Ui.Child(shopPlane, "Gems").AddComponent<TweenMe>();
+        shop.saleFooter = Ui.Child(shopPlane, "SaleFooter").AddComponent<TweenMe>();
+        shop.hostSkeletons = new[] { Ui.Child(shopPlane, "Host").AddComponent<Spine.Unity.SkeletonGraphic>() };
+        popups.shop = shop;
+
+        GameObject lifePlane = Ui.Child(popups.gameObject, "LifeShop");
+        lifePlane.SetActive(false);
+        lifePlane.AddComponent<PlaneTweener>();
+        BuyLifeUI life = lifePlane.AddComponent<BuyLifeUI>();
+        life.costText = Ui.Text(lifePlane, "Cost");
+        life.lifeCount = Ui.Text(lifePlane, "Lives");
+        life.timerStatement = Ui.Text(lifePlane, "TimerStatement");
+        life.description = Ui.Text(lifePlane, "Description");
+        life.buyButton = Ui.Button(lifePlane, "BuyLife").gameObject;
+        life.buyButton.GetComponent<Button>().onClick.AddListener(life.BuyLife);
+        Ui.Button(lifePlane, "CloseLifeShop").onClick.AddListener(life.Close);
+        Set(life, "titleText", Ui.Text(lifePlane, "Title"));
+        Set(life, "timerTxt", Ui.Text(lifePlane, "Timer"));
+        life.heartTimer = Ui.Child(lifePlane, "HeartTimer");
+        life.heartNotification = Ui.Child(lifePlane, "HeartNotification");
+        life.heartPurchase = Ui.Child(lifePlane, "HeartPurchase");
+        life.popupPosition = Ui.Child(lifePlane, "Popup").GetComponent<RectTransform>();
+        popups.lifeShop = life;
+
+        GameObject board = Ui.Child(popups.gameObject, "FriendsBoard");
+        board.SetActive(false);
+        popups.studiosLeaderboardPlane = board.AddComponent<PlaneTweener>();
+        return popups;
     }
 
     public static StudioDialog Dialogs(GameObject parent)
@@ -126,6 +190,168 @@ public static class Scenes
         home.loginMenu = Ui.Child(canvas, "Menu").AddComponent<CanvasGroup>();
         Button play = Ui.Button(home.loginMenu.gameObject, "Play");
         play.onClick.AddListener(home.Play);
+    }
+
+    /// <summary>
+    /// Scene 4: the map, its camera and the play card of a level.
+    /// </summary>
+    public static void MapScene()
+    {
+        var cam = new GameObject("Main Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>().orthographicSize = 7.68f;
+        var map = new GameObject("Map");
+        map.AddComponent<TouchScroller>();
+        map.AddComponent<ShowAdPopup>();
+        LevelSelectController select = map.AddComponent<LevelSelectController>();
+        select.MapCanvas = Ui.Child(map, "MapCanvas").transform;
+        select.worldManager = Ui.Child(select.MapCanvas.gameObject, "Worlds").AddComponent<MapWorldManager>();
+        select.branchPairSetup = Ui.Child(map, "Branches").AddComponent<BranchPairSetup>();
+        select.branchPairSetup.MapAchievementBoxPrefab = Engine.Prefab(() =>
+        {
+            var box = new GameObject("AchievementBox");
+            Set(box.AddComponent<MapAchievementBox>(), "animator", box.AddComponent<Animator>());
+            return box;
+        });
+        select.SquirrelIcon = Ui.Child(map, "LevelMarker");
+        select.SquirrelIcon.AddComponent<MovingQueue>();
+        select.PlayButtonLayover = Ui.Child(map, "PlayLayover");
+        select.toPlayClick = select.PlayButtonLayover.AddComponent<Animation>();
+        GameObject card = Ui.Child(map, "PlayCard");
+        select.PlayMenuUI = card.AddComponent<PlaneTweener>();
+        select.LevelText = Ui.Child(card, "Level").AddComponent<TMPro.TextMeshProUGUI>();
+        GameObject scorePanel = Ui.Child(Ui.Child(Ui.Child(card, "ScorePanel"), "Frame"), "Row");
+        select.highScoreText = Ui.Child(scorePanel, "HighScore").AddComponent<TMPro.TextMeshProUGUI>();
+        select.HighestStars = new[] { Ui.Child(card, "Star1"), Ui.Child(card, "Star2"), Ui.Child(card, "Star3") };
+        Ui.Button(card, "Play").onClick.AddListener(select.PlayGame);
+        Ui.Button(card, "Close").onClick.AddListener(select.ClosePlayDialog);
+        select.lifeInfo = Ui.Child(map, "LifeInfo").AddComponent<TweenMe>();
+        select.lifeSpawnerIconParent = Ui.Child(map, "LifeIcons").transform;
+        GameObject heart = Ui.Child(select.lifeSpawnerIconParent.gameObject, "FlyingHeart");
+        Ui.Child(heart, "Heart");
+        heart.AddComponent<CanvasGroup>();
+        select.lifeSpawnerIcon = heart.AddComponent<MoveMeManipulated>();
+        select.lifeSpawnerIcon.destination = select.PlayButtonLayover.transform;
+        select.lifeSpawnerIcon.travelTime = 0.5f;
+        select.lifeSpawnerIcon.destroyOnReach = false;
+    }
+
+    /// <summary>
+    /// A map world scene: twenty level buttons and the gate above them.
+    /// </summary>
+    public static void WorldScene()
+    {
+        var root = new GameObject("WorldRoot");
+        MapWorld world = Ui.Child(root, "World").AddComponent<MapWorld>();
+        world.content = Ui.Child(world.gameObject, "Content");
+        world.levels = new SelectLevel[20];
+        for (int i = 0; i < world.levels.Length; i++)
+        {
+            GameObject holder = Ui.Child(Ui.Child(world.content, "Pair" + i), "Holder");
+            GameObject go = Ui.Child(holder, "Button");
+            go.transform.localPosition = new Vector3(0f, i * 0.7f, 0f);
+            go.AddComponent<Image>();
+            Button button = go.AddComponent<Button>();
+            SelectLevel level = go.AddComponent<SelectLevel>();
+            level.btn = button;
+            level.MapName = Ui.Text(go, "Number");
+            level.bgroundSprite = Ui.Child(go, "Background").AddComponent<Image>();
+            level.bgroundSprite.gameObject.AddComponent<Animation>();
+            GameObject stars = Ui.Child(go, "Stars");
+            stars.AddComponent<Image>();
+            LevelStars starContainer = stars.AddComponent<LevelStars>();
+            var starImages = new Image[3];
+            for (int s = 0; s < 3; s++)
+            {
+                starImages[s] = Ui.Child(stars, "Star" + s).AddComponent<Image>();
+                Ui.Child(starImages[s].gameObject, "Fill").AddComponent<Image>();
+            }
+            Set(starContainer, "stars", starImages);
+            level.StarContainer = starContainer;
+            Set(level, "starBase", Ui.Child(go, "StarBase"));
+            world.levels[i] = level;
+        }
+        Ui.Child(world.gameObject, "Gate").AddComponent<GateItem>();
+    }
+
+    static GameObject GateWall()
+    {
+        var wall = new GameObject("GateWall");
+        GameObject parts = Ui.Child(wall, "Parts");
+        Ui.Child(parts, "Left");
+        Ui.Child(parts, "Right");
+        Ui.Child(parts, "ComingSoon");
+        Ui.Child(wall, "Text").AddComponent<TMPro.TextMeshPro>();
+        Ui.Child(wall, "Opening").AddComponent<AnimationEventListener>();
+        return wall;
+    }
+
+    /// <summary>
+    /// A player character's prefab (Resources/Players/...).
+    /// </summary>
+    static GameObject Character()
+    {
+        var character = new GameObject("Character");
+        character.AddComponent<StudioAudioSource>();
+        CharacterItem item = character.AddComponent<CharacterItem>();
+        Set(item, "spineAnimation", Ui.Child(character, "Spine").AddComponent<Spine.Unity.SkeletonAnimation>());
+        Set(item, "audioSource", character.GetComponent<StudioAudioSource>());
+        Set(item, "shadow", Ui.Child(character, "Shadow"));
+        return character;
+    }
+
+    /// <summary>
+    /// Scene 5: the game, with its HUD, menus, cast and controller.
+    /// </summary>
+    public static void GameScene()
+    {
+        var cam = new GameObject("Main Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        var hud = new GameObject("GameCanvas");
+        GameSceneController scene = hud.AddComponent<GameSceneController>();
+        scene.PauseMenu = Ui.Child(hud, "PauseMenu");
+        scene.WinMenu = Ui.Child(hud, "WinMenu");
+        Ui.Button(scene.WinMenu, "Next").onClick.AddListener(scene.NextLevel);
+        scene.ContinueMenu = Ui.Child(hud, "ContinueMenu");
+        ContinueUI continueUI = scene.ContinueMenu.AddComponent<ContinueUI>();
+        continueUI.priceText = Ui.Text(scene.ContinueMenu, "Price");
+        continueUI.continueButton = Ui.Button(scene.ContinueMenu, "Continue");
+        continueUI.giveUpButton = Ui.Button(scene.ContinueMenu, "GiveUp");
+        scene.LoseMenu = Ui.Child(hud, "LoseMenu");
+        Ui.Button(scene.LoseMenu, "Retry").onClick.AddListener(scene.RestartGameUsingLife);
+        scene.settingButton = Ui.Button(hud, "Settings");
+        Set(scene, "topPanel", Ui.Child(hud, "TopPanel").AddComponent<TweenMe>());
+        Set(scene, "bottomPanel", Ui.Child(hud, "BottomPanel").AddComponent<TweenMe>());
+        Set(scene, "boostCanvasGroup", Ui.Child(hud, "Boosts").AddComponent<CanvasGroup>());
+        Set(scene, "boosterBar", Ui.Child(hud, "BoosterBar").AddComponent<GridLayoutGroup>());
+        Set(scene, "hudCanvas", hud.AddComponent<Canvas>());
+        Set(scene, "levelUpButton", Ui.Child(hud, "LevelUp").AddComponent<Canvas>());
+        Set(scene, "scoreObj", Ui.Child(hud, "Score"));
+        Set(scene, "birdCountObj", Ui.Child(hud, "Birds"));
+        Set(scene, "lanternImage", Ui.Child(hud, "Lantern").AddComponent<Image>());
+        Set(scene, "lanternPFX", Ui.Child(hud, "LanternFx"));
+        scene.WinMenu.SetActive(false);
+        scene.ContinueMenu.SetActive(false);
+        scene.LoseMenu.SetActive(false);
+
+        var level = new GameObject("Level");
+        level.AddComponent<GameplayAnimReporter>();
+        GameplayController gameplay = level.AddComponent<GameplayController>();
+        gameplay.txtRemainingBubble = Ui.Child(hud, "Shots").AddComponent<Text>();
+        gameplay.canon = Ui.Child(level, "Canon").AddComponent<GameplayController.Canon>();
+        gameplay._shootArrow = Ui.Child(gameplay.canon.gameObject, "Arrow").AddComponent<ArrowController>();
+        gameplay._loadedBubble = Ui.Child(gameplay.canon.gameObject, "LoadedBubble").AddComponent<GameplayController.LoadedBubble>();
+        GameObject cast = Ui.Child(level, "Cast");
+        LevelCharacterManager characters = cast.AddComponent<LevelCharacterManager>();
+        foreach (CharacterTheme theme in new[] { CharacterTheme.PlrCharacter_1, CharacterTheme.PlrCharacter_4 })
+        {
+            Ui.Child(cast, theme.ToString()).AddComponent<CharacterItemSpawner>().me = theme;
+        }
+        GameObject bird = Ui.Child(cast, "BabyBird");
+        bird.SetActive(false);
+        bird.AddComponent<StudioAudioSource>();
+        characters.babyBirdPrefab = bird.AddComponent<BabyBirdController>();
     }
 
     /// <summary>

@@ -88,10 +88,18 @@ public class LeanTween : MonoBehaviour
     {
         foreach (LTDescr d in tweens.ToArray())
         {
-            if (!tweens.Contains(d) || d.paused) continue;
-            if (!ReferenceEquals(d.target, null) && d.target == null) { tweens.Remove(d); continue; }
+            try { Step(d); }
+            catch (Exception e) { tweens.Remove(d); Debug.LogException(e); }
+        }
+    }
+
+    static void Step(LTDescr d)
+    {
+        {
+            if (!tweens.Contains(d) || d.paused) return;
+            if (!ReferenceEquals(d.target, null) && d.target == null) { tweens.Remove(d); return; }
             float dt = d.ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-            if (d.delay > 0f) { d.delay -= dt; continue; }
+            if (d.delay > 0f) { d.delay -= dt; return; }
             if (!d.started)
             {
                 d.started = true;
@@ -101,7 +109,7 @@ public class LeanTween : MonoBehaviour
             else d.passed += dt;
             float ratio = d.time <= 0f ? 1f : Mathf.Clamp01(d.passed / d.time);
             if (d.apply != null) d.apply(d.Eased(ratio));
-            if (ratio < 1f) continue;
+            if (ratio < 1f) return;
             tweens.Remove(d);
             if (d.onComplete != null) d.onComplete();
         }

@@ -173,6 +173,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
+            Runtime.InitSerialized(c, 0);
             c.go = this;
             components.Add(c);
             foreach (object attr in type.GetCustomAttributes(typeof(RequireComponent), true))
@@ -220,13 +221,14 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
-            Collect(this, includeInactive, list);
+            Collect(this, includeInactive, list, true);
             return list.ToArray();
         }
 
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
+        /// <summary>The object's own components count even when it is inactive; its children's only when active.</summary>
+        static void Collect<T>(GameObject go, bool includeInactive, List<T> list, bool self = false)
         {
-            if (!includeInactive && !go.activeInHierarchy && !(go.isAsset && go.activeFlag)) return;
+            if (!self && !includeInactive && !go.activeInHierarchy && !(go.isAsset && go.activeFlag)) return;
             foreach (Component c in go.components)
                 if (!c.destroyed && c is T t) list.Add(t);
             foreach (Transform child in go.trans.children.ToArray())

@@ -359,6 +359,30 @@ namespace UnityEngine
             return clone;
         }
 
+        /// <summary>
+        /// As the engine's serializer does for a new component: serialized fields of serializable
+        /// classes, arrays, lists and strings are never null.
+        /// </summary>
+        internal static void InitSerialized(object obj, int depth)
+        {
+            if (depth > 4) return;
+            for (Type t = obj.GetType(); t != null && Array.IndexOf(engineBases, t) < 0 && t.Assembly != typeof(Runtime).Assembly; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || f.GetValue(obj) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(obj, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(obj, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(obj, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        object value = Activator.CreateInstance(ft);
+                        InitSerialized(value, depth + 1);
+                        f.SetValue(obj, value);
+                    }
+                }
+        }
+
         static readonly Type[] engineBases = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform), typeof(RectTransform) };
 
         static void CopyFields(object from, object to, Dictionary<Object, Object> map)

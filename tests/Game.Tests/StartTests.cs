@@ -1,0 +1,59 @@
+using System.Linq;
+using Studio;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The start as the example runs it, and the way from home into a level and on to the next.
+    /// </summary>
+    public class StartTests : GameTest
+    {
+        [Fact]
+        public void StartBootsToHomeWithTheServicesUp()
+        {
+            Assert.True(Scenes.Boot());
+
+            Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+            Assert.Null(Object.FindObjectOfType<Loader>());
+            Assert.Equal(4, ItemManager.Lifes);
+            Assert.Equal(0, ItemManager.Gems);
+            Assert.True(StudioSetting.HasUserSetting);
+            Assert.Equal(2700, GlobalData.LevelConfigDataMap.Count);
+        }
+
+        static Button Find(string name)
+        {
+            return Object.FindObjectsOfType<Button>().First(b => b.name == name);
+        }
+
+        [Fact]
+        public void PlayFromHomeThroughTheMapIntoLevelOneAndOnToTheNextLevelsCard()
+        {
+            Assert.True(Scenes.Boot());
+            // Installed an hour ago: past the first minutes, when Play goes straight into level 1.
+            StudioPlayerPrefs.SetDate("LocalAnalytics.FirstSession", System.DateTime.UtcNow.AddHours(-1));
+            Engine.Click(Find("Play"));
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 4 && MapWorldManager.Instance.worlds.Count > 0 && !SELDAVEXLoading.Instance.content.activeSelf, 20f));
+
+            MapWorldManager.Instance.worlds[1].GetLevel(1).GetComponent<Button>().onClick.Invoke();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<LevelSelectController>().PlayMenuUI.gameObject.activeSelf, 10f));
+            Engine.Click(Find("Play"));
+            Assert.True(Engine.RunUntil(() => GameplayController.HasInstance && GameplayController.Instance.gameStarted, 20f));
+            Assert.Equal(3, ItemManager.Lifes);
+            Assert.Equal(1, GlobalData.GetCurrentLevel());
+
+            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++) GameplayAnimReporter.Instance.BirdLanded();
+            Assert.True(Engine.RunUntil(() => GameSceneController.Instance.WinMenu.activeSelf, 10f));
+            Engine.Click(Find("Next"));
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 4, 20f));
+
+            Assert.Equal(2, LevelSelectController.QueuedLevel);
+            Assert.Equal(2, LevelPlayerPrefs.GetMaxUnlockedLevel());
+        }
+    }
+}
