@@ -108,6 +108,54 @@ public static class Scenes
         Dialogs(root);
         Toast(root);
         Popups(root);
+        Settings(root);
+    }
+
+    /// <summary>
+    /// The settings panel: music, sound and notification switches, close and exit.
+    /// </summary>
+    public static SettingToggle Settings(GameObject parent)
+    {
+        GameObject panel = Ui.Child(parent, "Settings");
+        panel.SetActive(false);
+        panel.AddComponent<PlaneTweener>();
+        SettingToggle settings = panel.AddComponent<SettingToggle>();
+        settings.MusicToggle = Toggle(panel, "Music", settings.SetMusicEnable);
+        settings.SoundToggle = Toggle(panel, "Sound", settings.SetSoundEnable);
+        settings.NotificationToggle = Toggle(panel, "Notifications", settings.SetNotificationEnable);
+        settings.musicInGameToggle = Toggle(panel, "MusicInGame", settings.SetMusicEnable);
+        settings.soundInGameToggle = Toggle(panel, "SoundInGame", settings.SetSoundEnable);
+        settings.LanguageButton = Ui.Child(panel, "Language");
+        settings.ContactUs = Ui.Child(panel, "ContactUs");
+        settings.RateButton = Ui.Child(panel, "Rate");
+        settings.GameRestartButton = Ui.Child(panel, "Restart");
+        settings.helpButton = Ui.Child(panel, "Help");
+        settings.soundToggleInGame = Ui.Child(panel, "SoundToggleInGame");
+        settings.soundToggleOld = Ui.Child(panel, "SoundToggleOld");
+        settings.watchIntro = Ui.Child(panel, "WatchIntro");
+        settings.CrossPromo = Ui.Child(panel, "CrossPromo").AddComponent<AppPromoAdButton>();
+        settings.CrossPromo.gameObject.SetActive(false);
+        Set(settings, "notificationToggleObj", Ui.Child(panel, "NotificationToggle"));
+        Set(settings, "disableTouchScroller", panel.AddComponent<DisableTouchScroller>());
+        Set(settings, "stopTime", panel.AddComponent<StopTime>());
+        Set(settings, "levelNumber", Ui.Child(panel, "LevelNumber"));
+        Set(settings, "levelTxt", Ui.Text(panel, "LevelText"));
+        GameObject exit = Ui.Button(panel, "Exit").gameObject;
+        Set(exit.AddComponent<SettingExitButton>(), "buttonText", exit.GetComponentInChildren<StudioText>(true));
+        Set(exit.GetComponent<SettingExitButton>(), "icons", new[] { Ui.Child(exit, "QuitIcon"), Ui.Child(exit, "BackIcon") });
+        settings.ExitButton = exit;
+        GameObject close = Ui.Button(panel, "CloseSettings").gameObject;
+        close.AddComponent<SettingCloseButton>().myTweener = panel.GetComponent<PlaneTweener>();
+        return settings;
+    }
+
+    static CustomToggle Toggle(GameObject parent, string name, UnityEngine.Events.UnityAction<bool> changed)
+    {
+        CustomToggle toggle = Ui.Button(parent, name).gameObject.AddComponent<CustomToggle>();
+        toggle.onImage = Ui.Child(toggle.gameObject, "On");
+        toggle.offImage = Ui.Child(toggle.gameObject, "Off");
+        toggle.onValueChanged.AddListener(changed);
+        return toggle;
     }
 
     /// <summary>
@@ -128,7 +176,6 @@ public static class Scenes
         popups.shop = shop;
 
         GameObject lifePlane = Ui.Child(popups.gameObject, "LifeShop");
-        lifePlane.SetActive(false);
         lifePlane.AddComponent<PlaneTweener>();
         BuyLifeUI life = lifePlane.AddComponent<BuyLifeUI>();
         life.costText = Ui.Text(lifePlane, "Cost");

@@ -10,7 +10,7 @@ public abstract class StudioShowTween : MonoBehaviour
 {
     public float duration = 0.3f;
 
-    float shown = 1f;
+    protected float shown = 1f;
     int tweenId = -1;
 
     /// <summary>
@@ -92,12 +92,19 @@ public class TweenMeNonUI : StudioShowTween
 }
 
 /// <summary>
-/// A popup plane that slides up into the place the scene gave it and back down off the screen.
+/// A popup plane that slides up into the place the scene gave it and back down off the screen. It
+/// starts closed.
 /// </summary>
 public class PlaneTweener : StudioShowTween
 {
     Vector3 shownPosition;
     bool placed;
+
+    void Awake()
+    {
+        shown = 0f;
+        Apply(0f);
+    }
 
     protected override void Apply(float amount)
     {

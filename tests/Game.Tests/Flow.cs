@@ -1,0 +1,55 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Ways through the game that several tests start from.
+    /// </summary>
+    public static class Flow
+    {
+        /// <summary>
+        /// A player installed an hour ago, back at home.
+        /// </summary>
+        public static void Home()
+        {
+            Assert.True(Scenes.Boot());
+            Studio.StudioPlayerPrefs.SetDate("LocalAnalytics.FirstSession", System.DateTime.UtcNow.AddHours(-1));
+        }
+
+        public static void Map()
+        {
+            Home();
+            Engine.Click(Button("Play"));
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 4 && MapWorldManager.Instance.worlds.Count > 0 && Loaded(), 20f));
+        }
+
+        /// <summary>
+        /// Into a level from home, as a tap on its map card would start it.
+        /// </summary>
+        public static void Level(int level)
+        {
+            Home();
+            GlobalData.SetCurrentLevel(level);
+            SELDAVEXLoading.Instance.ShowLevelLoadingEffect(5);
+            Assert.True(Engine.RunUntil(() => GameplayController.HasInstance && GameplayController.Instance.gameStarted && Loaded(), 20f));
+        }
+
+        /// <summary>
+        /// The loading screen is gone and takes taps no more.
+        /// </summary>
+        public static bool Loaded()
+        {
+            return !SELDAVEXLoading.Instance.content.activeSelf && SELDAVEXLoading.Instance.IsSnowFlakeHidden();
+        }
+
+        public static Button Button(string name)
+        {
+            return Object.FindObjectsOfType<Button>().First(b => b.name == name);
+        }
+    }
+}
