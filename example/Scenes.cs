@@ -30,6 +30,12 @@ public static class Scenes
         {
             Engine.RegisterPrefab("Players/" + theme, Character);
         }
+        Engine.RegisterPrefab("SpinWheelUI", SpinWheel);
+        Engine.RegisterPrefab("StudioQuestUI", Quest);
+        Engine.RegisterPrefab("BonusLevelPreroll[Off]", BonusPreRoll);
+        Engine.RegisterPrefab("BonusCollectUI[Off]", BonusCollect);
+        Engine.RegisterAnimation("reveal", 1f, "AnimEvent_GiveSelectedReward");
+        Engine.RegisterAnimation("reveal_without_flash", 0.5f, "AnimEvent_ShowUncollectedReward");
         Engine.RegisterAnimation("In_Anim", 0.5f, "AnimationEvent", 0);
         Engine.RegisterAnimation("Out_Anim", 0.5f, "AnimationEvent", 1);
     }
@@ -91,7 +97,8 @@ public static class Scenes
         bgMusic.s1 = Ui.Child(music, "Source1").AddComponent<StudioAudioSource>();
         bgMusic.s2 = Ui.Child(music, "Source2").AddComponent<StudioAudioSource>();
         bgMusic.s1.music = bgMusic.s2.music = true;
-        Ui.Child(root, "BaseManager").AddComponent<BaseManager>();
+        bgMusic.winClips = new[] { new AudioClip { name = "Win" } };
+        Ui.Child(root, "BaseManager").AddComponent<BaseManager>().ingameEffect.victory = new[] { new AudioClip { name = "Victory" } };
         SpriteLoader sprites = Ui.Child(root, "SpriteLoader").AddComponent<SpriteLoader>();
         sprites.views = new SpriteLoader.GameView[UnlockManager.UNIQUE_WORLDS];
         for (int i = 0; i < sprites.views.Length; i++)
@@ -281,6 +288,182 @@ public static class Scenes
         select.lifeSpawnerIcon.destination = select.PlayButtonLayover.transform;
         select.lifeSpawnerIcon.travelTime = 0.5f;
         select.lifeSpawnerIcon.destroyOnReach = false;
+        MapButtons(map);
+    }
+
+    /// <summary>
+    /// The map's feature buttons: spin wheel, timed gift, quest and bonus level.
+    /// </summary>
+    static void MapButtons(GameObject map)
+    {
+        GameObject popups = Ui.Child(map, "MapPopups");
+        map.AddComponent<BubbleHolder>().BubbleSprites = new Sprite[] { null, null, null };
+        map.AddComponent<BonusUIController>();
+        Set(map.GetComponent<BonusUIController>(), "popupParent", popups.transform);
+
+        Button spin = Ui.Button(map, "SpinWheel");
+        SpinWheelButton spinButton = spin.gameObject.AddComponent<SpinWheelButton>();
+        spinButton.parent = popups.transform;
+        Set(spinButton, "rotatingAnim", Ui.Child(spin.gameObject, "Rays").AddComponent<RotatingBackground>());
+
+        Button quest = Ui.Button(map, "Quest");
+        quest.gameObject.AddComponent<QuestButton>().parent = popups.transform;
+
+        Button bonus = Ui.Button(map, "Bonus");
+        BonusButton bonusButton = bonus.gameObject.AddComponent<BonusButton>();
+        Set(bonusButton, "timerText", bonus.GetComponentInChildren<StudioText>(true));
+        bonus.onClick.AddListener(bonusButton.ButtonClicked);
+
+        Button gift = Ui.Button(map, "LocalGift");
+        LocalGiftUI localGift = gift.gameObject.AddComponent<LocalGiftUI>();
+        gift.onClick.AddListener(localGift.ButtonClicked);
+        GameObject timer = Ui.Child(Ui.Child(gift.gameObject, "TimerPanel"), "Timer");
+        timer.AddComponent<Text>();
+        Set(localGift, "timerText", timer.AddComponent<UnicodeManualText>());
+        Set(localGift, "anim", gift.gameObject.AddComponent<Animation>());
+        Set(localGift, "footer", Ui.Child(gift.gameObject, "Footer"));
+        GameObject window = Ui.Child(popups, "FreeGift");
+        window.SetActive(false);
+        FreeGiftUI freeGift = window.AddComponent<FreeGiftUI>();
+        freeGift.localGift = localGift;
+        freeGift.boxes = new GiftBox[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Button boxButton = Ui.Button(window, "GiftBox" + i);
+            GiftBox box = boxButton.gameObject.AddComponent<GiftBox>();
+            boxButton.onClick.AddListener(box.OnCollectReward);
+            Set(box, "freeGiftUI", freeGift);
+            Set(box, "animController", boxButton.gameObject.AddComponent<Animator>());
+            GameObject reward = Ui.Child(boxButton.gameObject, "Reward");
+            Set(box, "rewardObj", reward);
+            Set(box, "rewardImage", Ui.Child(reward, "Icon").AddComponent<Image>());
+            Set(box, "rewardQuantityText", Ui.Child(reward, "Quantity").AddComponent<TMPro.TextMeshProUGUI>());
+            Set(box, "button", boxButton);
+            freeGift.boxes[i] = box;
+        }
+        Set(localGift, "giftWindowUI", freeGift);
+        Gifts(map);
+    }
+
+    /// <summary>
+    /// The gifts' flight from where they are won to their counters.
+    /// </summary>
+    static void Gifts(GameObject map)
+    {
+        GameObject root = Ui.Child(map, "GiftUI");
+        GiftUI gifts = root.AddComponent<GiftUI>();
+        foreach (string name in new[] { "gem", "life", "bomb", "colorful", "arrow", "fireball", "snake", "plusBall" })
+        {
+            GameObject mover = Ui.Child(root, name + "Mover");
+            mover.SetActive(false);
+            Ui.Child(mover, "Particles");
+            mover.AddComponent<CanvasGroup>();
+            mover.AddComponent<StudioAudioSource>();
+            mover.AddComponent<MoveMe>();
+            typeof(GiftUI).GetField(name + "Mover").SetValue(gifts, mover);
+            string destination = (name == "plusBall" ? "plusball" : name) + "Destination";
+            typeof(GiftUI).GetField(destination).SetValue(gifts, Ui.Child(map, destination).transform);
+        }
+        gifts.giftBoostUI = Ui.Child(root, "GiftBoosts").AddComponent<TweenMe>();
+        gifts.layover = Ui.Child(root, "Layover");
+        GameObject bar = Ui.Child(map, "GiftTopBar");
+        bar.AddComponent<Canvas>();
+        bar.AddComponent<GraphicRaycaster>();
+        gifts.giftTopBar = bar.AddComponent<TopBar>();
+    }
+
+    static GameObject SpinWheel()
+    {
+        var root = new GameObject("SpinWheelUI");
+        GameObject plane = Ui.Child(root, "Plane");
+        SpinWheelUI ui = root.AddComponent<SpinWheelUI>();
+        ui.wheel = Ui.Child(plane, "Wheel").AddComponent<LuckyWheel>();
+        ui.wheel.spinButton = Ui.Button(plane, "Spin");
+        ui.wheel.spinButton.onClick.AddListener(ui.wheel.Spin);
+        ui.buySpinButton = Ui.Button(plane, "BuySpin").gameObject.AddComponent<TweenMe>();
+        ui.buySpinButton.GetComponent<Button>().onClick.AddListener(ui.BuySpinClicked);
+        ui.spinNowText = Ui.Text(plane, "SpinNow");
+        ui.nextFreeSpinText = Ui.Text(Ui.Child(plane, "FreeSpinTimer"), "NextFreeSpin");
+        ui.buySpinPrice = Ui.Text(plane, "BuySpinPrice");
+        Button close = Ui.Button(plane, "CloseSpinWheel");
+        close.onClick.AddListener(ui.CloseSpinWheel);
+        ui.close = close.gameObject.AddComponent<StudioButtonInteractable>();
+        Set(ui, "spawnPoint", Ui.Child(plane, "SpawnPoint").transform);
+        Set(ui, "spinWheelNotification", Ui.Child(plane, "Notification"));
+        Set(ui, "spinUITween", root.AddComponent<PlaneTweener>());
+        return root;
+    }
+
+    static GameObject Quest()
+    {
+        var root = new GameObject("StudioQuestUI");
+        root.AddComponent<PlaneTweener>();
+        StudioQuestUI ui = root.AddComponent<StudioQuestUI>();
+        ui.taskList = new StudioQuestTaskUI[3];
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject row = Ui.Child(root, "Task" + i);
+            StudioQuestTaskUI task = row.AddComponent<StudioQuestTaskUI>();
+            task.icon = Ui.Child(row, "Icon").AddComponent<Image>();
+            task.mission = Ui.Text(row, "Mission");
+            task.progress = Ui.Text(row, "Progress");
+            ProgressBar_Controller bar = Ui.Child(row, "Bar").AddComponent<ProgressBar_Controller>();
+            bar.fill = bar.gameObject.AddComponent<Image>();
+            Set(task, "fill", bar);
+            ui.taskList[i] = task;
+        }
+        ui.rewardIcon = Ui.Child(root, "RewardIcon").AddComponent<Image>();
+        ui.collectWinText = Ui.Text(root, "Collect");
+        ui.rewardQuantity = Ui.Text(root, "RewardQuantity");
+        ui.rewardButton = Ui.Button(root, "ClaimQuest");
+        ui.rewardButton.onClick.AddListener(ui.ClaimReward);
+        ui.footerText = Ui.Text(root, "Footer");
+        ui.rewardSpawnPoint = Ui.Child(root, "RewardSpawn").transform;
+        Set(ui, "popupPosition", Ui.Child(root, "Popup").GetComponent<RectTransform>());
+        Set(ui, "collectedWinText", Ui.Text(root, "Collected"));
+        return root;
+    }
+
+    static GameObject BonusPreRoll()
+    {
+        var root = new GameObject("BonusLevelPreroll");
+        BonusPreRollUI ui = root.AddComponent<BonusPreRollUI>();
+        Set(ui, "tweenMe", root.AddComponent<PlaneTweener>());
+        GameObject play = Ui.Button(root, "PlayBonus").gameObject;
+        play.GetComponent<Button>().onClick.AddListener(ui.PlayBonusLevel);
+        Set(ui, "playBtn", play);
+        GameObject buy = Ui.Button(root, "BuyBonus").gameObject;
+        buy.GetComponent<Button>().onClick.AddListener(ui.PaidPlayBonusLevel);
+        Set(ui, "buyBtn", buy);
+        Set(ui, "priceTxt", Ui.Text(buy, "Price"));
+        Set(ui, "timerTxt", Ui.Text(root, "Timer"));
+        ProgressBar_Controller bar = Ui.Child(root, "TimerBar").AddComponent<ProgressBar_Controller>();
+        bar.fill = bar.gameObject.AddComponent<Image>();
+        Set(ui, "timerBar", bar);
+        Set(ui, "notifyMe", Ui.Child(root, "NotifyMe"));
+        Ui.Button(root, "CloseBonus").onClick.AddListener(ui.ButtonClosed);
+        return root;
+    }
+
+    static GameObject BonusCollect()
+    {
+        var root = new GameObject("BonusCollectUI");
+        root.AddComponent<PlaneTweener>();
+        CollectBonusRewardUI ui = root.AddComponent<CollectBonusRewardUI>();
+        GameObject coins = Ui.Child(root, "Coins");
+        GameObject boosters = Ui.Child(root, "Boosters");
+        coins.SetActive(false);
+        boosters.SetActive(false);
+        Set(ui, "coinGroup", coins);
+        Set(ui, "boosterGroup", boosters);
+        Set(ui, "boosterImg", Ui.Child(boosters, "Icon").AddComponent<Image>());
+        Set(ui, "coinCountTxt", Ui.Child(coins, "Count").AddComponent<TMPro.TextMeshProUGUI>());
+        Set(ui, "boosterCountTxt", Ui.Child(boosters, "Count").AddComponent<TMPro.TextMeshProUGUI>());
+        GameObject timer = Ui.Child(root, "Timer");
+        timer.AddComponent<Text>();
+        Set(ui, "timerText", timer.AddComponent<UnicodeManualText>());
+        Ui.Button(root, "CollectBonus").onClick.AddListener(ui.BtnCollectReward);
+        return root;
     }
 
     /// <summary>
@@ -399,6 +582,49 @@ public static class Scenes
         bird.SetActive(false);
         bird.AddComponent<StudioAudioSource>();
         characters.babyBirdPrefab = bird.AddComponent<BabyBirdController>();
+        BonusHud(hud, level);
+    }
+
+    /// <summary>
+    /// The bonus round's clock, its counters and the win text.
+    /// </summary>
+    static void BonusHud(GameObject hud, GameObject level)
+    {
+        GameObject root = Ui.Child(hud, "BonusHud");
+        BonusSceneController bonus = root.AddComponent<BonusSceneController>();
+        Set(bonus, "topPanel", Ui.Child(root, "BonusTopPanel").AddComponent<TweenMe>());
+        Set(bonus, "levelCompleteMenu", Ui.Child(root, "BonusComplete"));
+        ProgressBar_Controller bar = Ui.Child(root, "TimerBar").AddComponent<ProgressBar_Controller>();
+        bar.fill = bar.gameObject.AddComponent<Image>();
+        Set(bonus, "timerBar", bar);
+        Set(bonus, "rewardPrefab", Engine.Prefab(() =>
+        {
+            var reward = new GameObject("BonusReward");
+            Ui.Child(reward, "Particles");
+            Ui.Child(reward, "Icon").AddComponent<Image>();
+            reward.AddComponent<CanvasGroup>();
+            reward.AddComponent<MoveMe>();
+            return reward;
+        }));
+        Set(bonus, "canvasUI", root.transform);
+        Set(bonus, "selectBoostImg", Ui.Child(root, "SelectedBoost").AddComponent<Image>());
+        foreach (string name in new[] { "coinObj", "boostObj", "timerObj" })
+        {
+            GameObject counter = Ui.Child(root, name);
+            Ui.Child(counter, "Count").AddComponent<TMPro.TextMeshProUGUI>();
+            typeof(BonusSceneController).GetField(name).SetValue(bonus, counter.AddComponent<TweenScale>());
+        }
+        BonusGameplayController gameplay = level.AddComponent<BonusGameplayController>();
+        Set(gameplay, "bonusSceneController", bonus);
+        GameObject effects = Ui.Child(hud, "TextEffects");
+        TextEffects text = effects.AddComponent<TextEffects>();
+        Set(text, "comboEffect", Ui.Child(effects, "Combo"));
+        Set(text, "winEffect", Ui.Child(effects, "Win"));
+        Set(gameplay, "textEffect", text);
+        GameObject remain = Ui.Child(hud, "RemainingShots");
+        remain.AddComponent<MeshRenderer>();
+        Set(gameplay, "txtRemainObj", remain);
+        Set(gameplay, "infiniteObj", Ui.Child(hud, "Infinite"));
     }
 
     /// <summary>

@@ -61,6 +61,7 @@ public class BonusLevelManager : StudioSingleton<BonusLevelManager>
 		{
 			ResetEventTime();
 		}
+		IsBonusLevelActive = true;
 		StudioSingletonSafe<SELDAVEXLoading>.Instance.ShowLevelLoadingEffect(5);
 		// Deletes stored rewards, so any unclaimed rewards from the last round are dropped when a
 		// round starts.

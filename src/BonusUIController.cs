@@ -17,6 +17,10 @@ public class BonusUIController : StudioSingletonScene<BonusUIController> {
     isAnyRewardAvailable = StudioSingleton<BonusLevelManager>.Instance.IsRewardAvaialable();
   }
 
+  private void Start() {
+    ShowCollectReward();
+  }
+
   /* Show pre-roll for Bonus Level */
   public void ShowPreRoll() {
     // The pre-roll is built once and reused on later calls.

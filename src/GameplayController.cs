@@ -98,6 +98,8 @@ public class GameplayController : StudioSingletonScene<GameplayController>
             starTargets = new[] { 1, 2, 3 };
             remainBubbleShoot = int.MaxValue;
             StudioSingletonScene<BonusGameplayController>.Instance.Initialize();
+            StudioSingletonScene<BonusGameplayController>.Instance.ShowTopBar();
+            StudioSingletonScene<GameplayAnimReporter>.Instance.GameStarting();
             gameStarted = true;
             allLoadingDone = true;
             return;
@@ -143,8 +145,16 @@ public class GameplayController : StudioSingletonScene<GameplayController>
 
     void Update()
     {
-        if (!gameStarted || gameEnded || GlobalData.IsBonusLevel())
+        if (!gameStarted || gameEnded)
         {
+            return;
+        }
+        if (GlobalData.IsBonusLevel())
+        {
+            if (StudioSingletonScene<BonusGameplayController>.Instance.IsTimeOver())
+            {
+                StudioSingletonScene<BonusGameplayController>.Instance.BonusLevelComplete();
+            }
             return;
         }
         if (allBirdRescued)
@@ -193,6 +203,10 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         for (int i = 0; i < count; i++)
         {
             StudioSingleton<StudioQuestManager>.Instance.BallBursed(bubbleId);
+            if (GlobalData.IsBonusLevel())
+            {
+                StudioSingletonScene<BonusGameplayController>.Instance.OnRewardBubbleBurst(bubbleId, transform.position);
+            }
         }
     }
 

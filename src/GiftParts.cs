@@ -152,8 +152,9 @@ public class CollectReward : MonoBehaviour
 }
 
 /// <summary>
-/// The spin wheel: eight sections of 45 degrees. Initialize spins it onto the section the prize was
-/// drawn for: it tells when it is touched, when it starts and where it stopped.
+/// The spin wheel: eight sections of 45 degrees. Initialize readies it for the section the prize
+/// was drawn for; the player's spin turns it there, telling when it is touched, when it starts and
+/// where it stopped.
 /// </summary>
 public class LuckyWheel : MonoBehaviour
 {
@@ -173,17 +174,39 @@ public class LuckyWheel : MonoBehaviour
         }
     }
 
+    int section = -1;
+    Action onTapDown;
+    Action onStarted;
+    Action<int> onFinished;
+
     public void Initialize(int section, Action onTapDown, Action onStarted, Action<int> onFinished)
     {
         if (IsSpinning)
         {
             return;
         }
-        onTapDown();
-        StartCoroutine(Spin(section, onStarted, onFinished));
+        this.section = section;
+        this.onTapDown = onTapDown;
+        this.onStarted = onStarted;
+        this.onFinished = onFinished;
+        ForceButtonStatus(true);
     }
 
-    IEnumerator Spin(int section, Action onStarted, Action<int> onFinished)
+    /// <summary>
+    /// The player's spin: the wheel turns once it has been readied.
+    /// </summary>
+    public void Spin()
+    {
+        if (IsSpinning || section < 0)
+        {
+            return;
+        }
+        onTapDown();
+        StartCoroutine(Turn(section, onStarted, onFinished));
+        section = -1;
+    }
+
+    IEnumerator Turn(int section, Action onStarted, Action<int> onFinished)
     {
         IsSpinning = true;
         ForceButtonStatus(false);

@@ -89,6 +89,7 @@ public static class GlobalData
     {
         currentLevel = level;
         currentBonusConfig = null;
+        BonusLevelManager.IsBonusLevelActive = false;
     }
 
     public static bool IsValidLevel()
@@ -107,7 +108,7 @@ public static class GlobalData
 
     public static bool IsBonusLevel()
     {
-        return currentBonusConfig != null;
+        return BonusLevelManager.IsBonusLevelActive;
     }
 
     public static BonusLevelConfigData GetCurrentBonusConfig()

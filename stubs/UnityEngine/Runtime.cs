@@ -317,6 +317,7 @@ namespace UnityEngine
             }
             var map = new Dictionary<Object, Object>();
             BeginDefer();
+            cloningAsset = source.isAsset;
             GameObject clone = CloneHierarchy(source, map);
             clone.name = source.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
@@ -397,18 +398,38 @@ namespace UnityEngine
                 }
         }
 
-        /// <summary>Listeners added at run time are not copied to a clone.</summary>
-        static bool IsEvent(Type t)
+        /// <summary>
+        /// Listeners added at run time are not copied to a clone. A prefab's own listeners on its own
+        /// objects stand for the ones wired in the editor: the clone calls its own copies.
+        /// </summary>
+        static Type EventType(Type t)
         {
             for (; t != null; t = t.BaseType)
-                if (t == typeof(Events.UnityEvent) || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Events.UnityEvent<>)) return true;
-            return false;
+                if (t == typeof(Events.UnityEvent) || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Events.UnityEvent<>)) return t;
+            return null;
+        }
+
+        static bool cloningAsset;
+
+        static object CloneEvent(object value, Type eventType, Dictionary<Object, Object> map)
+        {
+            object copy = Activator.CreateInstance(value.GetType());
+            if (!cloningAsset) return copy;
+            FieldInfo field = eventType.GetField("listeners", BindingFlags.Instance | BindingFlags.NonPublic);
+            var to = (IList)field.GetValue(copy);
+            foreach (Delegate d in (IList)field.GetValue(value))
+            {
+                Object mapped;
+                if (d.Target is Object o && map.TryGetValue(o, out mapped)) to.Add(Delegate.CreateDelegate(d.GetType(), mapped, d.Method));
+            }
+            return copy;
         }
 
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) { Object mapped; return map.TryGetValue(o, out mapped) ? mapped : o; }
-            if (value != null && IsEvent(value.GetType())) return Activator.CreateInstance(value.GetType());
+            Type eventType = value == null ? null : EventType(value.GetType());
+            if (eventType != null) return CloneEvent(value, eventType, map);
             if (value is Array array)
             {
                 var copy = (Array)array.Clone();

@@ -24,7 +24,16 @@ namespace Game.Tests
         public static void Map()
         {
             Home();
-            Engine.Click(Button("Play"));
+            ToMap();
+        }
+
+        /// <summary>
+        /// From home, or again from the map, to the map.
+        /// </summary>
+        public static void ToMap()
+        {
+            SELDAVEXLoading.Instance.ShowLevelLoadingEffect(4);
+            Engine.Run(1f);
             Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 4 && MapWorldManager.Instance.worlds.Count > 0 && Loaded(), 20f));
         }
 

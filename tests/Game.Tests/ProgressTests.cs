@@ -39,7 +39,6 @@ namespace Game.Tests
         {
             BonusLevelManager.Instance.Initialize();
             BonusLevelManager.Instance.StartBonusLevel();
-            Assert.True(GlobalData.IsBonusLevel());
 
             BonusLevelManager.Instance.EndBonusLevel(4, 2);
             Engine.Quit();

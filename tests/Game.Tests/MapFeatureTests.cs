@@ -1,0 +1,138 @@
+using System.Linq;
+using Studio;
+using StandIn;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The map's features for a player past level 25: the spin wheel, the timed gift, the daily
+    /// quest and the bonus level.
+    /// </summary>
+    public class MapFeatureTests : GameTest
+    {
+        public MapFeatureTests()
+        {
+            Flow.Home();
+            LevelPlayerPrefs.SetUnlock(25);
+            UnlockManager.Instance.Initialize();
+            Flow.ToMap();
+        }
+
+        [Fact]
+        public void TheDailyFreeSpinTurnsTheWheelAndGivesItsPrize()
+        {
+            Engine.Click(Flow.Button("SpinWheel"));
+            Engine.Run(1f);
+            Assert.Equal(1, ItemManager.Spins);
+            int before = ItemManager.Gems + ItemManager.Lifes + BoostManager.Instance.boostPurchased.Values.Sum();
+
+            Engine.Click(Flow.Button("Spin"));
+            Engine.Run(9f);
+
+            Assert.Equal(0, ItemManager.Spins);
+            Assert.True(ItemManager.Gems + ItemManager.Lifes + BoostManager.Instance.boostPurchased.Values.Sum() > before);
+        }
+
+        [Fact]
+        public void ASpinIsBoughtWithGemsOnceTheFreeOneIsSpent()
+        {
+            Engine.Click(Flow.Button("SpinWheel"));
+            Engine.Run(1f);
+            Engine.Click(Flow.Button("Spin"));
+            Engine.Run(9f);
+            ItemManager.Instance.AddGems(AppConfig.SPIN_WHEEL_COST[0], ReasonLabel.Unknown);
+            Engine.Run(3f);
+            int gems = ItemManager.Gems;
+
+            Engine.Click(Flow.Button("BuySpin"));
+
+            Assert.Equal(1, ItemManager.Spins);
+            Assert.True(ItemManager.Gems < gems);
+        }
+
+        [Fact]
+        public void TheTimedGiftOffersThreeBoxesAndGivesTheOneOpened()
+        {
+            Engine.Run(PlayGiftManager.Instance.GetRemainingSeconds() + 2f);
+            int before = ItemManager.Gems + ItemManager.Lifes + BoostManager.Instance.boostPurchased.Values.Sum();
+
+            Engine.Click(Flow.Button("LocalGift"));
+            FreeGiftUI window = Object.FindObjectOfType<FreeGiftUI>();
+            Assert.Equal(3, window.boxes.Count(b => b.gameObject.activeSelf));
+            Engine.Click(window.boxes[1].GetComponent<Button>());
+            Engine.Run(8f);
+
+            Assert.True(ItemManager.Gems + ItemManager.Lifes + BoostManager.Instance.boostPurchased.Values.Sum() > before);
+            Assert.False(PlayGiftManager.Instance.IsAvailable());
+            Assert.False(window.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TodaysQuestShowsItsTasksAndItsRewardIsClaimedOnceDone()
+        {
+            Engine.Click(Flow.Button("Quest"));
+            Engine.Run(1f);
+            StudioQuestUI ui = Object.FindObjectOfType<StudioQuestUI>();
+            Assert.False(ui.rewardButton.interactable);
+
+            foreach (StudioQuestTask task in StudioQuestManager.Instance.ActiveQuest.tasks) task.counter = task.endCounter;
+            ui.gameObject.SetActive(false);
+            Engine.Click(Flow.Button("Quest"));
+            Engine.Run(1f);
+            Assert.True(ui.rewardButton.interactable);
+            Engine.Click(ui.rewardButton);
+
+            Assert.True(StudioQuestManager.Instance.ActiveQuest.IsAwarded);
+            Assert.False(ui.rewardButton.interactable);
+        }
+
+        [Fact]
+        public void TheBonusPreRollSellsAPlayDuringTheCooldownAndStartsTheBonusRound()
+        {
+            BonusLevelManager.Instance.ResetEventTime();
+            Engine.Click(Flow.Button("Bonus"));
+            Engine.Run(1f);
+            Assert.True(Flow.Button("BuyBonus").gameObject.activeInHierarchy);
+            ItemManager.Instance.AddGems(300, ReasonLabel.Unknown);
+
+            Engine.Click(Flow.Button("BuyBonus"));
+
+            Assert.Equal(0, ItemManager.Gems);
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 5 && GlobalData.IsBonusLevel(), 20f));
+        }
+
+        [Fact]
+        public void TheBonusRoundEndsOnItsClockAndKeepsTheCoinsBurst()
+        {
+            BonusLevelManager.Instance.BonusLevelStarted();
+            Assert.True(Engine.RunUntil(() => GameplayController.HasInstance && GameplayController.Instance.gameStarted, 20f));
+
+            GameplayController.Instance.BubblesBurst(2, 11);
+            Engine.Run(30f);
+            Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
+
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex != 5, 70f));
+            Assert.Equal(2, BonusLevelManager.Instance.GetBonusLevelReward().Sum(r => r.quantity));
+        }
+
+        [Fact]
+        public void BonusRewardsWaitingOnTheMapAreCollected()
+        {
+            BonusLevelManager.Instance.StartBonusLevel();
+            BonusLevelManager.Instance.EndBonusLevel(6, 0);
+            Flow.ToMap();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<CollectBonusRewardUI>() != null, 5f));
+            int gems = ItemManager.Gems;
+
+            Engine.Click(Flow.Button("CollectBonus"));
+            Engine.Run(3f);
+
+            Assert.Equal(gems + 6, ItemManager.Gems);
+            Assert.False(BonusLevelManager.Instance.IsRewardAvaialable());
+        }
+    }
+}
