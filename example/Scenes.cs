@@ -106,6 +106,7 @@ public static class Scenes
             sprites.views[i] = new SpriteLoader.GameView();
         }
         sprites.levelSprites = new[] { new SpriteLoader.LevelButtonThemeSet() };
+        sprites.itemSprites.levelUp = new Sprite[3];
         foreach (var field in typeof(SpriteLoader.Effects).GetFields())
         {
             field.SetValue(sprites.effects, Engine.Prefab(() => new GameObject(field.Name)));
@@ -113,6 +114,10 @@ public static class Scenes
         sprites.effects.gateWall = Engine.Prefab(GateWall);
         Ui.Child(root, "SpineLoader").AddComponent<SpineLoader>();
         Dialogs(root);
+        BoostDialog(root);
+        Characters(root);
+        Help(root);
+        Themes(root);
         Toast(root);
         Popups(root);
         Settings(root);
@@ -136,7 +141,8 @@ public static class Scenes
         settings.ContactUs = Ui.Child(panel, "ContactUs");
         settings.RateButton = Ui.Child(panel, "Rate");
         settings.GameRestartButton = Ui.Child(panel, "Restart");
-        settings.helpButton = Ui.Child(panel, "Help");
+        settings.helpButton = Ui.Button(panel, "Help").gameObject;
+        settings.helpButton.AddComponent<HowToPlayHelpButton>();
         settings.soundToggleInGame = Ui.Child(panel, "SoundToggleInGame");
         settings.soundToggleOld = Ui.Child(panel, "SoundToggleOld");
         settings.watchIntro = Ui.Child(panel, "WatchIntro");
@@ -222,6 +228,141 @@ public static class Scenes
         return dialogs;
     }
 
+    /// <summary>
+    /// The boost dialog: picks pre-level boosts, sells boost packs and shows their effects.
+    /// </summary>
+    static void BoostDialog(GameObject parent)
+    {
+        GameObject root = Ui.Child(parent, "BoostDialog");
+        BoostDialogUI dialog = root.AddComponent<BoostDialogUI>();
+        dialog.content = Ui.Child(root, "Content").AddComponent<PlaneTweener>();
+        dialog.titleText = Ui.Text(dialog.content.gameObject, "Title");
+        dialog.descriptionText = Ui.Text(dialog.content.gameObject, "Description");
+        dialog.icon = Ui.Child(dialog.content.gameObject, "Icon").AddComponent<Image>();
+        foreach (int count in new[] { 1, 5, 10 })
+        {
+            BuyBoostItemUI item = Ui.Button(dialog.content.gameObject, "BuyBoost" + count).gameObject.AddComponent<BuyBoostItemUI>();
+            item.count = count;
+            item.icon = Ui.Child(item.gameObject, "Icon").AddComponent<Image>();
+            item.counterText = Ui.Child(item.gameObject, "Count").AddComponent<TMPro.TextMeshProUGUI>();
+            item.costText = Ui.Child(item.gameObject, "Cost").AddComponent<TMPro.TextMeshProUGUI>();
+        }
+        dialog.coins = Ui.Child(root, "Coins").AddComponent<TweenMe>();
+        dialog.imgPrefab = Ui.Child(root, "FlyingIcon");
+        dialog.imgPrefab.AddComponent<Image>();
+        dialog.imgPrefab.SetActive(false);
+        foreach (string power in new[] { "Arrow", "DoubleScore", "ThreeBubble", "Splash", "PlusBalls" })
+        {
+            Set(dialog, "boostPower_" + power, Engine.Prefab(() => new GameObject("BoostPower" + power)));
+        }
+    }
+
+    /// <summary>
+    /// The previews of every character, baby bird, enemy and animal, one shown at a time.
+    /// </summary>
+    static void Characters(GameObject parent)
+    {
+        GameObject root = Ui.Child(parent, "CharactersUI");
+        CharactersUI ui = root.AddComponent<CharactersUI>();
+        ui.randomChar = Ui.Child(root, "Random").AddComponent<RandomCharacterThemeDisplay>();
+        foreach (CharacterTheme theme in Enum.GetValues(typeof(CharacterTheme)))
+        {
+            GameObject item = Ui.Child(root, theme.ToString());
+            item.AddComponent<TweenMeNonUI>();
+            item.AddComponent<CharacterThemeDisplayItem>().me = theme;
+            Ui.Child(Ui.Child(item, "Holder"), "Skeleton").AddComponent<Spine.Unity.SkeletonAnimation>();
+        }
+        foreach (RescueBirdTheme theme in Enum.GetValues(typeof(RescueBirdTheme)))
+        {
+            Ui.Child(root, theme.ToString()).AddComponent<BabyBirdThemeDisplayItem>().me = theme;
+        }
+        foreach (EnemyTheme theme in Enum.GetValues(typeof(EnemyTheme)))
+        {
+            GameObject item = Ui.Child(root, theme.ToString());
+            item.AddComponent<DragonThemeDisplayItem>().me = theme;
+            Ui.Child(item, "Skeleton").AddComponent<Spine.Unity.SkeletonAnimation>();
+        }
+        foreach (Animals animal in Enum.GetValues(typeof(Animals)))
+        {
+            Ui.Child(root, animal.ToString()).AddComponent<AnimalItem>().me = animal;
+        }
+    }
+
+    /// <summary>
+    /// How to play, and the guide to boosters and bubbles with its content loaded on demand.
+    /// </summary>
+    static void Help(GameObject parent)
+    {
+        GameObject root = Ui.Child(parent, "HowToPlayHelp");
+        HowToPlayHelp help = root.AddComponent<HowToPlayHelp>();
+        help.myTweener = Ui.Child(root, "Plane").AddComponent<PlaneTweener>();
+        GameObject plane = help.myTweener.gameObject;
+        GameObject title = Ui.Child(plane, "HowToPlayTitle");
+        title.AddComponent<Text>();
+        help.howToPlay = title.AddComponent<G2UText>();
+        help.howToPlay.textId = Google2u.Localization.rowIds.ID_HOW_TO_PLAY;
+        help.birdHelp = Ui.Child(plane, "BirdHelp");
+        help.birdHelp.AddComponent<Image>();
+        help.birdHelp.AddComponent<ImageBlinker>();
+        BirdHelp bird = help.birdHelp.AddComponent<BirdHelp>();
+        bird.t1 = Ui.Text(help.birdHelp, "Line1");
+        bird.t2 = Ui.Text(help.birdHelp, "Line2");
+        bird.heading = Ui.Text(help.birdHelp, "Heading");
+        Ui.Button(plane, "CloseHowToPlay").onClick.AddListener(help.Close);
+        Ui.Button(plane, "BubbleGuide").gameObject.AddComponent<HelpScreenUIButton>();
+
+        Ui.Child(parent, "HelpScreen").AddComponent<HelpScreenUI>();
+        Engine.RegisterPrefab("HelpScreenContent", () =>
+        {
+            var content = new GameObject("HelpScreenContent");
+            HelpScreenUIContent ui = content.AddComponent<HelpScreenUIContent>();
+            ui.myTweener = Ui.Child(content, "Plane").AddComponent<PlaneTweener>();
+            ui.manager = Ui.Child(ui.myTweener.gameObject, "List").AddComponent<ScrollableItemsManager>();
+            ui.manager.content = ui.manager.transform;
+            ui.manager.headerTemplate = Ui.Child(ui.manager.gameObject, "Header");
+            Ui.Text(ui.manager.headerTemplate, "Text");
+            ui.manager.itemTemplate = Ui.Child(ui.manager.gameObject, "Item");
+            Ui.Text(ui.manager.itemTemplate, "Text");
+            Ui.Child(ui.manager.itemTemplate, "Icon").AddComponent<Image>();
+            Ui.Button(ui.myTweener.gameObject, "CloseHelp").onClick.AddListener(ui.Close);
+            return content;
+        });
+    }
+
+    /// <summary>
+    /// The theme gallery: tabs, paging, the locked look and the select button.
+    /// </summary>
+    static void Themes(GameObject parent)
+    {
+        GameObject root = Ui.Child(parent, "ThemeUI");
+        ThemeUI ui = root.AddComponent<ThemeUI>();
+        ui.themePlane = Ui.Child(root, "Plane").AddComponent<PlaneTweener>();
+        GameObject plane = ui.themePlane.gameObject;
+        ui.titleTxt = Ui.Text(plane, "Title");
+        ui.unlockImg = Ui.Child(plane, "UnlockFill").AddComponent<Image>();
+        Set(ui, "unlockImgMat", new Material());
+        Set(ui, "shadow", Ui.Child(plane, "Shadow"));
+        Set(ui, "unlockFillCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+        ui.lockedImg = Ui.Child(plane, "Locked").AddComponent<Image>();
+        ui.nameText = Ui.Text(plane, "Name");
+        ui.lockObj = Ui.Child(plane, "Lock");
+        ui.lockDesc = Ui.Text(ui.lockObj, "LockText");
+        ui.selectObj = Ui.Button(plane, "SelectTheme").gameObject;
+        ui.selectObj.GetComponent<Button>().onClick.AddListener(ui.SelectClicked);
+        ui.selectedObj = Ui.Child(plane, "Selected");
+        Ui.Button(plane, "NextTheme").onClick.AddListener(ui.Next);
+        Ui.Button(plane, "PrevTheme").onClick.AddListener(ui.Prev);
+        Ui.Button(plane, "CloseTheme").onClick.AddListener(ui.Close);
+        foreach (ThemeUI.TabType tab in new[] { ThemeUI.TabType.CHARACTER, ThemeUI.TabType.BABY_BIRD, ThemeUI.TabType.DRAGON, ThemeUI.TabType.ANIMALS })
+        {
+            Ui.Button(plane, "Tab" + tab).gameObject.AddComponent<TabButton>().myType = tab;
+        }
+        GameObject preview = Ui.Child(plane, "Preview");
+        preview.AddComponent<TweenMe>();
+        Set(ui, "skeletonGraphicsAnim", Ui.Child(preview, "Skeleton").AddComponent<Spine.Unity.SkeletonGraphic>());
+        Set(ui, "randomChar", Ui.Child(plane, "RandomPreview").AddComponent<RandomCharacterThemeDisplay>());
+    }
+
     public static StudioToast Toast(GameObject parent)
     {
         StudioToast toast = Ui.Child(parent, "Toast").AddComponent<StudioToast>();
@@ -278,6 +419,18 @@ public static class Scenes
         select.highScoreText = Ui.Child(scorePanel, "HighScore").AddComponent<TMPro.TextMeshProUGUI>();
         select.HighestStars = new[] { Ui.Child(card, "Star1"), Ui.Child(card, "Star2"), Ui.Child(card, "Star3") };
         Ui.Button(card, "Play").onClick.AddListener(select.PlayGame);
+        GameObject boosts = Ui.Child(card, "Boosts");
+        boosts.AddComponent<Image>();
+        foreach (BoostType type in new[] { BoostType.Arrow, BoostType.ThreeBubbles, BoostType.DoubleScore, BoostType.PlusBalls, BoostType.Splash })
+        {
+            GameObject go = Ui.Button(boosts, type.ToString()).gameObject;
+            go.transform.GetChild(0).name = "Lock";
+            BoostButton boost = go.AddComponent<BoostButton>();
+            boost.myBoost = type;
+            boost.counterObj = Ui.Child(go, "Counter");
+            boost.counterText = Ui.Text(boost.counterObj, "Count");
+            boost.selectedObj = Ui.Child(go, "Selected");
+        }
         Ui.Button(card, "Close").onClick.AddListener(select.ClosePlayDialog);
         select.lifeInfo = Ui.Child(map, "LifeInfo").AddComponent<TweenMe>();
         select.lifeSpawnerIconParent = Ui.Child(map, "LifeIcons").transform;
@@ -306,6 +459,7 @@ public static class Scenes
         spinButton.parent = popups.transform;
         Set(spinButton, "rotatingAnim", Ui.Child(spin.gameObject, "Rays").AddComponent<RotatingBackground>());
 
+        Ui.Button(map, "Themes").gameObject.AddComponent<ThemeButton>();
         Button quest = Ui.Button(map, "Quest");
         quest.gameObject.AddComponent<QuestButton>().parent = popups.transform;
 

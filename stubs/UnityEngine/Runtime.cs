@@ -39,6 +39,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            // The app closes: every live behaviour is destroyed, and hears of it, as at quit.
+            foreach (MonoBehaviour mb in live.ToArray()) if (!mb.destroyed && mb.awoken) Send(mb, "OnDestroy");
             foreach (GameObject go in objects.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             objects.Clear(); live.Clear(); running.Clear(); invokes.Clear(); destroyQueue.Clear(); deferred.Clear(); scheduled.Clear();
             deferDepth = 0;

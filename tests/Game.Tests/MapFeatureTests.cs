@@ -9,15 +9,15 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The map's features for a player past level 25: the spin wheel, the timed gift, the daily
-    /// quest and the bonus level.
+    /// The map's features for a player past level 50: the spin wheel, the timed gift, the daily
+    /// quest, the bonus level and the pre-level boosts.
     /// </summary>
     public class MapFeatureTests : GameTest
     {
         public MapFeatureTests()
         {
             Flow.Home();
-            LevelPlayerPrefs.SetUnlock(25);
+            LevelPlayerPrefs.SetUnlock(50);
             UnlockManager.Instance.Initialize();
             Flow.ToMap();
         }
@@ -52,6 +52,23 @@ namespace Game.Tests
 
             Assert.Equal(1, ItemManager.Spins);
             Assert.True(ItemManager.Gems < gems);
+        }
+
+        [Fact]
+        public void ABoostPickedOnTheLevelCardIsSpentAndWorksWhenTheLevelStarts()
+        {
+            int arrows = BoostManager.Instance.GetBoostCount(BoostType.Arrow);
+            LevelSelectController.ShowPlayDialog(45);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<LevelSelectController>().PlayMenuUI.gameObject.activeSelf, 10f));
+
+            Engine.Click(Flow.Button("Arrow"));
+            Engine.Click(Flow.Button("Play"));
+            Assert.True(Engine.RunUntil(() => GameplayController.HasInstance && GameplayController.Instance.gameStarted, 20f));
+            Engine.Run(3f);
+
+            Assert.Equal(arrows - 1, BoostManager.Instance.GetBoostCount(BoostType.Arrow));
+            Assert.Equal(2, GameplayController.Instance._shootArrow.length);
+            Assert.False(BoostManager.Instance.IsPreLevelBoostActivated(BoostType.Arrow));
         }
 
         [Fact]
