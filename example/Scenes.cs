@@ -34,6 +34,14 @@ public static class Scenes
         Engine.RegisterPrefab("StudioQuestUI", Quest);
         Engine.RegisterPrefab("BonusLevelPreroll[Off]", BonusPreRoll);
         Engine.RegisterPrefab("BonusCollectUI[Off]", BonusCollect);
+        Engine.RegisterPrefab("RewardedVideoPreRoll", () =>
+        {
+            var root = new GameObject("RewardedVideoPreRoll");
+            root.AddComponent<PlaneTweener>();
+            RewardedVideoPreRoll preRoll = root.AddComponent<RewardedVideoPreRoll>();
+            Ui.Button(root, "WatchVideo").onClick.AddListener(preRoll.VideoAdButtonClick);
+            return root;
+        });
         Engine.RegisterAnimation("reveal", 1f, "AnimEvent_GiveSelectedReward");
         Engine.RegisterAnimation("reveal_without_flash", 0.5f, "AnimEvent_ShowUncollectedReward");
         Engine.RegisterAnimation("In_Anim", 0.5f, "AnimationEvent", 0);
@@ -116,6 +124,7 @@ public static class Scenes
         Dialogs(root);
         BoostDialog(root);
         Characters(root);
+        SocialRewards(root);
         Help(root);
         Themes(root);
         Toast(root);
@@ -159,7 +168,39 @@ public static class Scenes
         settings.ExitButton = exit;
         GameObject close = Ui.Button(panel, "CloseSettings").gameObject;
         close.AddComponent<SettingCloseButton>().myTweener = panel.GetComponent<PlaneTweener>();
+        FbSettingButton facebook = Ui.Button(panel, "FbSetting").gameObject.AddComponent<FbSettingButton>();
+        facebook.photo = facebook.GetComponent<Image>();
+        facebook.frame = Ui.Child(facebook.gameObject, "Frame").AddComponent<Image>();
+        facebook.connectText = facebook.GetComponentInChildren<StudioText>(true);
+        Ui.Button(panel, "Leaderboard").gameObject.AddComponent<LeaderboardButton>();
+        Ui.Button(panel, "Achievements").gameObject.AddComponent<AchievementsButton>();
+        Ui.Button(panel, "LifeNotification").gameObject.AddComponent<LifeNotificationToggleButton>();
+        Ui.Button(panel, "SpinNotification").gameObject.AddComponent<SpinWheelNotificationToggleButton>();
         return settings;
+    }
+
+    /// <summary>
+    /// The free social rewards: one button an action, and the reward waiting to be collected.
+    /// </summary>
+    static void SocialRewards(GameObject parent)
+    {
+        GameObject root = Ui.Child(parent, "SocialRewards");
+        SocialRewardsUI ui = root.AddComponent<SocialRewardsUI>();
+        ui.myTweener = Ui.Child(root, "Plane").AddComponent<PlaneTweener>();
+        foreach (RewardAction action in Enum.GetValues(typeof(RewardAction)))
+        {
+            GameObject go = Ui.Button(ui.myTweener.gameObject, action.ToString()).gameObject;
+            SocialRewardActionButton button = go.AddComponent<SocialRewardActionButton>();
+            button.action = action;
+            button.rewardQuantity = go.GetComponentInChildren<StudioText>(true);
+            button.rewardImg = Ui.Child(go, "RewardIcon").AddComponent<Image>();
+            Set(button, "parentButton", go);
+            Set(button, "rewardButton", go);
+            Set(button, "rewardImage", button.rewardImg.gameObject);
+        }
+        GameObject collect = Ui.Button(ui.myTweener.gameObject, "CollectSocialReward").gameObject;
+        CollectReward reward = collect.AddComponent<CollectReward>();
+        reward.quantityText = collect.GetComponentInChildren<StudioText>(true);
     }
 
     static CustomToggle Toggle(GameObject parent, string name, UnityEngine.Events.UnityAction<bool> changed)
@@ -186,6 +227,18 @@ public static class Scenes
         shop.gemCounter = Ui.Child(shopPlane, "Gems").AddComponent<TweenMe>();
         shop.saleFooter = Ui.Child(shopPlane, "SaleFooter").AddComponent<TweenMe>();
         shop.hostSkeletons = new[] { Ui.Child(shopPlane, "Host").AddComponent<Spine.Unity.SkeletonGraphic>() };
+        foreach (string sku in new[] { "CoinsSmall", "CoinsMedium", "CoinsLarge", "CoinsExtraLarge", "CoinsExtraExtraLarge" })
+        {
+            InAppItem item = Ui.Button(shopPlane, sku).gameObject.AddComponent<InAppItem>();
+            item.productId = sku;
+            item.price = Ui.Child(item.gameObject, "Price").AddComponent<TMPro.TextMeshProUGUI>();
+            item.count = Ui.Child(item.gameObject, "Count").AddComponent<TMPro.TextMeshProUGUI>();
+            item.preSaleCount = Ui.Child(Ui.Child(item.gameObject, "PreSale"), "Count").AddComponent<TMPro.TextMeshProUGUI>();
+            item.icon = Ui.Child(item.gameObject, "Icon").AddComponent<Image>();
+            item.hangerDiscount = Ui.Child(item.gameObject, "Hanger").AddComponent<SaleItem>();
+            Ui.Text(item.hangerDiscount.gameObject, "Percent");
+        }
+        Ui.Button(shopPlane, "Restore").gameObject.AddComponent<RestoreButtonIos>();
         popups.shop = shop;
 
         GameObject lifePlane = Ui.Child(popups.gameObject, "LifeShop");
@@ -209,6 +262,17 @@ public static class Scenes
         GameObject board = Ui.Child(popups.gameObject, "FriendsBoard");
         board.SetActive(false);
         popups.studiosLeaderboardPlane = board.AddComponent<PlaneTweener>();
+        StudiosLBCanvas friends = board.AddComponent<StudiosLBCanvas>();
+        friends.myScrollBar = board.AddComponent<ScrollRect>();
+        friends.BG = Ui.Child(board, "BG");
+        friends.parent = Ui.Child(board, "Friends").transform;
+        friends.connectFbButton = Ui.Button(board, "ConnectFb").transform;
+        GameObject friend = Ui.Child(friends.parent.gameObject, "Friend");
+        friends.friendPrefab = friend.AddComponent<StudiosLBFriendUI>();
+        friends.friendPrefab.photo = Ui.Child(friend, "Photo").AddComponent<Image>();
+        friends.friendPrefab.crown = Ui.Child(friend, "Crown").AddComponent<Image>();
+        friends.friendPrefab.scoreText = Ui.Text(friend, "Score");
+        Set(friends, "fbCanvas", board.AddComponent<Canvas>());
         return popups;
     }
 
@@ -379,7 +443,9 @@ public static class Scenes
     {
         var canvas = new GameObject("HomeCanvas");
         HomeCanvas home = canvas.AddComponent<HomeCanvas>();
-        Set(home, "FbLoginButton", Ui.Button(canvas, "FbLogin").gameObject);
+        Button facebook = Ui.Button(canvas, "FbLogin");
+        facebook.onClick.AddListener(home.FbLogin);
+        Set(home, "FbLoginButton", facebook.gameObject);
         Set(home, "fBInfoButton", Ui.Button(canvas, "FbInfo").gameObject);
         Set(home, "tipText", Ui.Text(canvas, "Tip"));
         home.loginMenu = Ui.Child(canvas, "Menu").AddComponent<CanvasGroup>();
@@ -460,6 +526,17 @@ public static class Scenes
         Set(spinButton, "rotatingAnim", Ui.Child(spin.gameObject, "Rays").AddComponent<RotatingBackground>());
 
         Ui.Button(map, "Themes").gameObject.AddComponent<ThemeButton>();
+        GameObject free = Ui.Button(map, "FreeSocialRewards").gameObject;
+        FreeSocialRewardsButton freeRewards = free.AddComponent<FreeSocialRewardsButton>();
+        freeRewards.content = Ui.Child(free, "Content");
+        freeRewards.reward = RewardType.GOLD;
+        Set(freeRewards, "rewardText", Ui.Child(freeRewards.content, "Reward").AddComponent<TMPro.TextMeshProUGUI>());
+        free.GetComponent<Button>().onClick.AddListener(freeRewards.ButtonClicked);
+        GameObject video = Ui.Button(map, "RewardedVideo").gameObject;
+        RewardedVideoGiftButton videoButton = video.AddComponent<RewardedVideoGiftButton>();
+        videoButton.coins = video.GetComponentInChildren<StudioText>(true);
+        videoButton.preRollParent = popups.transform;
+        videoButton.fourthCounterButton = Ui.Child(map, "FourthCounter");
         Button quest = Ui.Button(map, "Quest");
         quest.gameObject.AddComponent<QuestButton>().parent = popups.transform;
 

@@ -88,8 +88,11 @@ namespace Studio
             // handler.
             FacebookManager.OnLogin -= OnFbLogin;
             FacebookManager.OnLogin += OnFbLogin;
-            // Registers the login cooldown with the values 24 and FbLoginHours (150).
+            // Registers each reward's cooldown: the first is ready after 24 hours.
             StudioSingleton<StudioEventManager>.Instance.RegisterEventHours(FbLoginKey, 24, FbLoginHours);
+            StudioSingleton<StudioEventManager>.Instance.RegisterEventHours(FbInviteKey, 24, FbInviteHours);
+            StudioSingleton<StudioEventManager>.Instance.RegisterEventHours(FbPostKey, 24, FbPostHours);
+            StudioSingleton<StudioEventManager>.Instance.RegisterEventHours(TwitterPostKey, 24, TwitterPostHours);
         }
 
         public bool CanShowRewards()

@@ -51,10 +51,14 @@ public static class GoogleMobileAd
 
     public static void Init() { }
 
+    /// <summary>The network answers a load a second later.</summary>
     public static void LoadInterstitialAd()
     {
-        IsInterstitialReady = fillInterstitial;
-        if (IsInterstitialReady) OnInterstitialLoaded(); else OnInterstitialFailedLoading(NO_FILL);
+        UnityEngine.Runtime.ScheduleRealtime(1f, () =>
+        {
+            IsInterstitialReady = fillInterstitial;
+            if (IsInterstitialReady) OnInterstitialLoaded(); else OnInterstitialFailedLoading(NO_FILL);
+        });
     }
 
     public static void ShowInterstitialAd()
@@ -67,8 +71,11 @@ public static class GoogleMobileAd
 
     public static void LoadRewardedVideo()
     {
-        IsRewardedVideoReady = fillRewarded;
-        if (IsRewardedVideoReady) OnRewardedVideoLoaded(); else OnRewardedVideoAdFailedToLoad(NO_FILL);
+        UnityEngine.Runtime.ScheduleRealtime(1f, () =>
+        {
+            IsRewardedVideoReady = fillRewarded;
+            if (IsRewardedVideoReady) OnRewardedVideoLoaded(); else OnRewardedVideoAdFailedToLoad(NO_FILL);
+        });
     }
 
     public static void ShowRewardedVideo()

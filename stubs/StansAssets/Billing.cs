@@ -34,10 +34,11 @@ public class UM_InAppClient
 
     public bool IsConnected { get; private set; }
 
+    /// <summary>The store is reached over the network: offline, billing doesn't connect.</summary>
     public void Connect()
     {
-        IsConnected = true;
-        OnServiceConnected(new UM_BillingConnectionResult(true));
+        IsConnected = UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable;
+        OnServiceConnected(new UM_BillingConnectionResult(IsConnected));
     }
 
     public void Purchase(string productId)

@@ -23,6 +23,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         static readonly List<GameObject> deferred = new List<GameObject>();
         static readonly List<KeyValuePair<double, Action>> scheduled = new List<KeyValuePair<double, Action>>();
+        static readonly List<KeyValuePair<double, Action>> realtimeScheduled = new List<KeyValuePair<double, Action>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static int deferDepth;
 
@@ -42,7 +43,7 @@ namespace UnityEngine
             // The app closes: every live behaviour is destroyed, and hears of it, as at quit.
             foreach (MonoBehaviour mb in live.ToArray()) if (!mb.destroyed && mb.awoken) Send(mb, "OnDestroy");
             foreach (GameObject go in objects.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
-            objects.Clear(); live.Clear(); running.Clear(); invokes.Clear(); destroyQueue.Clear(); deferred.Clear(); scheduled.Clear();
+            objects.Clear(); live.Clear(); running.Clear(); invokes.Clear(); destroyQueue.Clear(); deferred.Clear(); scheduled.Clear(); realtimeScheduled.Clear();
             deferDepth = 0;
             time = unscaledTime = realtime = 0;
             deltaTime = unscaledDeltaTime = 0f;
@@ -135,6 +136,9 @@ namespace UnityEngine
 
         /// <summary>Runs the action once the given seconds of game time have passed.</summary>
         internal static void Schedule(float delay, Action action) { scheduled.Add(new KeyValuePair<double, Action>(time + delay, action)); }
+
+        /// <summary>Runs the action once the given seconds of real time have passed, as an outside service answers.</summary>
+        internal static void ScheduleRealtime(float delay, Action action) { realtimeScheduled.Add(new KeyValuePair<double, Action>(realtime + delay, action)); }
 
         internal static void QueueDestroy(Object obj, float delay) { destroyQueue.Add(new KeyValuePair<Object, double>(obj, time + delay)); }
 
@@ -287,6 +291,12 @@ namespace UnityEngine
             {
                 if (item.Key > time) continue;
                 scheduled.Remove(item);
+                try { item.Value(); } catch (Exception e) { Debug.LogException(e); }
+            }
+            foreach (KeyValuePair<double, Action> item in realtimeScheduled.ToArray())
+            {
+                if (item.Key > realtime) continue;
+                realtimeScheduled.Remove(item);
                 try { item.Value(); } catch (Exception e) { Debug.LogException(e); }
             }
             RunInvokes();

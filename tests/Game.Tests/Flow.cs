@@ -56,6 +56,22 @@ namespace Game.Tests
             return !SELDAVEXLoading.Instance.content.activeSelf && SELDAVEXLoading.Instance.IsSnowFlakeHidden();
         }
 
+        /// <summary>
+        /// The settings panel, opened as its button opens it.
+        /// </summary>
+        public static SettingToggle Settings()
+        {
+            SettingToggle settings = Resources.FindObjectsOfTypeAll<SettingToggle>()[0];
+            settings.gameObject.SetActive(true);
+            settings.Show(Studio.StudioPivot.None);
+            return settings;
+        }
+
+        public static bool Shown(string name)
+        {
+            return Object.FindObjectsOfType<Button>().Any(b => b.name == name);
+        }
+
         public static Button Button(string name)
         {
             return Object.FindObjectsOfType<Button>().First(b => b.name == name);

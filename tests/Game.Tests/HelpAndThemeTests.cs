@@ -22,9 +22,7 @@ namespace Game.Tests
             LevelPlayerPrefs.SetUnlock(7);
             UnlockManager.Instance.Initialize();
             GlobalData.SetCurrentLevel(7);
-            SettingToggle settings = Resources.FindObjectsOfTypeAll<SettingToggle>()[0];
-            settings.gameObject.SetActive(true);
-            settings.Show(StudioPivot.None);
+            Flow.Settings();
 
             Engine.Click(Flow.Button("Help"));
             Engine.Run(1f);

@@ -76,9 +76,7 @@ namespace Game.Tests
         public void SettingsSwitchesAreSavedAndExitFromTheMapGoesHome()
         {
             Flow.Map();
-            SettingToggle settings = Resources.FindObjectsOfTypeAll<SettingToggle>()[0];
-            settings.gameObject.SetActive(true);
-            settings.Show(StudioPivot.None);
+            Flow.Settings();
             Engine.Run(1f);
             Assert.Equal(0f, Time.timeScale);
 

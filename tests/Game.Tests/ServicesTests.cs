@@ -1,0 +1,200 @@
+using System.Linq;
+using Studio;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The game over its outside services: the store, ads, Facebook, game services, notifications
+    /// and analytics, each through the stand-in the host gives.
+    /// </summary>
+    public class ServicesTests : GameTest
+    {
+        public ServicesTests()
+        {
+            Flow.Home();
+            LevelPlayerPrefs.SetUnlock(50);
+            UnlockManager.Instance.Initialize();
+        }
+
+        static void OpenGemShop()
+        {
+            PopupCanvas.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP, "Test");
+            Engine.Run(1f);
+        }
+
+        [Fact]
+        public void AnUnpaidPurchaseCreditsNothingAndAPaidOneCreditsItsGemsOnce()
+        {
+            OpenGemShop();
+            int gems = ItemManager.Gems;
+
+            Engine.Click(Flow.Button("CoinsSmall"));
+            Engine.Run(2f);
+            Assert.Equal(gems, ItemManager.Gems);
+            Assert.True(StudioToast.Instance.IsVisible);
+
+            Engine.Run(8f);
+            UM_InAppPurchaseManager.PayNextPurchase();
+            Engine.Click(Flow.Button("CoinsSmall"));
+            Engine.Run(3f);
+            Assert.Equal(gems + 75, ItemManager.Gems);
+        }
+
+        [Fact]
+        public void BillingNotConnectedAsksToEnableItAndConnectsWhenClosed()
+        {
+            Engine.Restart();
+            Engine.Reachability = NetworkReachability.NotReachable;
+            Flow.Home();
+            Assert.False(UM_InAppPurchaseManager.Client.IsConnected);
+            OpenGemShop();
+            Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+            Engine.Click(Flow.Button("CoinsSmall"));
+            Engine.Click(Object.FindObjectOfType<StudioDialogButton>().Buttons[0]);
+            Engine.Run(1f);
+
+            Assert.True(UM_InAppPurchaseManager.Client.IsConnected);
+        }
+
+        [Fact]
+        public void RestoreIsOfferedOnIosOnlyAndAsksTheStore()
+        {
+            OpenGemShop();
+            Assert.False(Flow.Shown("Restore"));
+            Engine.Restart();
+            Engine.Platform = RuntimePlatform.IPhonePlayer;
+            Flow.Home();
+            OpenGemShop();
+            bool asked = false;
+            UM_InAppPurchaseManager.Client.OnRestoreFinished += result => asked = true;
+
+            Engine.Click(Flow.Button("Restore"));
+
+            Assert.True(asked);
+        }
+
+        [Fact]
+        public void ARewardedVideoIsOfferedOnlyWhenOneIsReadyAndGivesGems()
+        {
+            Flow.ToMap();
+            Assert.False(Flow.Shown("RewardedVideo"));
+            GoogleMobileAd.MakeAdsReady(false, true);
+            Flow.ToMap();
+            int gems = ItemManager.Gems;
+
+            Engine.Click(Flow.Button("RewardedVideo"));
+            Engine.Run(1f);
+            Engine.Click(Flow.Button("WatchVideo"));
+            Engine.Run(3f);
+
+            Assert.True(ItemManager.Gems > gems);
+        }
+
+        [Fact]
+        public void AnInterstitialIsShownAtAPlacementOnlyWhenItsRulesAllow()
+        {
+            GoogleMobileAd.MakeAdsReady(true, false);
+            bool shown = false;
+            GoogleMobileAd.OnInterstitialOpened += () => shown = true;
+            LevelPlayerPrefs.SetUnlock(300);
+            UnlockManager.Instance.Initialize();
+            LocalAnalytics.Instance.LocalData.TotalPlayTimeMin = 120;
+            Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.LOCAL_GIFT));
+
+            Engine.Run(31f);
+            Assert.True(AdvLocationManager.Instance.ShowAd(AdLocation.LOCAL_GIFT));
+            Engine.Run(2f);
+            AdvLocationManager.Instance.ShowAd(AdLocation.LOCAL_GIFT);
+            Engine.Run(1f);
+
+            Assert.True(shown);
+        }
+
+        [Fact]
+        public void FacebookLogsInFromHomeAndOutFromTheSettings()
+        {
+            Engine.Click(Flow.Button("FbLogin"));
+            Assert.True(Engine.RunUntil(() => FacebookManager.Instance.IsLoggedIn, 5f));
+            Assert.False(Flow.Shown("FbInfo"));
+
+            Flow.Settings();
+            Engine.Click(Flow.Button("FbSetting"));
+            StudioDialogButton dialog = Object.FindObjectOfType<StudioDialogButton>();
+            Engine.Click(dialog.Buttons[0]);
+
+            Assert.False(FacebookManager.Instance.IsLoggedIn);
+        }
+
+        [Fact]
+        public void ASocialRewardIsGrantedOncePerCooldown()
+        {
+            UnbiasedTime.Offset = System.TimeSpan.FromHours(25);
+            Flow.ToMap();
+            Engine.Click(Flow.Button("FreeSocialRewards"));
+            Engine.Run(1f);
+            int gems = ItemManager.Gems;
+
+            Engine.Click(Flow.Button("TWITTER_POST"));
+            Engine.Run(1f);
+            Engine.Click(Flow.Button("CollectSocialReward"));
+            Engine.Run(3f);
+            Assert.True(ItemManager.Gems > gems);
+            gems = ItemManager.Gems;
+
+            Engine.Run(1f);
+            Engine.Click(Flow.Button("TWITTER_POST"));
+            Engine.Run(1f);
+            Assert.False(SocialRewardsUI.Instance.IsRewardPending);
+            Assert.Equal(gems, ItemManager.Gems);
+        }
+
+        [Fact]
+        public void TheGameServiceSignsInOpensAchievementsAndTheLeaderboardAndGetsLevelAchievements()
+        {
+            Flow.Settings();
+
+            Engine.Click(Flow.Button("Achievements"));
+            Assert.True(LoginManager.Instance.IsConnected);
+            Engine.Run(1f);
+            Engine.Click(Flow.Button("Achievements"));
+            Assert.Equal("achievements", UM_GameServiceManager.Instance.ShownUI);
+            Engine.Run(1f);
+            Engine.Click(Flow.Button("Leaderboard"));
+            Assert.StartsWith("leaderboard", UM_GameServiceManager.Instance.ShownUI);
+
+            GameServiceManager.Instance.ReportAllLevelAchievements(20);
+            Assert.Equal(100f, UM_GameServiceManager.Instance.GetAchievementProgress(GameServiceManager.AchievementIds.PRIMARYSCHOOL));
+        }
+
+        [Fact]
+        public void RemindersAreScheduledAndTheLifeReminderFollowsItsToggle()
+        {
+            Engine.Run(40f);
+            Assert.Contains(StandInNotifications.Scheduled, n => n.delaySeconds == 25 * 3600);
+            ItemManager.Instance.SpendLife(ItemManager.Lifes - 2);
+            int full = (ItemManager.CapOfLife - ItemManager.Lifes) * 960;
+            Assert.Contains(StandInNotifications.Scheduled, n => n.delaySeconds == full);
+
+            Flow.Settings();
+            Engine.Click(Flow.Button("LifeNotification"));
+            ItemManager.Instance.SpendLife(1);
+
+            Assert.False(StudioSetting.Instance.userSetting.lifeNotificationOn);
+            Assert.DoesNotContain(StandInNotifications.Scheduled, n => n.delaySeconds == full || n.delaySeconds == full + 960);
+        }
+
+        [Fact]
+        public void AnalyticsHitsGoOutWithTheirDimensions()
+        {
+            StudioGoogleAnalytics.Instance.SendEventHit("Button", "MapButtonClicked", "MapQuest");
+            Engine.Run(1f);
+
+            Assert.Contains(SA.Analytics.Google.Manager.Client.Hits, hit => hit.ContainsValue("MapButtonClicked") && hit.Keys.Any(k => k.StartsWith("cd") && k.Length > 2));
+        }
+    }
+}
