@@ -153,6 +153,16 @@ namespace StandIn
             if (button != null && button.interactable && button.isActiveAndEnabled) button.onClick.Invoke();
         }
 
+        /// <summary>A tap on the immediate-mode GUI button of this text, during the next frame.</summary>
+        public static void ClickGui(string text)
+        {
+            GUI.pressed = text;
+            Runtime.Frame();
+        }
+
+        /// <summary>The project's Assets folder, for the editor scripts that read and write it.</summary>
+        public static string DataPath { get { return Application.dataPath; } set { Application.assetsPath = value; } }
+
         /// <summary>What the event system sends an object's EventTrigger when the pointer acts on it.</summary>
         public static void Pointer(GameObject target, EventTriggerType type)
         {

@@ -57,6 +57,8 @@ namespace UnityEngine
             logMessageReceived = null;
             currentPlatform = RuntimePlatform.Android;
             language = SystemLanguage.English;
+            assetsPath = null;
+            GUI.pressed = null;
         }
 
         internal static void Raise(string condition, string stackTrace, LogType type)
@@ -71,7 +73,10 @@ namespace UnityEngine
         public static string identifier { get { return bundleIdentifier; } }
         public static bool isEditor { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
+        internal static string assetsPath;
+
+        /// <summary>The project's Assets folder: the build folder unless the host gives another.</summary>
+        public static string dataPath { get { return assetsPath ?? AppContext.BaseDirectory; } }
 
         public static string persistentDataPath
         {
@@ -162,6 +167,14 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static bool Button(Rect position, string text) { return false; }
+        internal static string pressed;
+
+        /// <summary>True in the OnGUI pass of the frame in which the host pressed the button of this text.</summary>
+        public static bool Button(Rect position, string text)
+        {
+            if (pressed != text) return false;
+            pressed = null;
+            return true;
+        }
     }
 }

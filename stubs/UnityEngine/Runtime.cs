@@ -303,6 +303,9 @@ namespace UnityEngine
             ResumeCoroutines(false);
             foreach (MonoBehaviour mb in live.ToArray())
                 if (!mb.destroyed && mb.enabledState && mb.started) Send(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in live.ToArray())
+                if (!mb.destroyed && mb.enabledState && mb.started) Send(mb, "OnGUI");
+            GUI.pressed = null;
             ResumeCoroutines(true);
 
             foreach (KeyValuePair<Object, double> item in destroyQueue.ToArray())
