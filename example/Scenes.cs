@@ -814,6 +814,20 @@ public static class Scenes
         bird.AddComponent<StudioAudioSource>();
         characters.babyBirdPrefab = bird.AddComponent<BabyBirdController>();
         BonusHud(hud, level);
+        GameplayScoreBoard board = Ui.Child(hud, "ScoreBoard").AddComponent<GameplayScoreBoard>();
+        board.controller = gameplay;
+        board.scoreText = Ui.Text(board.gameObject, "ScoreText");
+        board.fillStar = new Sprite { name = "FilledStar" };
+        board.emptyStar = new Sprite { name = "EmptyStar" };
+        board.progressBar = Ui.Child(board.gameObject, "Progress").AddComponent<ProgressBar_Controller>();
+        board.progressBar.fill = board.progressBar.gameObject.AddComponent<Image>();
+        board.StarTargetFlags = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            board.StarTargetFlags[i] = Ui.Child(board.gameObject, "StarFlag" + i);
+            board.StarTargetFlags[i].AddComponent<Image>();
+            board.StarTargetFlags[i].AddComponent<Animation>();
+        }
     }
 
     /// <summary>

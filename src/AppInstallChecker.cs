@@ -232,7 +232,7 @@ public class AppInstallChecker : StudioSingleton<AppInstallChecker>
 		foreach (PromoApp item2 in canPromote)
 		{
 			num2 -= item2.weightage;
-			if (num2 <= 0)
+			if (num2 < 0)
 			{
 				return CacheApp(item2);
 			}

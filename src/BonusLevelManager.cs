@@ -44,8 +44,9 @@ public class BonusLevelManager : StudioSingleton<BonusLevelManager>
 
 	public void PaidBounsLevel()
 	{
-		// The paid start costs 300 gems and leaves the cooldown running.
-		if (StudioSingleton<ItemManager>.Instance.TrySpendGems(300,ReasonLabel.BonusLevelBuy))
+		// The paid start costs 50 gems times the adjust factor, the price the pre-roll shows, and
+		// leaves the cooldown running.
+		if (StudioSingleton<ItemManager>.Instance.TrySpendGems((int)(AppConfig.ConfigAdjustFactor * 50),ReasonLabel.BonusLevelBuy))
 		{
 			BonusLevelStarted(false);
 		}
@@ -115,7 +116,7 @@ public class BonusLevelManager : StudioSingleton<BonusLevelManager>
 	    GlobalData.SetCurrentBonusLevel();
 		// A random booster type is picked for each round. It sets the HUD icon and the saved
 		// booster gift.
-		SelectedBoosterGift = StudioSingleton<GiftManager>.Instance.GetRandomGift(false).type;
+		SelectedBoosterGift = StudioSingleton<GiftManager>.Instance.GetRandomGift(false, false, false).type;
 		Debug.Log(SelectedBoosterGift);
         coinCount = 0;
         boosterCount = 0;

@@ -56,8 +56,8 @@ public class BonusUIController : StudioSingletonScene<BonusUIController> {
     StudioSingleton<BonusLevelManager>.Instance.ClearAward();
     for (int i = 0; i < rewards.Count; i++) {
       // GEMS fly to the coin group; every other type flies to the booster group.
-      StudioSingleton<GiftManager>.Instance.GiveGift(rewards[i], rewards[i].type == GiftManager.GiftType.GEMS ? coinPosition : boosterPosition, () => {
-        // The popup is closed and destroyed from each gift's completion callback.
+      StudioSingleton<GiftManager>.Instance.GiveGift(rewards[i], rewards[i].type == GiftManager.GiftType.GEMS ? coinPosition : boosterPosition, i < rewards.Count - 1 ? (System.Action)null : () => {
+        // The popup is closed and destroyed once, from the last gift's completion callback.
         bonusCollectPopUp.GetComponent<PlaneTweener>().Close(() => {
           isAnyRewardAvailable = false;
           Destroy(bonusCollectPopUp);

@@ -13,12 +13,12 @@ public class BubbleThemeManager : StudioSingleton<BubbleThemeManager>
     const string PP_KEY_DRAGON_THEME = "DragonTheme";
  
     /// <summary>
-    /// Only the character theme is read here, so dragTheme starts as None and CheckTheme turns it
-    /// into Random.
+    /// Reads both saved themes; an unsaved one starts as None and CheckTheme turns it into Random.
     /// </summary>
     public void Initialize()
     {
         SetTheme((CharacterTheme)ObscuredPrefs.GetInt(PP_KEY_CHARACTER_THEME, 0));        
+        SetTheme((EnemyTheme)ObscuredPrefs.GetInt(PP_KEY_DRAGON_THEME, 0));
     }
  
     public static System.Action ThemeChanged = () => { };

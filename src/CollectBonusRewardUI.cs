@@ -21,9 +21,8 @@ public class CollectBonusRewardUI : MonoBehaviour {
         coinCountTxt.text = rewards[i].quantity.ToString();
         coinGroup.SetActive(true);
       } else {
-        // The icon comes from the selected booster gift, not from this reward's type. With several
-        // non-gem rewards, the last one's count is shown.
-        boosterImg.sprite = StudioSingleton<GiftManager>.Instance.GetGiftIcon(StudioSingleton<BonusLevelManager>.Instance.SelectedBoosterGift);
+        // With several non-gem rewards, the last one's icon and count are shown.
+        boosterImg.sprite = StudioSingleton<GiftManager>.Instance.GetGiftIcon(rewards[i].type);
         boosterCountTxt.text = rewards[i].quantity.ToString();
         boosterGroup.SetActive(true);
       }

@@ -103,28 +103,28 @@ public class FbGiftItem : MonoBehaviour
     /// </summary>
     void SetConfiguration()
     {
-        if (req.ActionType == FB_RequestActionType.AskFor)
+        if (req.ActionType == FB_RequestActionType.SEND)
         {
-            if (req.Object.Id == "GOLD_GIFT_OBJECT_ID")
+            if (req.Object.Id == "YOUR_FB_GEM_GIFT_OBJECT_ID")
             {
                 message.Set(TextStrings.Get(rowIds.ID_NEED_GEMS));
                 actionImage.overrideSprite = sendGold;
             }
-            else if (req.Object.Id == "LIFE_GIFT_OBJECT_ID")
+            else if (req.Object.Id == "YOUR_FB_LIFE_GIFT_OBJECT_ID")
             {
                 message.Set(TextStrings.Get(rowIds.ID_NEED_LIFE));
                 actionImage.overrideSprite = sendLife;
             }
             bground.overrideSprite = giveBg;
         }
-        else if (req.ActionType == FB_RequestActionType.Send)
+        else if (req.ActionType == FB_RequestActionType.ACCEPT)
         {
-            if (req.Object.Id == "GOLD_GIFT_OBJECT_ID")
+            if (req.Object.Id == "YOUR_FB_GEM_GIFT_OBJECT_ID")
             {
                 message.Set(TextStrings.Get(rowIds.ID_SENT_GEMS));
                 actionImage.overrideSprite = acceptGold;
             }
-            else if (req.Object.Id == "LIFE_GIFT_OBJECT_ID")
+            else if (req.Object.Id == "YOUR_FB_LIFE_GIFT_OBJECT_ID")
             {
                 message.Set(TextStrings.Get(rowIds.ID_SENT_LIFE));
                 actionImage.overrideSprite = acceptLife;

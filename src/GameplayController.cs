@@ -139,6 +139,11 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         {
             StudioSingletonScene<GameSceneController>.Instance.ManageHud(true, true, true);
         }
+        GameplayScoreBoard scoreBoard = FindObjectOfType<GameplayScoreBoard>();
+        if (scoreBoard != null)
+        {
+            scoreBoard.Initialize();
+        }
         gameStarted = true;
         allLoadingDone = true;
     }

@@ -71,8 +71,8 @@ public class GameplayScoreBoard : MonoBehaviour, IUpdate {
 
         for (var i = 0; i < starsUnlocked.Length; ++i)
         {
-            // Strictly greater: a score equal to a target does not earn that star.
-            var currentStarUnlocked = CurrentScore > StarTargetScores[i];
+            // A score equal to a target earns that star, as the saved stars count it.
+            var currentStarUnlocked = CurrentScore >= StarTargetScores[i];
             starsUnlocked[i] = currentStarUnlocked;
             StarTargetFlags[i].GetComponent<Image>().sprite = currentStarUnlocked ? fillStar : emptyStar;
             StarTargetFlags[i].transform.localEulerAngles = currentStarUnlocked ? new Vector3(0, 0, -19.716f) : Vector3.zero;
@@ -107,7 +107,7 @@ public class GameplayScoreBoard : MonoBehaviour, IUpdate {
             for (int i = 0; i < starsUnlocked.Length; ++i)
             {
                 // Stars only turn on here. They stay on until Initialize resets them.
-                if (!starsUnlocked[i] && (CurrentScore > StarTargetScores[i]))
+                if (!starsUnlocked[i] && (CurrentScore >= StarTargetScores[i]))
                 {
                     starsUnlocked[i] = true;
                     StarTargetFlags[i].GetComponent<Animation>().Play();

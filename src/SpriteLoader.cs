@@ -293,8 +293,7 @@ public class SpriteLoader : StudioSingletonSafe<SpriteLoader>
             case CharacterTheme.PlrCharacter_4: return characterCryingIcon.ply_Character_4;
             case CharacterTheme.PlrCharacter_5: return characterCryingIcon.ply_Character_5;
             case CharacterTheme.PlrCharacter_6: return characterCryingIcon.ply_Character_6;
-            // Character 7 reads from characterIcon and not characterCryingIcon.
-            case CharacterTheme.PlrCharacter_7: return characterIcon.ply_Character_7;
+            case CharacterTheme.PlrCharacter_7: return characterCryingIcon.ply_Character_7;
         }
 
         StudioLog.Error("GetCharacterCryingIcon: Invalid character: " + character);

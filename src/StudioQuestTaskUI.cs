@@ -19,9 +19,7 @@ public class StudioQuestTaskUI : MonoBehaviour
     {
         SetTaskData(task);
         fill.MaxRange = task.endCounter;
-        // Sets CurValue as the fraction counter/endCounter here, then to endCounter when complete,
-        // although MaxRange is endCounter.
-        fill.CurValue = ((float)task.counter / (float)task.endCounter);
+        fill.CurValue = task.counter;
         if (task.IsCompleted())
         {
             progress.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_COMPLETED));

@@ -101,7 +101,7 @@ public class TextStrings : StudioSingleton<TextStrings>
 		LocalizationRow row = Google2u.Localization.Instance.GetRow(rowIds.HEADER_UNITY_CODE);
 		for (int i = 0; i < row.Length; i++)
 		{
-			if (string.Equals(systemLanguage, row[i], StringComparison.OrdinalIgnoreCase) && IsSupported(LanguageCode))
+			if (string.Equals(systemLanguage, row[i], StringComparison.OrdinalIgnoreCase) && IsSupported(Google2u.Localization.Instance.GetRow(rowIds.HEADER_CODE).GetStringDataByIndex(i)))
 			{
 				LanguageCode = Google2u.Localization.Instance.GetRow(rowIds.HEADER_CODE).GetStringDataByIndex(i);
 				PlayerPrefs.SetString("LanguageCode", LanguageCode);

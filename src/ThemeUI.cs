@@ -277,12 +277,15 @@ public class ThemeUI : StudioSingletonSafe<ThemeUI> {
                 lockDesc.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_LEVEL) + " " + StudioSingleton<UnlockManager>.Instance.characterThemeUnlockMap[myTheme]);
             }
 
+            // A character missing from the unlock table shows no progress.
+            if (!StudioSingleton<UnlockManager>.Instance.characterThemeUnlockMap.ContainsKey(myTheme))
+            {
+                return;
+            }
             // Progress is measured from the nearest lower unlock level, not from level 0. Example:
             // previous unlock 10, this one 20, max level 15 gives (15−10)/(20−10) = 0.5 before the
             // curve.
             int prevUnlockLevel = GetPrevCharacterLevel(myTheme);
-            // Indexed without the ContainsKey guard used above, so a locked character must have an
-            // entry in the map.
             int nextUnlockLevel = StudioSingleton<UnlockManager>.Instance.characterThemeUnlockMap[myTheme];
             float curLevel = (float)(StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked - prevUnlockLevel);
             // If two characters share an unlock level this is zero and the division gives infinity

@@ -81,13 +81,14 @@ public class _TweenPosition : MonoBehaviour
 			// equality check below relies on.
 			float lerpTime = Mathf.Min((Time.time - startTime), singlePointDuration);
 			
-			// Curves are indexed by currentWaypoint - 1, so a reverse tween ending at waypoint 0
-			// reads index -1 and throws.
-			float xFactor = tweenCurves[currentWaypoint - 1].x.Evaluate(lerpTime/singlePointDuration);
+			// The curve of the segment between the waypoint left and the one ahead: the lower of
+			// the two, in either direction.
+			int curve = tweenDirection > 0 ? currentWaypoint - 1 : currentWaypoint;
+			float xFactor = tweenCurves[curve].x.Evaluate(lerpTime/singlePointDuration);
 			
-			float yFactor = tweenCurves[currentWaypoint - 1].y.Evaluate(lerpTime/singlePointDuration);
+			float yFactor = tweenCurves[curve].y.Evaluate(lerpTime/singlePointDuration);
 			
-			float zFactor = tweenCurves[currentWaypoint - 1].z.Evaluate(lerpTime/singlePointDuration);
+			float zFactor = tweenCurves[curve].z.Evaluate(lerpTime/singlePointDuration);
 			
 			FinalPosition = GetEvaluatedValue(startPostion, endPosition, xFactor, yFactor, zFactor);
 			

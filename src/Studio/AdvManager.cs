@@ -108,6 +108,10 @@ namespace Studio
 
         public void ShowInterstitial()
         {
+            if (GoogleMobileAd.IsInterstitialReady)
+            {
+                lastInterstitialShown = Time.realtimeSinceStartup;
+            }
             studioGoogleAds.ShowInterstitial();
         }
 

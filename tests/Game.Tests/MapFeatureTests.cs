@@ -111,14 +111,14 @@ namespace Game.Tests
         public void TheBonusPreRollSellsAPlayDuringTheCooldownAndStartsTheBonusRound()
         {
             BonusLevelManager.Instance.ResetEventTime();
+            ItemManager.Instance.AddGems(300, ReasonLabel.Unknown);
             Engine.Click(Flow.Button("Bonus"));
             Engine.Run(1f);
-            Assert.True(Flow.Button("BuyBonus").gameObject.activeInHierarchy);
-            ItemManager.Instance.AddGems(300, ReasonLabel.Unknown);
+            int price = int.Parse(Flow.Button("BuyBonus").transform.Find("Price").GetComponent<StudioText>().Get());
 
             Engine.Click(Flow.Button("BuyBonus"));
 
-            Assert.Equal(0, ItemManager.Gems);
+            Assert.Equal(300 - price, ItemManager.Gems);
             Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 5 && GlobalData.IsBonusLevel(), 20f));
         }
 
@@ -140,15 +140,17 @@ namespace Game.Tests
         public void BonusRewardsWaitingOnTheMapAreCollected()
         {
             BonusLevelManager.Instance.StartBonusLevel();
-            BonusLevelManager.Instance.EndBonusLevel(6, 0);
+            BonusLevelManager.Instance.EndBonusLevel(6, 2);
             Flow.ToMap();
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<CollectBonusRewardUI>() != null, 5f));
             int gems = ItemManager.Gems;
+            int boosts = BoostManager.Instance.boostPurchased.Values.Sum();
 
             Engine.Click(Flow.Button("CollectBonus"));
             Engine.Run(3f);
 
             Assert.Equal(gems + 6, ItemManager.Gems);
+            Assert.Equal(boosts + 2, BoostManager.Instance.boostPurchased.Values.Sum());
             Assert.False(BonusLevelManager.Instance.IsRewardAvaialable());
         }
     }

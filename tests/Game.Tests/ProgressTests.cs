@@ -31,14 +31,20 @@ namespace Game.Tests
 
             ItemManager.Instance.AddGems(300, ReasonLabel.Unknown);
             BonusLevelManager.Instance.PaidBounsLevel();
-            Assert.Equal(0, ItemManager.Gems);
+            Assert.True(ItemManager.Gems < 300);
         }
 
         [Fact]
         public void BonusRoundRewardsWaitUntilCollectedEvenAcrossARestart()
         {
             BonusLevelManager.Instance.Initialize();
-            BonusLevelManager.Instance.StartBonusLevel();
+            LevelPlayerPrefs.SetUnlock(50);
+            UnlockManager.Instance.Initialize();
+            for (int round = 0; round < 10; round++)
+            {
+                BonusLevelManager.Instance.StartBonusLevel();
+                Assert.DoesNotContain(BonusLevelManager.Instance.SelectedBoosterGift, new[] { GiftManager.GiftType.GEMS, GiftManager.GiftType.LIFE });
+            }
 
             BonusLevelManager.Instance.EndBonusLevel(4, 2);
             Engine.Quit();
@@ -88,15 +94,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChosenCharacterThemeIsKeptAcrossARestart()
+        public void ChosenCharacterAndEnemyThemesAreKeptAcrossARestart()
         {
             BubbleThemeManager.Instance.SetTheme(CharacterTheme.PlrCharacter_2);
+            BubbleThemeManager.Instance.SetTheme(EnemyTheme.MiniBoss);
 
             Engine.Quit();
             Engine.Restart();
             BubbleThemeManager.Instance.Initialize();
 
             Assert.Equal(CharacterTheme.PlrCharacter_2, BubbleThemeManager.Instance.charTheme);
+            Assert.Equal(EnemyTheme.MiniBoss, BubbleThemeManager.Instance.dragTheme);
         }
     }
 }

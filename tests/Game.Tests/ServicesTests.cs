@@ -113,6 +113,7 @@ namespace Game.Tests
             Engine.Run(1f);
 
             Assert.True(shown);
+            Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.LOCAL_GIFT));
         }
 
         [Fact]

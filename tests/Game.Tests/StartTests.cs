@@ -55,5 +55,18 @@ namespace Game.Tests
             Assert.Equal(2, LevelSelectController.QueuedLevel);
             Assert.Equal(2, LevelPlayerPrefs.GetMaxUnlockedLevel());
         }
+
+        [Fact]
+        public void AScoreExactlyOnAStarTargetShowsTheStarThatIsSaved()
+        {
+            Flow.Level(3);
+            GameplayController level = GameplayController.Instance;
+            level.currentScore = level.starTargets[0];
+            Engine.Run(0.5f);
+
+            GameplayScoreBoard board = Object.FindObjectOfType<GameplayScoreBoard>();
+            Assert.Same(board.fillStar, board.StarTargetFlags[0].GetComponent<UnityEngine.UI.Image>().sprite);
+            Assert.Equal(1, LevelPlayerPrefs.GetStar(3, level.currentScore));
+        }
     }
 }
