@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.WWW, WWWForm): real HTTP through one HttpClient, which honours
-// HTTP_PROXY, HTTPS_PROXY and NO_PROXY. A coroutine that yields a WWW waits until the answer is in.
+// HTTP_PROXY (for every request) and NO_PROXY. A coroutine that yields a WWW waits until the answer is in.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -79,7 +79,9 @@ namespace UnityEngine
             get
             {
                 if (finished) return true;
-                if (!request.IsCompleted) return false;
+                // A frame lasts its real time while an answer is awaited, so the network keeps pace
+                // with the game's clock.
+                if (!request.IsCompleted && !((IAsyncResult)request).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(Runtime.frameStep))) return false;
                 try
                 {
                     HttpResponseMessage response = request.Result;

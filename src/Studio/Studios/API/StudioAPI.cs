@@ -158,7 +158,7 @@ namespace Studio.Studios.API
                         _tempUserData               = StudioJsonConvert.Deserialize<UserData>(json["JsonData"]);
 
 
-                        if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < _tempUserData.MaxUnlockLevel)
+                        if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked != _tempUserData.MaxUnlockLevel)
                         {
                             if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < _tempUserData.MaxUnlockLevel)
                             {

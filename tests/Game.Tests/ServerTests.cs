@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json.Linq;
+using StandIn;
+using Studio.Studios.API;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The game against its server's stand-in on a free local port, reached through HTTP_PROXY.
+    /// </summary>
+    public class ServerTests : GameTest
+    {
+        readonly GameServer server = new GameServer(StudioAPI.TOKEN);
+        readonly string key = GameServer.Key(StandInLocalPlayer.Id, "BubbleIcePop");
+
+        public ServerTests()
+        {
+            Environment.SetEnvironmentVariable("HTTP_PROXY", server.ProxyUrl);
+        }
+
+        public override void Dispose()
+        {
+            Environment.SetEnvironmentVariable("HTTP_PROXY", null);
+            server.Dispose();
+            base.Dispose();
+        }
+
+        static int MaxLevelOn(string json)
+        {
+            return JObject.Parse(json).Value<int>("MaxUnlockLevel");
+        }
+
+        void LogIn()
+        {
+            Flow.Home();
+            FacebookManager.Instance.Login();
+        }
+
+        [Fact]
+        public void AFirstLoginCreatesThePlayersRecordFromTheirProgress()
+        {
+            LevelPlayerPrefs.SetUnlock(7);
+
+            LogIn();
+
+            Assert.True(Engine.RunUntil(() => server.Records.ContainsKey(key), 10f));
+            Assert.Equal(7, MaxLevelOn(server.Records[key]));
+        }
+
+        [Fact]
+        public void ARecordFurtherAheadUnlocksTheMapWithStarsOnTheLevelsPassed()
+        {
+            server.Records[key] = "{\"MaxUnlockLevel\":30}";
+
+            LogIn();
+
+            Assert.True(Engine.RunUntil(() => LevelPlayerPrefs.GetMaxUnlockedLevel() == 30, 10f));
+            Assert.InRange(LevelPlayerPrefs.GetStar(12), 1, 3);
+        }
+
+        [Fact]
+        public void ProgressAheadOfTheServerIsUploaded()
+        {
+            server.Records[key] = "{\"MaxUnlockLevel\":5}";
+            LevelPlayerPrefs.SetUnlock(20);
+
+            LogIn();
+
+            Assert.True(Engine.RunUntil(() => MaxLevelOn(server.Records[key]) == 20, 10f));
+        }
+
+        [Fact]
+        public void ANewerLevelTableFromTheWebReplacesTheShippedOne()
+        {
+            string[] rows = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources/MapData/GameLevelsConfigNew.csv"));
+            rows[0] = "version,2";
+            rows[2] = "1,1020,2040,3060,40,2,5,4,30,0";
+            server.Files["/game/GameLevelsConfigNew.csv"] = string.Join("\n", rows);
+
+            Flow.Home();
+
+            Assert.True(Engine.RunUntil(() => GlobalData.LevelConfigDataMap[1].Balls == 45, 10f));
+            Assert.Equal(2, LevelsConfigDownloader.Instance.levelConfigVersion);
+        }
+
+        [Fact]
+        public void AnUnreachableServerLeavesProgressAsItWasAndIsLogged()
+        {
+            server.Dispose();
+            LevelPlayerPrefs.SetUnlock(9);
+            var log = new List<string>();
+            Application.logMessageReceived += (condition, stack, type) => log.Add(condition);
+
+            LogIn();
+
+            Assert.True(Engine.RunUntil(() => log.Exists(line => line.StartsWith("Lambda: ")), 10f));
+            Assert.Equal(9, LevelPlayerPrefs.GetMaxUnlockedLevel());
+        }
+    }
+}
