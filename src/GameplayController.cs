@@ -273,6 +273,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         StudioSingleton<LevelPlayMonitor>.Instance.LevelFinished(true, usedLevelUp, currentScore);
         StudioSingleton<StudioQuestManager>.Instance.LevelWon(stars);
         StudioSingleton<GoalManager>.Instance.CompletedLevel(level);
+        StudioSingleton<StudiosGoalManager>.Instance.ReportLevelCompleted(level);
         StudioSingleton<GameServiceManager>.Instance.ReportAllLevelAchievements(level);
 
         if (StudioSingletonScene<GameplayAnimReporter>.HasInstance)

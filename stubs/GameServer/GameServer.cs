@@ -5,6 +5,12 @@
 //   Not Found when there is none;
 // - PhpApi/create.php and PhpApi/update.php: store the JsonData of that player and game;
 // every PhpApi call carries the token the server was given, or is refused (401).
+// - v1/score/save and v1/score/load: the online layer's social maps, scores and player data, saved by
+//   each player and loaded by the player and their friends' social ids;
+// - v1/userdevice: the device record, kept as sent, and the purchase tier set in Tiers;
+// - v1/purchase/apple and v1/purchase/google: every receipt answered as unverified (status -1), since a
+//   store's signature can't be checked here;
+// every v1 call carries the API key the server was given in x-api-key, or is refused (401).
 // - any other path: the file text a test or host put in Files under that path, or 404.
 // Records are kept in memory.
 using System;
@@ -16,6 +22,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace StandIn
 {
@@ -23,6 +30,15 @@ namespace StandIn
     {
         readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         readonly string token;
+        readonly string apiKey;
+        readonly object online = new object();
+        readonly Dictionary<string, JObject> socialMaps = new Dictionary<string, JObject>();
+        readonly Dictionary<string, Dictionary<long, long>> scores = new Dictionary<string, Dictionary<long, long>>();
+        readonly Dictionary<string, JToken> userData = new Dictionary<string, JToken>();
+        readonly Dictionary<string, JObject> devices = new Dictionary<string, JObject>();
+
+        /// <summary>The purchase tier of each advertiser id, as the store's records would give it.</summary>
+        public readonly ConcurrentDictionary<string, float> Tiers = new ConcurrentDictionary<string, float>();
 
         /// <summary>Stored player data, by player id and game name.</summary>
         public readonly ConcurrentDictionary<string, string> Records = new ConcurrentDictionary<string, string>();
@@ -30,9 +46,10 @@ namespace StandIn
         /// <summary>Files served by path, for example "/game/GameLevelsConfigNew.csv".</summary>
         public readonly ConcurrentDictionary<string, string> Files = new ConcurrentDictionary<string, string>();
 
-        public GameServer(string token)
+        public GameServer(string token, string apiKey = null)
         {
             this.token = token;
+            this.apiKey = apiKey;
             listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
         }
@@ -63,14 +80,18 @@ namespace StandIn
                 var reader = new StreamReader(stream, Encoding.UTF8);
                 string[] requestLine = (reader.ReadLine() ?? "").Split(' ');
                 int length = 0;
+                string key = null;
                 for (string line = reader.ReadLine(); !string.IsNullOrEmpty(line); line = reader.ReadLine())
+                {
                     if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(line.Substring(15).Trim());
+                    if (line.StartsWith("x-api-key:", StringComparison.OrdinalIgnoreCase)) key = line.Substring(10).Trim();
+                }
                 var body = new char[length];
                 for (int read = 0; read < length;) read += reader.Read(body, read, length - read);
                 string path = requestLine.Length > 1 ? new Uri(new Uri("http://localhost"), requestLine[1]).AbsolutePath : "/";
 
-                int status;
-                string text = Handle(path, Form(new string(body)), out status);
+                int status = 200;
+                string text = path.StartsWith("/v1/") ? Online(path.Substring(4), key, new string(body), ref status) : Handle(path, Form(new string(body)), out status);
                 byte[] content = Encoding.UTF8.GetBytes(text);
                 string head = "HTTP/1.1 " + status + " " + (status == 200 ? "OK" : status == 404 ? "Not Found" : "Unauthorized") +
                               "\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n";
@@ -126,6 +147,92 @@ namespace StandIn
             }
             status = 404;
             return "{\"message\":\"Not Found\"}";
+        }
+
+        string Online(string path, string key, string body, ref int status)
+        {
+            if (key != apiKey)
+            {
+                status = 401;
+                return "{\"ErrorMessage\":\"Unauthorized\"}";
+            }
+            JObject request = JObject.Parse(body);
+            lock (online)
+            {
+                switch (path)
+                {
+                    case "score/save":
+                        return Save(request).ToString(Formatting.None);
+                    case "score/load":
+                        return Load(request).ToString(Formatting.None);
+                    case "userdevice":
+                        string advId = (string)request["AdvId"] ?? "";
+                        JObject device;
+                        if (!devices.TryGetValue(advId, out device)) devices[advId] = device = new JObject();
+                        if (request["ToSaveDevice"] is JObject sent) device.Merge(sent);
+                        float tier;
+                        Tiers.TryGetValue(advId, out tier);
+                        var answer = new JObject { ["Status"] = 0 };
+                        if ((bool?)request["OpGetDevice"] == true) answer["MyDevice"] = device;
+                        if ((bool?)request["OpGetPurchase"] == true) answer["MyPurchase"] = new JObject { ["TierValue"] = tier };
+                        return answer.ToString(Formatting.None);
+                    case "purchase/apple":
+                    case "purchase/google":
+                        return "{\"Status\":-1,\"Data\":{\"IsTest\":false}}";
+                }
+            }
+            status = 404;
+            return "{\"ErrorMessage\":\"Not Found\"}";
+        }
+
+        JObject Save(JObject request)
+        {
+            string userId = (string)request["UserId"] ?? "";
+            var savedMaps = new JArray();
+            foreach (JObject map in request["SocialMaps"] ?? new JArray())
+            {
+                socialMaps[(string)map["SocialId"]] = map;
+                savedMaps.Add(map);
+            }
+            var savedScores = new JArray();
+            foreach (JObject score in request["Scores"] ?? new JArray())
+            {
+                long level = (long)score["LevelId"], value = (long)score["ScoreValue"];
+                if (!scores.ContainsKey(userId)) scores[userId] = new Dictionary<long, long>();
+                long best;
+                scores[userId][level] = scores[userId].TryGetValue(level, out best) ? Math.Max(best, value) : value;
+                savedScores.Add(new JObject { ["LevelId"] = level, ["UserId"] = userId, ["ScoreValue"] = scores[userId][level] });
+            }
+            if (request["MyData"] != null) userData[userId] = request["MyData"];
+            return new JObject { ["SocialMaps"] = savedMaps, ["Scores"] = savedScores, ["MyDataSaved"] = request["MyData"] != null };
+        }
+
+        JObject Load(JObject request)
+        {
+            var answer = new JObject();
+            var users = new List<string>();
+            string userId = (string)request["UserId"];
+            if (!string.IsNullOrEmpty(userId))
+            {
+                users.Add(userId);
+                if (userData.ContainsKey(userId)) answer["MyUserData"] = userData[userId];
+            }
+            var maps = new JArray();
+            foreach (JToken socialId in request["SocialIds"] ?? new JArray())
+            {
+                JObject map;
+                if (!socialMaps.TryGetValue((string)socialId, out map)) continue;
+                maps.Add(map);
+                users.Add((string)map["UserId"]);
+            }
+            answer["SocialMaps"] = maps;
+            var found = new JArray();
+            foreach (string user in users)
+                if (scores.ContainsKey(user))
+                    foreach (KeyValuePair<long, long> score in scores[user])
+                        found.Add(new JObject { ["LevelId"] = score.Key, ["UserId"] = user, ["ScoreValue"] = score.Value });
+            answer["Scores"] = found;
+            return answer;
         }
 
         static string Field(Dictionary<string, string> form, string name)

@@ -77,6 +77,14 @@ namespace Studio
             return "studio-api-key";
         }
 
+        /// <summary>
+        /// Where the online layer's requests go: the path of each request is added to it.
+        /// </summary>
+        public static string getBaseUrl()
+        {
+            return "http://api.gameserver.example/v1/";
+        }
+
         public static bool isLogging()
         {
             return false;

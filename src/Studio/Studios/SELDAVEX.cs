@@ -94,6 +94,7 @@ namespace Studio.Studios {
 
 			//Check FbLogin now
 			FbLoggedIn();
+			Activate();
 		}
 
 		private void FbLoggedIn() {

@@ -104,6 +104,9 @@ namespace Studio.Studios
             if(StudioSingleton<SELDAVEX>.Instance.ENABLED)
             {
                 myLogin = MyLoginStyle.FACEBOOK;
+                CognitoCredentials.AddLogin("graph.facebook.com", AccessToken.CurrentAccessToken.TokenString);
+                CognitoId = CognitoCredentials.GetIdentityId();
+                IsLoggedIn = true;
             }
         }
 
@@ -115,6 +118,8 @@ namespace Studio.Studios
             {
                 myLogin = MyLoginStyle.GOOGLE;
                 CognitoCredentials.AddLogin("accounts.google.com", Singleton<GooglePlayManager>.Instance.loadedAuthToken);
+                CognitoId = CognitoCredentials.GetIdentityId();
+                IsLoggedIn = true;
             }
         }
 
@@ -153,6 +158,7 @@ namespace Studio.Studios
             ((RefreshingAWSCredentials)CognitoCredentials).ClearCredentials();
             CognitoCredentials.ClearIdentityCache();
             _cognitoCredentials             = null;
+            CognitoId                       = string.Empty;
             IsLoggedIn                      = false;
 
             StudioSingleton<SELDAVEX>.Instance.UserLoggedOut();

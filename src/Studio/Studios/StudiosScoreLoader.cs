@@ -118,7 +118,7 @@ namespace Studio.Studios {
 
 			LoadScoreRequest request = new LoadScoreRequest();
 
-			if(StudioSingleton<StudioEventManager>.Instance.IsReady(EVENT_LOAD_MY_DATA)) {
+			if(StudioSingleton<StudioEventManager>.Instance.IsReady(EVENT_LOAD_MY_DATA, true)) {
 				request.UserId = StudioSingleton<SELDAVEX>.Instance.UserId;
 			}
 
@@ -145,8 +145,8 @@ namespace Studio.Studios {
 
 				foreach(var id in pendingSocialQueue) {
 					// Friend ids whose timer is not ready are dropped, not kept, because the queue
-					// is cleared below.
-					if(StudioSingleton<StudioEventManager>.Instance.IsReady(GetFriendEventKey(id)) && !request.SocialIds.Contains(id)) {
+					// is cleared below; a friend never loaded is ready.
+					if(StudioSingleton<StudioEventManager>.Instance.IsReady(GetFriendEventKey(id), true) && !request.SocialIds.Contains(id)) {
 						request.SocialIds.Add(id);
 					}
 				}
@@ -161,6 +161,13 @@ namespace Studio.Studios {
 				isFetching = false;
 				return;
 			}
+
+			StudioSingleton<StudioAPI>.Instance.SendJson("score/load", request.ToJson(), answer => {
+				isFetching = false;
+				if(answer != null) {
+					ScoresLoadedFromCloud(StudioJsonConvert.Deserialize<LoadScoreResponse>(answer));
+				}
+			});
 
 		}
 

@@ -58,6 +58,13 @@ namespace Studio.Studios {
 				isUploading = false;
 				return;
 			}
+
+			StudioSingleton<StudioAPI>.Instance.SendJson("score/save", request.ToJson(), answer => {
+				isUploading = false;
+				if(answer != null) {
+					ScoresSavedToCloud(request, StudioJsonConvert.Deserialize<SaveScoreResponse>(answer));
+				}
+			});
 		}
 
 		public void CheckUploadScore() {

@@ -201,6 +201,29 @@ namespace Studio.Studios.API
             
         }
 
+        /// <summary>
+        /// Posts a request's JSON to the path under the base URL with the API key; the answer's
+        /// text, or null on an error, goes to the callback.
+        /// </summary>
+        public void SendJson(string path, string json, System.Action<string> callback)
+        {
+            StartCoroutine(CallJson(path, json, callback));
+        }
+
+        IEnumerator CallJson(string path, string json, System.Action<string> callback)
+        {
+            var headers = new Dictionary<string, string> { { "Content-Type", "application/json" }, { "x-api-key", MogAPIKey } };
+            using (var w = new WWW(StudiosAPISetting.getBaseUrl() + path, System.Text.Encoding.UTF8.GetBytes(json), headers))
+            {
+                yield return w;
+                if (!string.IsNullOrEmpty(w.error))
+                {
+                    StudioLog.Warn("API: " + w.error + " at " + path);
+                }
+                callback(string.IsNullOrEmpty(w.error) ? w.text : null);
+            }
+        }
+
         public IEnumerator CallLambda(string apiPath, WWWForm form, System.Action<bool, string> callback)
         {
             yield return new WaitForEndOfFrame();

@@ -122,6 +122,27 @@ namespace Studio.Studios.API
                 string jsonBody = apiRequest.ToJson();
                 
                 StudioSingleton<StudioAPI>.Instance.Log("GetUserReader : " + jsonBody);
+                StudioSingleton<StudioAPI>.Instance.SendJson(API_PATH, jsonBody, answer =>
+                {
+                    GetUserResponse response = new GetUserResponse();
+                    response.FromJson(answer);
+                    if (answer == null || !response.IsSuccess)
+                    {
+                        return;
+                    }
+                    StudioSingleton<StudioEventManager>.Instance.ResetRegisterEventHours(EVENT_LAST_FETCH_GAME, REFRESH_HOURS_GAME);
+                    if (response.MyPurchase != null)
+                    {
+                        this.lastFetchPurchases = response.MyPurchase;
+                        StudioSingleton<StudioEventManager>.Instance.ResetRegisterEventHours(EVENT_LAST_FETCH_PURCHASES, REFRESH_HOURS_PURCHASE);
+                    }
+                    if (response.MyDevice != null)
+                    {
+                        this.lastFetchDevice = response.MyDevice;
+                        StudioSingleton<StudioEventManager>.Instance.ResetRegisterEventHours(EVENT_LAST_SAVED_DEVICE, REFRESH_HOURS_SAVE_DEVICE);
+                    }
+                    this.Save();
+                });
             }
         }
     }

@@ -132,6 +132,19 @@ namespace Studio.Studios.API
         {
             StudioLog.Info("Validating Purchase: " + json, null);
             string path = this.GetPath(store);
+            StudioSingleton<StudioAPI>.Instance.SendJson(path, json, answer =>
+            {
+                DalmelixValidationResult result = new DalmelixValidationResult { MyData = myData };
+                if (answer == null)
+                {
+                    result.ErrorMessage = "No answer";
+                }
+                else
+                {
+                    result.FromJson(answer);
+                }
+                response(result);
+            });
         }
     }
 }
