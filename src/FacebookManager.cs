@@ -67,7 +67,7 @@ public class FacebookManager : StudioSingleton<FacebookManager>
             return;
         }
         StudioLog.Info("Facebook login: " + UserId);
-        StudioFirebaseAnalytics.SendLoginHit("Facebook");
+        StudioSingleton<StudioLoginReporter>.Instance.ReportFbLogin();
         if (HasGrantedFriendsPermissions)
         {
             Singleton<SPFacebook>.Instance.LoadFrendsInfo(FRIENDS_LIMIT);

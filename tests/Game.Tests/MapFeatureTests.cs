@@ -25,6 +25,8 @@ namespace Game.Tests
         [Fact]
         public void TheDailyFreeSpinTurnsTheWheelAndGivesItsPrize()
         {
+            // A draw that lands on a paying section: the jackpot section pays nothing.
+            Engine.Seed(3);
             Engine.Click(Flow.Button("SpinWheel"));
             Engine.Run(1f);
             Assert.Equal(1, ItemManager.Spins);

@@ -119,8 +119,10 @@ namespace Game.Tests
         [Fact]
         public void FacebookLogsInFromHomeAndOutFromTheSettings()
         {
+            int gems = ItemManager.Gems;
             Engine.Click(Flow.Button("FbLogin"));
             Assert.True(Engine.RunUntil(() => FacebookManager.Instance.IsLoggedIn, 5f));
+            Assert.Equal(gems + 25, ItemManager.Gems);
             Assert.False(Flow.Shown("FbInfo"));
 
             Flow.Settings();
