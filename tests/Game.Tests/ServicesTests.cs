@@ -179,6 +179,10 @@ namespace Game.Tests
         {
             Engine.Run(40f);
             Assert.Contains(StandInNotifications.Scheduled, n => n.delaySeconds == 25 * 3600);
+            Assert.Contains(StandInNotifications.Scheduled, n => n.title.Contains("sale"));
+            StudioEventManager.Instance.ResetRegisterEventHours(SpinWheelUI.MY_EVENT_KEY, SpinWheelUI.MY_EVENT_HOURS);
+            ItemManager.Instance.AddSpin(1, true);
+            Assert.Contains(StandInNotifications.Scheduled, n => n.delaySeconds > 86000 && n.delaySeconds <= 86400);
             ItemManager.Instance.SpendLife(ItemManager.Lifes - 2);
             int full = (ItemManager.CapOfLife - ItemManager.Lifes) * 960;
             Assert.Contains(StandInNotifications.Scheduled, n => n.delaySeconds == full);
