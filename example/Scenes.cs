@@ -638,9 +638,7 @@ public static class Scenes
             task.icon = Ui.Child(row, "Icon").AddComponent<Image>();
             task.mission = Ui.Text(row, "Mission");
             task.progress = Ui.Text(row, "Progress");
-            ProgressBar_Controller bar = Ui.Child(row, "Bar").AddComponent<ProgressBar_Controller>();
-            bar.fill = bar.gameObject.AddComponent<Image>();
-            Set(task, "fill", bar);
+            Set(task, "fill", Ui.Bar(row, "Bar"));
             ui.taskList[i] = task;
         }
         ui.rewardIcon = Ui.Child(root, "RewardIcon").AddComponent<Image>();
@@ -668,9 +666,7 @@ public static class Scenes
         Set(ui, "buyBtn", buy);
         Set(ui, "priceTxt", Ui.Text(buy, "Price"));
         Set(ui, "timerTxt", Ui.Text(root, "Timer"));
-        ProgressBar_Controller bar = Ui.Child(root, "TimerBar").AddComponent<ProgressBar_Controller>();
-        bar.fill = bar.gameObject.AddComponent<Image>();
-        Set(ui, "timerBar", bar);
+        Set(ui, "timerBar", Ui.Bar(root, "TimerBar"));
         Set(ui, "notifyMe", Ui.Child(root, "NotifyMe"));
         Ui.Button(root, "CloseBonus").onClick.AddListener(ui.ButtonClosed);
         return root;
@@ -819,8 +815,7 @@ public static class Scenes
         board.scoreText = Ui.Text(board.gameObject, "ScoreText");
         board.fillStar = new Sprite { name = "FilledStar" };
         board.emptyStar = new Sprite { name = "EmptyStar" };
-        board.progressBar = Ui.Child(board.gameObject, "Progress").AddComponent<ProgressBar_Controller>();
-        board.progressBar.fill = board.progressBar.gameObject.AddComponent<Image>();
+        board.progressBar = Ui.Bar(board.gameObject, "Progress");
         board.StarTargetFlags = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
@@ -839,9 +834,7 @@ public static class Scenes
         BonusSceneController bonus = root.AddComponent<BonusSceneController>();
         Set(bonus, "topPanel", Ui.Child(root, "BonusTopPanel").AddComponent<TweenMe>());
         Set(bonus, "levelCompleteMenu", Ui.Child(root, "BonusComplete"));
-        ProgressBar_Controller bar = Ui.Child(root, "TimerBar").AddComponent<ProgressBar_Controller>();
-        bar.fill = bar.gameObject.AddComponent<Image>();
-        Set(bonus, "timerBar", bar);
+        Set(bonus, "timerBar", Ui.Bar(root, "TimerBar"));
         Set(bonus, "rewardPrefab", Engine.Prefab(() =>
         {
             var reward = new GameObject("BonusReward");
@@ -907,6 +900,13 @@ public static class Ui
         GameObject go = Child(parent, name);
         go.AddComponent<Text>();
         return go.AddComponent<StudioText>();
+    }
+
+    public static ProgressBar_Controller Bar(GameObject parent, string name)
+    {
+        ProgressBar_Controller bar = Child(parent, name).AddComponent<ProgressBar_Controller>();
+        bar.fill = bar.gameObject.AddComponent<Image>();
+        return bar;
     }
 
     public static Button Button(GameObject parent, string name)

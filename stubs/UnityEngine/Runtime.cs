@@ -271,6 +271,16 @@ namespace UnityEngine
 
         // ---- the frame ----
 
+        static void RunDue(List<KeyValuePair<double, Action>> actions, double now)
+        {
+            foreach (KeyValuePair<double, Action> item in actions.ToArray())
+            {
+                if (item.Key > now) continue;
+                actions.Remove(item);
+                try { item.Value(); } catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+
         internal static void Frame()
         {
             frame++;
@@ -287,18 +297,8 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live.ToArray())
                 if (!mb.destroyed && mb.enabledState && mb.started) Send(mb, "Update");
             if (Updated != null) Updated();
-            foreach (KeyValuePair<double, Action> item in scheduled.ToArray())
-            {
-                if (item.Key > time) continue;
-                scheduled.Remove(item);
-                try { item.Value(); } catch (Exception e) { Debug.LogException(e); }
-            }
-            foreach (KeyValuePair<double, Action> item in realtimeScheduled.ToArray())
-            {
-                if (item.Key > realtime) continue;
-                realtimeScheduled.Remove(item);
-                try { item.Value(); } catch (Exception e) { Debug.LogException(e); }
-            }
+            RunDue(scheduled, time);
+            RunDue(realtimeScheduled, realtime);
             RunInvokes();
             ResumeCoroutines(false);
             foreach (MonoBehaviour mb in live.ToArray())

@@ -124,9 +124,13 @@ namespace Studio.Studios.API
                 StudioSingleton<StudioAPI>.Instance.Log("GetUserReader : " + jsonBody);
                 StudioSingleton<StudioAPI>.Instance.SendJson(API_PATH, jsonBody, answer =>
                 {
+                    if (answer == null)
+                    {
+                        return;
+                    }
                     GetUserResponse response = new GetUserResponse();
                     response.FromJson(answer);
-                    if (answer == null || !response.IsSuccess)
+                    if (!response.IsSuccess)
                     {
                         return;
                     }
