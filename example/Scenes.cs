@@ -46,6 +46,7 @@ public static class Scenes
         Engine.RegisterAnimation("reveal_without_flash", 0.5f, "AnimEvent_ShowUncollectedReward");
         Engine.RegisterAnimation("In_Anim", 0.5f, "AnimationEvent", 0);
         Engine.RegisterAnimation("Out_Anim", 0.5f, "AnimationEvent", 1);
+        Engine.RegisterAnimation("openGate", 1f, "AnimationEvent", 0);
     }
 
     /// <summary>
@@ -106,12 +107,15 @@ public static class Scenes
         bgMusic.s2 = Ui.Child(music, "Source2").AddComponent<StudioAudioSource>();
         bgMusic.s1.music = bgMusic.s2.music = true;
         bgMusic.winClips = new[] { new AudioClip { name = "Win" } };
+        bgMusic.menuMusic = new AudioClip { name = "Menu" };
+        bgMusic.mapMusic = new AudioClip { name = "Map" };
+        bgMusic.inGameMusic1 = new AudioClip { name = "InGame_1" };
         Ui.Child(root, "BaseManager").AddComponent<BaseManager>().ingameEffect.victory = new[] { new AudioClip { name = "Victory" } };
         SpriteLoader sprites = Ui.Child(root, "SpriteLoader").AddComponent<SpriteLoader>();
         sprites.views = new SpriteLoader.GameView[UnlockManager.UNIQUE_WORLDS];
         for (int i = 0; i < sprites.views.Length; i++)
         {
-            sprites.views[i] = new SpriteLoader.GameView();
+            sprites.views[i] = new SpriteLoader.GameView { topBgName = "upper-beach" };
         }
         sprites.levelSprites = new[] { new SpriteLoader.LevelButtonThemeSet() };
         sprites.itemSprites.levelUp = new Sprite[3];
@@ -129,7 +133,95 @@ public static class Scenes
         Themes(root);
         Toast(root);
         Popups(root);
-        Settings(root);
+        Rate(root);
+        Unlock(root);
+        Language(root);
+        CrossPromo(root);
+        PhotoUI photo = Ui.Child(root, "PhotoUI").AddComponent<PhotoUI>();
+        photo.myTweener = Ui.Child(photo.gameObject, "Plane").AddComponent<PlaneTweener>();
+        photo.photo = Ui.Child(photo.myTweener.gameObject, "Photo").AddComponent<Image>();
+        Ui.Button(photo.myTweener.gameObject, "ClosePhoto").onClick.AddListener(photo.Close);
+    }
+
+    /// <summary>
+    /// The scene's settings button and the panel it opens, which goes with the scene.
+    /// </summary>
+    public static Button SettingsButton(GameObject canvas)
+    {
+        SettingToggle settings = Settings(canvas);
+        Button button = Ui.Button(canvas, "Settings");
+        button.onClick.AddListener(() =>
+        {
+            settings.gameObject.SetActive(true);
+            settings.Show(StudioPivot.None);
+        });
+        return button;
+    }
+
+    /// <summary>
+    /// The rate prompt: its "RateDialogUI" prefab, with rate now and later.
+    /// </summary>
+    static void Rate(GameObject parent)
+    {
+        Ui.Child(parent, "RateDialog").AddComponent<RateDialog>();
+        Engine.RegisterPrefab("RateDialogUI", () =>
+        {
+            var root = new GameObject("RateDialogUI");
+            RateDialogUI ui = root.AddComponent<RateDialogUI>();
+            Set(ui, "tweenObj", root.AddComponent<PlaneTweener>());
+            ui.descriptionTxt = Ui.Text(root, "Description");
+            ui.rewardedCoinsText = Ui.Child(root, "Coins").AddComponent<TMPro.TextMeshProUGUI>();
+            Ui.Button(root, "RateNow").onClick.AddListener(ui.RateNow);
+            Ui.Button(root, "Later").onClick.AddListener(ui.LaterClicked);
+            return root;
+        });
+    }
+
+    /// <summary>
+    /// The "Unlocked!" popup: the Spine model or the boost icon, the title and the text.
+    /// </summary>
+    static void Unlock(GameObject parent)
+    {
+        GameObject root = Ui.Child(parent, "UnlockUI");
+        root.AddComponent<StudioAudioSource>();
+        UnlockUI ui = root.AddComponent<UnlockUI>();
+        ui.myTweener = Ui.Child(root, "Plane").AddComponent<PlaneTweener>();
+        GameObject plane = ui.myTweener.gameObject;
+        GameObject title = Ui.Child(plane, "Title");
+        title.AddComponent<Text>();
+        ui.titleText = title.AddComponent<G2UText>();
+        ui.descriptionText = Ui.Text(plane, "Description");
+        Ui.Child(plane, "Boost").AddComponent<Image>().gameObject.AddComponent<BoostItem>();
+        GameObject spine = Ui.Child(plane, "Spine");
+        Set(ui, "spineParentObject", spine);
+        Set(ui, "graphicsSpineAnim", Ui.Child(spine, "Skeleton").AddComponent<Spine.Unity.SkeletonGraphic>());
+        Set(ui, "shadowObj", Ui.Child(spine, "Shadow"));
+        foreach (string name in new[] { "ladyCharacter", "mainBoss", "miniBoss", "minion1", "minion2", "minion3" })
+        {
+            Set(ui, name, Ui.Child(spine, name));
+        }
+        Set(ui, "mogAudioSource", root.GetComponent<StudioAudioSource>());
+        Ui.Button(plane, "CloseUnlock").onClick.AddListener(ui.Close);
+    }
+
+    /// <summary>
+    /// The language popup and its "LanguageUIContent" prefab, one button a language.
+    /// </summary>
+    static void Language(GameObject parent)
+    {
+        Ui.Child(parent, "LanguagePopup").AddComponent<LanguagePopup>();
+        Engine.RegisterPrefab("LanguageUIContent", () =>
+        {
+            var root = new GameObject("LanguageUIContent");
+            root.AddComponent<PlaneTweener>();
+            LanguageUIContent ui = root.AddComponent<LanguageUIContent>();
+            ui.parent = Ui.Child(root, "Languages").transform;
+            ui.parentScroll = ui.parent.gameObject.AddComponent<GridLayoutGroup>();
+            Button template = Ui.Button(root, "LanguageButton");
+            ui.buttonPrefab = template.gameObject.AddComponent<LanguageButton>();
+            ui.buttonPrefab.displayText = template.GetComponentInChildren<StudioText>(true);
+            return root;
+        });
     }
 
     /// <summary>
@@ -146,7 +238,9 @@ public static class Scenes
         settings.NotificationToggle = Toggle(panel, "Notifications", settings.SetNotificationEnable);
         settings.musicInGameToggle = Toggle(panel, "MusicInGame", settings.SetMusicEnable);
         settings.soundInGameToggle = Toggle(panel, "SoundInGame", settings.SetSoundEnable);
-        settings.LanguageButton = Ui.Child(panel, "Language");
+        settings.RecordingToggle = Toggle(panel, "Recording", settings.SetRecordingEnable);
+        settings.LanguageButton = Ui.Button(panel, "Language").gameObject;
+        settings.LanguageButton.AddComponent<LanguageUIButton>();
         settings.ContactUs = Ui.Child(panel, "ContactUs");
         settings.RateButton = Ui.Child(panel, "Rate");
         settings.GameRestartButton = Ui.Child(panel, "Restart");
@@ -155,7 +249,7 @@ public static class Scenes
         settings.soundToggleInGame = Ui.Child(panel, "SoundToggleInGame");
         settings.soundToggleOld = Ui.Child(panel, "SoundToggleOld");
         settings.watchIntro = Ui.Child(panel, "WatchIntro");
-        settings.CrossPromo = Ui.Child(panel, "CrossPromo").AddComponent<AppPromoAdButton>();
+        settings.CrossPromo = Ui.Button(panel, "CrossPromo").gameObject.AddComponent<AppPromoAdButton>();
         settings.CrossPromo.gameObject.SetActive(false);
         Set(settings, "notificationToggleObj", Ui.Child(panel, "NotificationToggle"));
         Set(settings, "disableTouchScroller", panel.AddComponent<DisableTouchScroller>());
@@ -176,6 +270,7 @@ public static class Scenes
         Ui.Button(panel, "Achievements").gameObject.AddComponent<AchievementsButton>();
         Ui.Button(panel, "LifeNotification").gameObject.AddComponent<LifeNotificationToggleButton>();
         Ui.Button(panel, "SpinNotification").gameObject.AddComponent<SpinWheelNotificationToggleButton>();
+        Ui.Button(panel, "BonusNotification").gameObject.AddComponent<BonusLevelNotificationToggleButton>();
         return settings;
     }
 
@@ -267,13 +362,35 @@ public static class Scenes
         friends.BG = Ui.Child(board, "BG");
         friends.parent = Ui.Child(board, "Friends").transform;
         friends.connectFbButton = Ui.Button(board, "ConnectFb").transform;
-        GameObject friend = Ui.Child(friends.parent.gameObject, "Friend");
-        friends.friendPrefab = friend.AddComponent<StudiosLBFriendUI>();
-        friends.friendPrefab.photo = Ui.Child(friend, "Photo").AddComponent<Image>();
-        friends.friendPrefab.crown = Ui.Child(friend, "Crown").AddComponent<Image>();
-        friends.friendPrefab.scoreText = Ui.Text(friend, "Score");
+        friends.friendPrefab = FriendRow(friends.parent.gameObject);
         Set(friends, "fbCanvas", board.AddComponent<Canvas>());
         return popups;
+    }
+
+    /// <summary>
+    /// A friend's row on the board or avatar on the map: photo, crown, frame, score, name and level
+    /// star; a tap invites or pokes.
+    /// </summary>
+    static StudiosLBFriendUI FriendRow(GameObject parent)
+    {
+        GameObject friend = Ui.Button(parent, "Friend").gameObject;
+        StudiosLBFriendUI row = friend.AddComponent<StudiosLBFriendUI>();
+        friend.GetComponent<Button>().onClick.AddListener(row.FriendClicked);
+        row.photo = Ui.Child(friend, "Photo").AddComponent<Image>();
+        row.crown = Ui.Child(friend, "Crown").AddComponent<Image>();
+        row.scoreText = Ui.Text(friend, "Score");
+        GameObject frame = Ui.Child(friend, "Frame");
+        row.frame = frame.AddComponent<FriendFrame>();
+        row.frame.frame = frame.AddComponent<Image>();
+        row.nameText = Ui.Text(friend, "Name").gameObject.AddComponent<TruncateName>();
+        row.alternatePhotoText = Ui.Text(friend, "AlternatePhoto").gameObject.AddComponent<TruncateName>();
+        GameObject star = Ui.Child(friend, "Star");
+        star.AddComponent<Image>();
+        Ui.Text(star, "Level");
+        Ui.Child(star, "Message").AddComponent<Image>();
+        row.star = star.AddComponent<LBStar>();
+        row.ropeObj = Ui.Child(friend, "Rope");
+        return row;
     }
 
     public static StudioDialog Dialogs(GameObject parent)
@@ -446,11 +563,43 @@ public static class Scenes
         Button facebook = Ui.Button(canvas, "FbLogin");
         facebook.onClick.AddListener(home.FbLogin);
         Set(home, "FbLoginButton", facebook.gameObject);
-        Set(home, "fBInfoButton", Ui.Button(canvas, "FbInfo").gameObject);
+        Button info = Ui.Button(canvas, "FbInfo");
+        info.onClick.AddListener(home.ShowFbConnectInfo);
+        Set(home, "fBInfoButton", info.gameObject);
         Set(home, "tipText", Ui.Text(canvas, "Tip"));
         home.loginMenu = Ui.Child(canvas, "Menu").AddComponent<CanvasGroup>();
         Button play = Ui.Button(home.loginMenu.gameObject, "Play");
         play.onClick.AddListener(home.Play);
+        GameObject connect = Ui.Child(canvas, "FBConnectUI");
+        FBConnectUI connectUI = connect.AddComponent<FBConnectUI>();
+        connectUI.tweener = Ui.Child(connect, "Plane").AddComponent<PlaneTweener>();
+        connectUI.connectButton = Ui.Button(connectUI.tweener.gameObject, "Connect");
+        connectUI.tweener.gameObject.SetActive(false);
+        Ui.Button(canvas, "MyPhoto").gameObject.AddComponent<MyPhotoButton>();
+        Ui.Button(canvas, "AddFbFriend").gameObject.AddComponent<AddFbFriendButton>();
+        Ui.Child(canvas, "PlusOne").AddComponent<PlusOneButton>();
+        Ui.Child(canvas, "GameServiceData").AddComponent<GameServiceData>();
+        MenuButtonsUI menu = new GameObject("MenuButtons").AddComponent<MenuButtonsUI>();
+        menu.menu = Ui.Child(menu.gameObject, "Panel").AddComponent<TweenMe>();
+        Ui.Button(canvas, "Menu").onClick.AddListener(menu.Show);
+        Ui.Button(menu.menu.gameObject, "CloseMenu").onClick.AddListener(menu.Close);
+        SettingsButton(canvas);
+        Lives(canvas);
+    }
+
+    /// <summary>
+    /// The lives counter, the refill timer and the button to the life shop.
+    /// </summary>
+    static void Lives(GameObject canvas)
+    {
+        GameObject root = Ui.Button(canvas, "Lives").gameObject;
+        root.AddComponent<BuyLifeButton>();
+        Ui.Text(root, "LifeCount").gameObject.AddComponent<LifeCounter>();
+        LifeTimer timer = root.AddComponent<LifeTimer>();
+        GameObject text = Ui.Child(root, "LifeTimer");
+        text.AddComponent<Text>();
+        timer.lifeTimerText = text.AddComponent<UnicodeManualText>();
+        timer.heartIcon = Ui.Child(root, "Heart").AddComponent<Image>();
     }
 
     /// <summary>
@@ -508,6 +657,57 @@ public static class Scenes
         select.lifeSpawnerIcon.travelTime = 0.5f;
         select.lifeSpawnerIcon.destroyOnReach = false;
         MapButtons(map);
+        SettingsButton(map);
+        Lives(map);
+        MapSocial(map);
+    }
+
+    /// <summary>
+    /// The map's stars, friends, sale and featured product, and the tutorial panel.
+    /// </summary>
+    static void MapSocial(GameObject map)
+    {
+        TotalStarButton stars = Ui.Button(map, "TotalStars").gameObject.AddComponent<TotalStarButton>();
+        GameObject counter = Ui.Child(stars.gameObject, "Counter");
+        counter.AddComponent<Text>();
+        stars.counter = counter.AddComponent<TotalStarsCounter>();
+        StudiosFriendsMap friends = Ui.Child(map, "FriendsMap").AddComponent<StudiosFriendsMap>();
+        friends.friendPrefab = FriendRow(friends.gameObject);
+        ShowStudiosLeaderboard board = Ui.Child(map, "ShowLeaderboard").AddComponent<ShowStudiosLeaderboard>();
+        board.showOnlyIfFBConnected = true;
+        board.addDelay = 1f;
+
+        GameObject sale = Ui.Button(map, "Sale").gameObject;
+        sale.AddComponent<LayoutElement>();
+        GameObject backup = Ui.Button(map, "SaleBackup").gameObject;
+        SaleAdButton saleButton = sale.AddComponent<SaleAdButton>();
+        saleButton.sale = Ui.Text(sale, "Percent");
+        saleButton.content = Ui.Child(sale, "Content");
+        saleButton.backupButton = backup;
+        Set(saleButton, "unlockMaterial", new Material());
+        Set(saleButton, "lockMaterial", new Material());
+        Set(saleButton, "footer", Ui.Child(sale, "Footer"));
+        IAPProductAdButton product = Ui.Button(map, "FeaturedProduct").gameObject.AddComponent<IAPProductAdButton>();
+        product.remainingTime = Ui.Text(product.gameObject, "RemainingTime");
+        product.spawner = Ui.Child(product.gameObject, "Sparkles").AddComponent<PrefabSpawner>();
+        product.spawner.prefab = Engine.Prefab(() => new GameObject("Sparkle"));
+        Set(product, "unlockMaterial", new Material());
+        Set(product, "lockMaterial", new Material());
+        Set(product, "footer", Ui.Child(product.gameObject, "Footer"));
+
+        GameObject tutorial = Ui.Child(map, "Tutorial");
+        Set(Ui.Button(tutorial, "TutorialBoost").gameObject.AddComponent<TutorialBoostButton>(), "myBoost", BoostType.Bomb);
+        SpawnResourceUI info = Ui.Button(tutorial, "TutorialInfo").gameObject.AddComponent<SpawnResourceUI>();
+        info.parent = tutorial.transform;
+        info.resourcePath = "TutorialDescription";
+        Engine.RegisterPrefab(info.resourcePath, () =>
+        {
+            var panel = new GameObject("TutorialDescription");
+            TutorialDescription description = panel.AddComponent<TutorialDescription>();
+            description.header = Ui.Text(panel, "Header");
+            description.text = Ui.Text(panel, "Text");
+            return panel;
+        });
     }
 
     /// <summary>
@@ -739,7 +939,10 @@ public static class Scenes
         Ui.Child(parts, "Right");
         Ui.Child(parts, "ComingSoon");
         Ui.Child(wall, "Text").AddComponent<TMPro.TextMeshPro>();
-        Ui.Child(wall, "Opening").AddComponent<AnimationEventListener>();
+        GameObject opening = Ui.Child(wall, "Opening");
+        opening.AddComponent<AnimationEventListener>();
+        opening.AddComponent<Animator>();
+        Ui.Child(opening, "Dust").AddComponent<Animator>().enabled = false;
         return wall;
     }
 
@@ -777,17 +980,34 @@ public static class Scenes
         continueUI.giveUpButton = Ui.Button(scene.ContinueMenu, "GiveUp");
         scene.LoseMenu = Ui.Child(hud, "LoseMenu");
         Ui.Button(scene.LoseMenu, "Retry").onClick.AddListener(scene.RestartGameUsingLife);
-        scene.settingButton = Ui.Button(hud, "Settings");
+        scene.settingButton = SettingsButton(hud);
         Set(scene, "topPanel", Ui.Child(hud, "TopPanel").AddComponent<TweenMe>());
         Set(scene, "bottomPanel", Ui.Child(hud, "BottomPanel").AddComponent<TweenMe>());
-        Set(scene, "boostCanvasGroup", Ui.Child(hud, "Boosts").AddComponent<CanvasGroup>());
+        GameObject boosts = Ui.Child(hud, "Boosts");
+        boosts.AddComponent<Image>();
+        Set(scene, "boostCanvasGroup", boosts.AddComponent<CanvasGroup>());
+        foreach (BoostType type in new[] { BoostType.Bomb, BoostType.Magic, BoostType.PeekUp, BoostType.Fireball, BoostType.Snake, BoostType.RowBomb })
+        {
+            BoostButton boost = Ui.Button(boosts, type.ToString()).gameObject.AddComponent<BoostButton>();
+            boost.myBoost = type;
+            boost.counterObj = Ui.Child(boost.gameObject, "Counter");
+            boost.counterText = Ui.Text(boost.counterObj, "Count");
+        }
         Set(scene, "boosterBar", Ui.Child(hud, "BoosterBar").AddComponent<GridLayoutGroup>());
         Set(scene, "hudCanvas", hud.AddComponent<Canvas>());
-        Set(scene, "levelUpButton", Ui.Child(hud, "LevelUp").AddComponent<Canvas>());
+        Set(scene, "levelUpButton", LevelUp(hud).gameObject.AddComponent<Canvas>());
         Set(scene, "scoreObj", Ui.Child(hud, "Score"));
         Set(scene, "birdCountObj", Ui.Child(hud, "Birds"));
         Set(scene, "lanternImage", Ui.Child(hud, "Lantern").AddComponent<Image>());
         Set(scene, "lanternPFX", Ui.Child(hud, "LanternFx"));
+        Ui.Button(hud, "Restart").gameObject.AddComponent<RestartLevelButton>();
+        FbFriend friend = Ui.Button(hud, "FbFriend").gameObject.AddComponent<FbFriend>();
+        friend.photo = Ui.Child(friend.gameObject, "Photo").AddComponent<Image>();
+        friend.score = Ui.Text(friend.gameObject, "FriendScore");
+        friend.myName = Ui.Text(friend.gameObject, "FriendName");
+        friend.gameSceneController = scene;
+        AppPromoAdButton promo = Ui.Button(hud, "CrossPromo").gameObject.AddComponent<AppPromoAdButton>();
+        promo.gameName = Ui.Text(promo.gameObject, "GameName");
         scene.WinMenu.SetActive(false);
         scene.ContinueMenu.SetActive(false);
         scene.LoseMenu.SetActive(false);
@@ -805,10 +1025,8 @@ public static class Scenes
         {
             Ui.Child(cast, theme.ToString()).AddComponent<CharacterItemSpawner>().me = theme;
         }
-        GameObject bird = Ui.Child(cast, "BabyBird");
-        bird.SetActive(false);
-        bird.AddComponent<StudioAudioSource>();
-        characters.babyBirdPrefab = bird.AddComponent<BabyBirdController>();
+        Enemies(cast);
+        BabyBird(cast, hud);
         BonusHud(hud, level);
         GameplayScoreBoard board = Ui.Child(hud, "ScoreBoard").AddComponent<GameplayScoreBoard>();
         board.controller = gameplay;
@@ -823,6 +1041,122 @@ public static class Scenes
             board.StarTargetFlags[i].AddComponent<Image>();
             board.StarTargetFlags[i].AddComponent<Animation>();
         }
+    }
+
+    /// <summary>
+    /// The level's background, walls and music, and the Level-Up button shown once half the shots
+    /// are used.
+    /// </summary>
+    static LevelUpButton LevelUp(GameObject hud)
+    {
+        GameObject theme = Ui.Child(hud, "Theme");
+        LevelThemeManager themes = theme.AddComponent<LevelThemeManager>();
+        themes.topBgs = new[] { Ui.Child(theme, "TopBg0").AddComponent<SpriteRenderer>(), Ui.Child(theme, "TopBg1").AddComponent<SpriteRenderer>(), Ui.Child(theme, "TopBg2").AddComponent<SpriteRenderer>() };
+        themes.walls = new[] { Ui.Child(theme, "WallLeft").AddComponent<SpriteRenderer>(), Ui.Child(theme, "WallRight").AddComponent<SpriteRenderer>() };
+
+        GameObject root = Ui.Child(hud, "LevelUp");
+        root.AddComponent<StudioAudioSource>();
+        LevelUpBoostVisibility visibility = root.AddComponent<LevelUpBoostVisibility>();
+        visibility.content = Ui.Child(root, "Content").AddComponent<TweenMe>();
+        Button icon = Ui.Button(visibility.content.gameObject, "LevelUpIcon");
+        Set(visibility, "levelUpIconImage", icon.GetComponent<Image>());
+        Set(visibility, "levelUpButtonBase", Ui.Child(root, "Base").AddComponent<Image>());
+        Set(visibility, "matLocked", new Material());
+        Set(visibility, "matUnlocked", new Material());
+        Set(visibility, "levelupUnlocked", root.AddComponent<Animator>());
+        Set(visibility, "particlesLevelup", Ui.Child(root, "Particles"));
+        Set(visibility, "audioSource", root.GetComponent<StudioAudioSource>());
+        return icon.gameObject.AddComponent<LevelUpButton>();
+    }
+
+    /// <summary>
+    /// The enemy spawners of a dragon level with the path the attacking birds fly, and the
+    /// "Enemies/..." prefabs they load.
+    /// </summary>
+    static void Enemies(GameObject cast)
+    {
+        foreach (EnemyTheme theme in new[] { EnemyTheme.Minion_First, EnemyTheme.Minion_Second, EnemyTheme.Minion_Third, EnemyTheme.MiniBoss, EnemyTheme.Boss, EnemyTheme.Boss_Witch_Second })
+        {
+            GameObject go = Ui.Child(cast, theme.ToString());
+            DragonItemSpawner spawner = go.AddComponent<DragonItemSpawner>();
+            spawner.me = theme;
+            spawner.dragonPath = new Transform[3];
+            for (int i = 0; i < 3; i++)
+            {
+                spawner.dragonPath[i] = Ui.Child(go, "Path" + i).transform;
+                spawner.dragonPath[i].position = new Vector3(1f + i, 4f - i, 0f);
+            }
+            EnemyTheme me = theme;
+            Engine.RegisterPrefab("Enemies/" + theme, () =>
+            {
+                var enemy = new GameObject(me.ToString());
+                enemy.AddComponent<StudioAudioSource>();
+                DragonItem item = enemy.AddComponent<DragonItem>();
+                item.me = me;
+                item.idleTimeScale = item.hitTimeScale = item.sadTimeScale = item.happyTimeScale = 1f;
+                Set(item, "spineAnimation", Ui.Child(enemy, "Spine").AddComponent<Spine.Unity.SkeletonAnimation>());
+                return enemy;
+            });
+        }
+    }
+
+    /// <summary>
+    /// The rescued bird that the board releases: its faces, where it lands or flies off, its hit
+    /// text and what it says.
+    /// </summary>
+    static void BabyBird(GameObject cast, GameObject hud)
+    {
+        foreach (RescueBirdTheme theme in Enum.GetValues(typeof(RescueBirdTheme)))
+        {
+            if (theme == RescueBirdTheme.None) continue;
+            GameObject face = Ui.Child(cast, "Face" + theme);
+            face.AddComponent<BabyBirdItem>().me = theme;
+            face.AddComponent<Spine.Unity.SkeletonAnimation>();
+        }
+        GameObject bird = Ui.Child(cast, "BabyBird");
+        bird.SetActive(false);
+        BabyBirdController controller = bird.AddComponent<BabyBirdController>();
+        controller.audioSource = bird.AddComponent<StudioAudioSource>();
+        _TweenPosition path = bird.AddComponent<_TweenPosition>();
+        Set(path, "durations", new System.Collections.Generic.List<float> { 0.5f, 0.5f });
+        var curves = typeof(_TweenPosition).GetField("tweenCurves", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        Array curveArray = Array.CreateInstance(curves.FieldType.GetElementType(), 2);
+        for (int i = 0; i < 2; i++) curveArray.SetValue(Activator.CreateInstance(curves.FieldType.GetElementType()), i);
+        curves.SetValue(path, curveArray);
+        GameObject hit = Ui.Child(bird, "HitText");
+        hit.AddComponent<TweenMeNonUI>();
+        hit.SetActive(false);
+        Set(controller, "hitText", hit);
+        GameObject speech = Ui.Child(bird, "SpeechBubble");
+        speech.SetActive(false);
+        SpeechBubble bubble = speech.AddComponent<SpeechBubble>();
+        Set(bubble, "tweenMe", speech.AddComponent<TweenMeNonUI>());
+        Set(bubble, "emotesSprites", new[] { new Sprite { name = "Emote" } });
+        Set(bubble, "emoteRenderer", Ui.Child(speech, "Emote").AddComponent<SpriteRenderer>());
+        Set(controller, "speechBubblePrefab", bubble);
+        Set(controller, "flyCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+        Set(controller, "walkArea", new Vector4(-2f, 2f, -4f, -3f));
+        Set(controller, "walkAreaExtended", new Vector4(-2f, 2f, -4.5f, -3f));
+        GameObject ground = Ui.Child(hud, "LandingArea");
+        ground.transform.position = new Vector3(0f, -3.5f, 0f);
+        controller.landingAreas = new[] { ground.AddComponent<Image>() };
+        controller.flyAwayBirdScreenOutPoint = new[] { Ui.Child(cast, "ScreenOutLeft").transform, Ui.Child(cast, "ScreenOutRight").transform };
+        controller.flyAwayBirdScreenOutPoint[0].position = new Vector3(-6f, 6f, 0f);
+        controller.flyAwayBirdScreenOutPoint[1].position = new Vector3(6f, 6f, 0f);
+        cast.GetComponent<LevelCharacterManager>().babyBirdPrefab = controller;
+    }
+
+    /// <summary>
+    /// The panel of the studio's other game that the cross-promotion icon opens.
+    /// </summary>
+    static void CrossPromo(GameObject parent)
+    {
+        GameObject root = Ui.Child(parent, "CrossPromoUI");
+        CrossPromoUI ui = root.AddComponent<CrossPromoUI>();
+        ui.tweener = Ui.Child(root, "Plane").AddComponent<PlaneTweener>();
+        ui.nameText = Ui.Text(ui.tweener.gameObject, "Name");
+        ui.descriptionText = Ui.Text(ui.tweener.gameObject, "Description");
+        Ui.Button(ui.tweener.gameObject, "Install").onClick.AddListener(ui.Install);
     }
 
     /// <summary>
@@ -841,7 +1175,7 @@ public static class Scenes
             Ui.Child(reward, "Particles");
             Ui.Child(reward, "Icon").AddComponent<Image>();
             reward.AddComponent<CanvasGroup>();
-            reward.AddComponent<MoveMe>();
+            reward.AddComponent<MoveMe>().travelTime = 0.5f;
             return reward;
         }));
         Set(bonus, "canvasUI", root.transform);

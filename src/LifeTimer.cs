@@ -40,8 +40,8 @@ public class LifeTimer : StudioUpdater
                 if (readyCount > 0)
                 {
                     // Several intervals may have passed while the game was away, so all ready
-                    // lives are added at once.
-                    ItemManager.Instance.AddLife(readyCount);
+                    // lives are added at once and the timer starts again.
+                    ItemManager.Instance.AddLife(readyCount, true);
                 }
 
             }

@@ -68,5 +68,25 @@ namespace Game.Tests
             Assert.Same(board.fillStar, board.StarTargetFlags[0].GetComponent<UnityEngine.UI.Image>().sprite);
             Assert.Equal(1, LevelPlayerPrefs.GetStar(3, level.currentScore));
         }
+
+        [Fact]
+        public void ADragonLevelStartedFromItsCardIsWonByTheBirdsThatHitTheDragon()
+        {
+            LevelPlayerPrefs.SetUnlock(20);
+            Flow.Map();
+            LevelSelectController.ShowPlayDialog(20);
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<LevelSelectController>().PlayMenuUI.gameObject.activeSelf, 10f));
+            Engine.Click(Find("Play"));
+            Assert.True(Engine.RunUntil(() => GameplayController.HasInstance && GameplayController.Instance.gameStarted, 20f));
+            Assert.NotNull(LevelCharacterManager.Instance.selectedDragon);
+
+            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++)
+            {
+                LevelCharacterManager.SpawnBabyBirdAt(Vector3.zero, RescueBirdTheme.Attacking_Bird_First);
+                Engine.Run(3f);
+            }
+            Assert.True(Engine.RunUntil(() => GameSceneController.Instance.WinMenu.activeSelf, 10f));
+            Assert.Equal(21, LevelPlayerPrefs.GetMaxUnlockedLevel());
+        }
     }
 }
