@@ -267,6 +267,8 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         if (newLevel)
         {
             LevelSelectController.NewUnlockedLevel = level + 1;
+            LevelSelectController.FinishedMoveSquirrelIcon = false;
+            LevelSelectController.NewLevelRewardRecieved = false;
         }
         canPlayNextLevel = level + 1 <= StudioSingleton<ScoreManager>.Instance.MAX_LEVELS;
 

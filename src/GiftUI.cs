@@ -49,6 +49,14 @@ public class GiftUI : StudioSingletonScene<GiftUI>
         ReadPendingGifts();
     }
 
+    /// <summary>
+    /// Gifts cut off by a quit are given again once the gift UI is up.
+    /// </summary>
+    void Start()
+    {
+        AwardPendingGifts();
+    }
+
     public bool IsNotAwardingGift()
     {
         return !isAwardingGift;

@@ -24,8 +24,11 @@ public class HomeCanvas : MonoBehaviour
         FacebookManager.OnLogin += Check;
         SPFacebook.OnUserDataRequestCompleteAction -= CheckFb;
         SPFacebook.OnUserDataRequestCompleteAction += CheckFb;
+        AdminGiftChecker.Checked -= OfferAdminGift;
+        AdminGiftChecker.Checked += OfferAdminGift;
 
         Check();
+        OfferAdminGift();
 
         StudioSingleton<AdvLocationManager>.Instance.ShowAd(AdLocation.MENU_SCREEN, 0f);
 
@@ -43,6 +46,15 @@ public class HomeCanvas : MonoBehaviour
     {
         FacebookManager.OnLogin -= Check;
         SPFacebook.OnUserDataRequestCompleteAction -= CheckFb;
+        AdminGiftChecker.Checked -= OfferAdminGift;
+    }
+
+    /// <summary>
+    /// A gift the admin left for this player is offered on the home screen once it is found.
+    /// </summary>
+    void OfferAdminGift()
+    {
+        StudioSingleton<AdminGiftChecker>.Instance.AwardGiftIfAny();
     }
 
     void CheckFb(FB_Result obj)

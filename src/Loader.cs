@@ -97,6 +97,7 @@ public class Loader : MonoBehaviour
         StudioLoginReporter.Instance.Initialize();
         ViewPortRectManager.Instance.Initialize();
         GameGiftConfigDownloader.Instance.Initialize();
+        BonusLevelManager.Instance.Initialize();
 
         StudioLog.Dbg1("New File Downloaded... " + this);
     }

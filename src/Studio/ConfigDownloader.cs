@@ -29,10 +29,12 @@ namespace Studio
 		}
 
 		/// <summary>
-		/// A null download raises no ConfigUpdated event.
+		/// A downloaded config replaces the defaults; a null download changes nothing and raises no
+		/// ConfigUpdated event.
 		/// </summary>
 		public void ConfigDownloaded(ConfigDownloader.Config newConfig){
 			if (newConfig!=null) {
+				defaultConfig = newConfig;
 				ConfigUpdated ();
 			}
 		}

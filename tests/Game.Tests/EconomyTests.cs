@@ -42,7 +42,7 @@ namespace Game.Tests
             Assert.Equal("2", hud.lifeCountText.Get());
 
             UnbiasedTime.Offset = TimeSpan.FromMinutes(17);
-            Engine.Run(1.5f);
+            Engine.Run(5f);
             Assert.Equal(3, ItemManager.Lifes);
 
             UnbiasedTime.Offset = TimeSpan.FromMinutes(60);

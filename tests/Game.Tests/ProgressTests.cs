@@ -21,7 +21,6 @@ namespace Game.Tests
         [Fact]
         public void BonusLevelRestartsItsCooldownForFreeAndCostsGemsDuringIt()
         {
-            BonusLevelManager.Instance.Initialize();
             Assert.False(BonusLevelManager.Instance.IsAvailable());
             Engine.Run(AppConfig.GetBonusLevelTime() + 1);
             Assert.True(BonusLevelManager.Instance.IsAvailable());
@@ -37,7 +36,6 @@ namespace Game.Tests
         [Fact]
         public void BonusRoundRewardsWaitUntilCollectedEvenAcrossARestart()
         {
-            BonusLevelManager.Instance.Initialize();
             LevelPlayerPrefs.SetUnlock(50);
             UnlockManager.Instance.Initialize();
             for (int round = 0; round < 10; round++)
@@ -49,7 +47,7 @@ namespace Game.Tests
             BonusLevelManager.Instance.EndBonusLevel(4, 2);
             Engine.Quit();
             Engine.Restart();
-            BonusLevelManager.Instance.Initialize();
+            Assert.True(Scenes.Boot());
 
             List<GiftManager.GiftReward> rewards = BonusLevelManager.Instance.GetBonusLevelReward();
             Assert.Equal(2, rewards.Count);

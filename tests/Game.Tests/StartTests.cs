@@ -69,6 +69,58 @@ namespace Game.Tests
             Assert.Equal(1, LevelPlayerPrefs.GetStar(3, level.currentScore));
         }
 
+        /// <summary>
+        /// Wins the level from its start and goes back to the map with the win menu's Next.
+        /// </summary>
+        static void WinAndGoToTheMap(int level)
+        {
+            LevelPlayerPrefs.SetUnlock(level);
+            Flow.Level(level);
+            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++) GameplayAnimReporter.Instance.BirdLanded();
+            Assert.True(Engine.RunUntil(() => GameSceneController.Instance.WinMenu.activeSelf, 10f));
+            Engine.Click(Find("Next"));
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 4 && Flow.Loaded(), 20f));
+        }
+
+        [Fact]
+        public void AfterAWinTheMarkerWalksToTheNewLevelAndItsGateOpens()
+        {
+            WinAndGoToTheMap(20);
+            Assert.True(Engine.RunUntil(() => LevelSelectController.FinishedMoveSquirrelIcon && LevelSelectController.NewUnlockedLevel == -1, 20f));
+
+            SelectLevel next = null;
+            MapWorldManager.Instance.GetLevelAsync(21, level => next = level);
+            Assert.True(Engine.RunUntil(() => next != null, 5f));
+            Assert.Equal(next.transform.position, Object.FindObjectOfType<LevelSelectController>().SquirrelIcon.transform.position);
+            Assert.DoesNotContain(Resources.FindObjectsOfTypeAll<GateItem>(), gate => gate.myIndex == 0 && gate.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void WinningTheLevelBeforeARewardBoxPaysItsGemsOnce()
+        {
+            WinAndGoToTheMap(10);
+            Assert.True(Engine.RunUntil(() => ItemManager.Gems > 0, 20f));
+            int gems = ItemManager.Gems;
+            Assert.InRange(gems, 5, 20);
+
+            Flow.ToMap();
+            Engine.Run(10f);
+            Assert.Equal(gems, ItemManager.Gems);
+        }
+
+        [Fact]
+        public void AGiftCutOffByAQuitIsGivenAfterTheRestart()
+        {
+            Flow.Map();
+            GiftUI.Instance.GiveGift(new GiftManager.GiftReward(GiftManager.GiftType.GEMS, 7, ReasonLabel.Unknown));
+            Engine.Pause();
+            Engine.Quit();
+            Engine.Restart();
+            Flow.Map();
+
+            Assert.True(Engine.RunUntil(() => ItemManager.Gems == 7, 10f));
+        }
+
         [Fact]
         public void ADragonLevelStartedFromItsCardIsWonByTheBirdsThatHitTheDragon()
         {
