@@ -432,7 +432,24 @@ public static class Scenes
         dialog.imgPrefab = Ui.Child(root, "FlyingIcon");
         dialog.imgPrefab.AddComponent<Image>();
         dialog.imgPrefab.SetActive(false);
-        foreach (string power in new[] { "Arrow", "DoubleScore", "ThreeBubble", "Splash", "PlusBalls" })
+        Set(dialog, "boostPower_PlusBalls", Engine.Prefab(() =>
+        {
+            var power = new GameObject("BoostPowerPlusBalls");
+            BonusBubbleEffect effect = power.AddComponent<BonusBubbleEffect>();
+            Set(effect, "min_delay", 0.1f);
+            Set(effect, "duration", 1f);
+            Set(effect, "startPosition", Ui.Child(power, "Start").transform);
+            Set(effect, "endPosition", Ui.Child(power, "End").transform);
+            Set(effect, "particleEffect", Ui.Child(power, "Particles"));
+            var bubbles = new System.Collections.Generic.List<_TweenPosition>();
+            for (int i = 0; i < AppConfig.PLUS_BALLS_BOOST_BALLS; i++)
+            {
+                bubbles.Add(TweenPath(Ui.Child(power, "Bubble" + i), 1));
+            }
+            Set(effect, "tweeners", bubbles);
+            return power;
+        }));
+        foreach (string power in new[] { "Arrow", "DoubleScore", "ThreeBubble", "Splash" })
         {
             Set(dialog, "boostPower_" + power, Engine.Prefab(() => new GameObject("BoostPower" + power)));
         }
@@ -1058,7 +1075,7 @@ public static class Scenes
         root.AddComponent<StudioAudioSource>();
         LevelUpBoostVisibility visibility = root.AddComponent<LevelUpBoostVisibility>();
         visibility.content = Ui.Child(root, "Content").AddComponent<TweenMe>();
-        Button icon = Ui.Button(visibility.content.gameObject, "LevelUpIcon");
+        Button icon = Ui.Button(root, "LevelUpIcon");
         Set(visibility, "levelUpIconImage", icon.GetComponent<Image>());
         Set(visibility, "levelUpButtonBase", Ui.Child(root, "Base").AddComponent<Image>());
         Set(visibility, "matLocked", new Material());
@@ -1117,12 +1134,7 @@ public static class Scenes
         bird.SetActive(false);
         BabyBirdController controller = bird.AddComponent<BabyBirdController>();
         controller.audioSource = bird.AddComponent<StudioAudioSource>();
-        _TweenPosition path = bird.AddComponent<_TweenPosition>();
-        Set(path, "durations", new System.Collections.Generic.List<float> { 0.5f, 0.5f });
-        var curves = typeof(_TweenPosition).GetField("tweenCurves", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-        Array curveArray = Array.CreateInstance(curves.FieldType.GetElementType(), 2);
-        for (int i = 0; i < 2; i++) curveArray.SetValue(Activator.CreateInstance(curves.FieldType.GetElementType()), i);
-        curves.SetValue(path, curveArray);
+        TweenPath(bird, 2);
         GameObject hit = Ui.Child(bird, "HitText");
         hit.AddComponent<TweenMeNonUI>();
         hit.SetActive(false);
@@ -1144,6 +1156,26 @@ public static class Scenes
         controller.flyAwayBirdScreenOutPoint[0].position = new Vector3(-6f, 6f, 0f);
         controller.flyAwayBirdScreenOutPoint[1].position = new Vector3(6f, 6f, 0f);
         cast.GetComponent<LevelCharacterManager>().babyBirdPrefab = controller;
+    }
+
+    /// <summary>
+    /// A path tween over the given number of legs, each with its share of the time and a linear
+    /// curve.
+    /// </summary>
+    static _TweenPosition TweenPath(GameObject go, int legs)
+    {
+        _TweenPosition path = go.AddComponent<_TweenPosition>();
+        var durations = new System.Collections.Generic.List<float>();
+        var curves = typeof(_TweenPosition).GetField("tweenCurves", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        Array curveArray = Array.CreateInstance(curves.FieldType.GetElementType(), legs);
+        for (int i = 0; i < legs; i++)
+        {
+            durations.Add(1f / legs);
+            curveArray.SetValue(Activator.CreateInstance(curves.FieldType.GetElementType()), i);
+        }
+        Set(path, "durations", durations);
+        curves.SetValue(path, curveArray);
+        return path;
     }
 
     /// <summary>

@@ -33,6 +33,10 @@ public static class BubbleIds
 				return SNAKE;
 			case BoostType.RowBomb:
 				return ROWBOMB;
+			case BoostType.Star:
+				return BOMB;
+			case BoostType.Lightning:
+				return MAGIC;
 		}
 		return -1;
 	}

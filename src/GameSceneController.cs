@@ -173,6 +173,8 @@ public class GameSceneController : StudioSingletonScene<GameSceneController>
     {
         BranchPairSetup.ResetAllValue();
         BoostManager.Instance.ClearSelectedBooster();
+        // Level-Up lasts for the level it was bought in.
+        LevelSelectController.UsingLevelUp = false;
         SELDAVEXLoading.Instance.ShowLevelLoadingEffect((int)SceneID.MainMenu);
     }
 

@@ -82,7 +82,6 @@ public class GameplayController : StudioSingletonScene<GameplayController>
     bool bonusWaitingBubble;
     bool plusBubbleEffectDone;
     bool continueOffered;
-    bool usedLevelUp;
 
     protected override void Awake()
     {
@@ -122,7 +121,6 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         requiredSquirrel = config.Birds;
         remainBubbleShoot = config.Balls;
         starTargets = new[] { config.StarOneScore, config.StarTwoScore, config.StarThreeScore };
-        usedLevelUp = LevelSelectController.UsingLevelUp;
         RefreshLevelUpMinBalls();
         UpdateShotsText();
 
@@ -130,7 +128,6 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         StudioSingleton<LevelUpMonitor>.Instance.LevelStarted(level);
         StudioSingleton<BoostManager>.Instance.MarkPreLevelBoostUsed();
         StudioSingleton<BoostManager>.Instance.LevelStarted();
-        StudioFirebaseAnalytics.SendLevelStartHit(level);
         if (StudioSingletonScene<GameplayAnimReporter>.HasInstance)
         {
             StudioSingletonScene<GameplayAnimReporter>.Instance.GameStarting();
@@ -138,6 +135,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         if (StudioSingletonScene<GameSceneController>.HasInstance)
         {
             StudioSingletonScene<GameSceneController>.Instance.ManageHud(true, true, true);
+            StudioSingletonScene<GameSceneController>.Instance.SetLatern();
         }
         GameplayScoreBoard scoreBoard = FindObjectOfType<GameplayScoreBoard>();
         if (scoreBoard != null)
@@ -205,6 +203,13 @@ public class GameplayController : StudioSingletonScene<GameplayController>
     {
         currentScore += count * POINTS_PER_BUBBLE * (doubleScore ? 2 : 1);
         brustBubbleCount += count;
+        StudioSingletonScene<GameSceneController>.Instance.updateLantern();
+        if (brustBubbleCount >= AppConfig.burstCount)
+        {
+            // A full lantern starts again and gives the character's power bubble.
+            brustBubbleCount = 0;
+            ConvertToBoostBubble(AppConfig.power_up_assign_value);
+        }
         for (int i = 0; i < count; i++)
         {
             StudioSingleton<StudioQuestManager>.Instance.BallBursed(bubbleId);
@@ -240,7 +245,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         IsGameTouchActive = false;
         StudioSingletonScene<GameSceneController>.Instance.ShowContinueMenu(false);
         StudioSingletonScene<GameSceneController>.Instance.ShowLoseMenu(true);
-        StudioSingleton<LevelPlayMonitor>.Instance.LevelFinished(false, usedLevelUp, currentScore);
+        StudioSingleton<LevelPlayMonitor>.Instance.LevelFinished(false, LevelSelectController.UsingLevelUp, currentScore);
         if (StudioSingletonScene<GameplayAnimReporter>.HasInstance)
         {
             StudioSingletonScene<GameplayAnimReporter>.Instance.Lose();
@@ -272,8 +277,12 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         }
         canPlayNextLevel = level + 1 <= StudioSingleton<ScoreManager>.Instance.MAX_LEVELS;
 
-        StudioSingleton<LevelPlayMonitor>.Instance.LevelFinished(true, usedLevelUp, currentScore);
+        StudioSingleton<LevelPlayMonitor>.Instance.LevelFinished(true, LevelSelectController.UsingLevelUp, currentScore);
         StudioSingleton<StudioQuestManager>.Instance.LevelWon(stars);
+        if (GlobalData.IsDragonLevel())
+        {
+            StudioSingleton<StudioQuestManager>.Instance.KilledDragon(StudioSingletonScene<LevelCharacterManager>.Instance.selectedDragon.me);
+        }
         StudioSingleton<GoalManager>.Instance.CompletedLevel(level);
         StudioSingleton<StudiosGoalManager>.Instance.ReportLevelCompleted(level);
         StudioSingleton<GameServiceManager>.Instance.ReportAllLevelAchievements(level);
@@ -383,9 +392,12 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         }
     }
 
+    /// <summary>
+    /// A boost the player picked in the level: the boost dialog converts the bubble and reports it.
+    /// </summary>
     public void LoadBoostBubble(BoostType boost)
     {
-        LoadBoostBubble(boost, 0f);
+        StudioSingletonSafe<BoostDialogUI>.Instance.ChangeToBoostBubble(boost);
     }
 
     /// <summary>
@@ -398,6 +410,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
             ConvertToBoostBubble(boost.GetBoostBubbleId());
             return;
         }
+        allLoadingDone = false;
         StartCoroutine(LoadLater(boost, delay));
     }
 
@@ -405,6 +418,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
     {
         yield return new WaitForSeconds(delay);
         ConvertToBoostBubble(boost.GetBoostBubbleId());
+        allLoadingDone = true;
     }
 
     /// <summary>
@@ -440,6 +454,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         plusBubbleEffectDone = false;
         remainBubbleShoot += AppConfig.PLUS_BALLS_BOOST_BALLS;
         UpdateShotsText();
+        FindObjectOfType<BonusBubbleEffect>().ShowEffect();
     }
 
     public void SetCompletePlusBubbleEffect(bool done)

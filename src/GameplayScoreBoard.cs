@@ -117,8 +117,7 @@ public class GameplayScoreBoard : MonoBehaviour, IUpdate {
             }
 
             prevScore = CurrentScore;
-            // Divides by the third target, so 2000 of 4000 gives 0.5.
-            progressBar.CurValue = CurrentScore / (float)StarTargetScores[2];
+            progressBar.CurValue = CurrentScore;
             scoreText.Set(CurrentScore.ToString());
         }
     }

@@ -43,6 +43,15 @@ namespace Game.Tests
         public static void Level(int level)
         {
             Home();
+            StartLevel(level);
+        }
+
+        /// <summary>
+        /// Into a level from where the player is, as a tap on its map card would start it.
+        /// </summary>
+        public static void StartLevel(int level)
+        {
+            LevelPlayerPrefs.SetUnlock(level);
             GlobalData.SetCurrentLevel(level);
             SELDAVEXLoading.Instance.ShowLevelLoadingEffect(5);
             Assert.True(Engine.RunUntil(() => GameplayController.HasInstance && GameplayController.Instance.gameStarted && Loaded(), 20f));
