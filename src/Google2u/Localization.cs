@@ -113,13 +113,13 @@ namespace Google2u
 				new LocalizationRow("Permission needed", "الإذن مطلوب"), // ID_PERMISSION_REQUIRED
 				new LocalizationRow("", ""), // ID_ADDED_PACK
 				new LocalizationRow("", ""), // ID_HELP
-				new LocalizationRow("", ""), // ID_THUNDER_BALL
-				new LocalizationRow("", ""), // ID_BLACK_STONE
-				new LocalizationRow("", ""), // ID_FROST_BUBBLE
-				new LocalizationRow("", ""), // ID_STAR_BUBBLE
-				new LocalizationRow("", ""), // ID_SKELETON_BUBBLE
-				new LocalizationRow("", ""), // ID_STONE_BUBBLE
-				new LocalizationRow("", ""), // ID_MUSHROOM
+				new LocalizationRow("Clears the whole row it lands in.", "تزيل الصف الذي تقع فيه كله."), // ID_THUNDER_BALL
+				new LocalizationRow("Can't be popped; drop it by clearing the bubbles above it.", "لا يمكن فقعه؛ أسقطه بإزالة الفقاعات التي فوقه."), // ID_BLACK_STONE
+				new LocalizationRow("Freezes the bubbles next to it until it is popped.", "تجمد الفقاعات المجاورة لها حتى تُفقع."), // ID_FROST_BUBBLE
+				new LocalizationRow("Pops every bubble of the color that hits it.", "تفقع كل الفقاعات من لون الفقاعة التي تصيبها."), // ID_STAR_BUBBLE
+				new LocalizationRow("Pop it quickly before it spreads.", "افقعها بسرعة قبل أن تنتشر."), // ID_SKELETON_BUBBLE
+				new LocalizationRow("Takes two hits to break.", "تحتاج إلى ضربتين لتنكسر."), // ID_STONE_BUBBLE
+				new LocalizationRow("Grows new bubbles around it.", "تنمو حولها فقاعات جديدة."), // ID_MUSHROOM
 				new LocalizationRow("", ""), // ID_NEW_BALL
 				new LocalizationRow("", ""), // ID_FB_REQUEST_JUSTIFICATION
 				new LocalizationRow("", ""), // ID_FB_CANT_CONNECT
@@ -158,7 +158,7 @@ namespace Google2u
 				new LocalizationRow("Nothing more to peek at.", "لا شيء آخر لرؤيته."), // ID_BOOST_PEEK_WASTE
 				new LocalizationRow("Three bubbles are already loaded.", "الفقاعات الثلاث محملة بالفعل."), // ID_BOOST_THREE_BALL_WASTE
 				new LocalizationRow("Meet me at level {0}!", "قابلني في المستوى {0}!"), // ID_MEET_AT_LEVEL
-				new LocalizationRow("", ""), // ID_HOW_TO_PLAY
+				new LocalizationRow("How to Play", "طريقة اللعب"), // ID_HOW_TO_PLAY
 				new LocalizationRow("Match three bubbles of a color.", "طابق ثلاث فقاعات من لون واحد."), // ID_HOW_TO_PLAY_HELP_1
 				new LocalizationRow("Rescue the birds to win.", "أنقذ الطيور لتفوز."), // ID_HOW_TO_PLAY_HELP_2
 				new LocalizationRow("Time for a quick game?", "هل حان وقت لعبة سريعة؟"), // ID_NOTI_MSG_7
@@ -271,14 +271,14 @@ namespace Google2u
 				new LocalizationRow("Power-ups", "التعزيزات"), // ID_POWERUPS
 				new LocalizationRow("Free game", "لعبة مجانية"), // ID_FREE_GAME
 				new LocalizationRow("", ""), // ID_TUTORIAL_REBOUND_DESCRIPTION
-				new LocalizationRow("", ""), // ID_THUNDER_BUBBLE_NAME
-				new LocalizationRow("", ""), // ID_BLACK_STONE_NAME
-				new LocalizationRow("", ""), // ID_FROST_BUBBLE_NAME
-				new LocalizationRow("", ""), // ID_STAR_BUBBLE_NAME
-				new LocalizationRow("", ""), // ID_SKELETON_BUBBLE_NAME
-				new LocalizationRow("", ""), // ID_STONE_BUBBLE_NAME
-				new LocalizationRow("", ""), // ID_MUSHROOM_NAME
-				new LocalizationRow("", ""), // ID_SMILEY_BUBBLE_NAME
+				new LocalizationRow("Thunder Bubble", "فقاعة الرعد"), // ID_THUNDER_BUBBLE_NAME
+				new LocalizationRow("Black Stone", "الحجر الأسود"), // ID_BLACK_STONE_NAME
+				new LocalizationRow("Frost Bubble", "فقاعة الصقيع"), // ID_FROST_BUBBLE_NAME
+				new LocalizationRow("Star Bubble", "فقاعة النجمة"), // ID_STAR_BUBBLE_NAME
+				new LocalizationRow("Skeleton Bubble", "فقاعة الهيكل العظمي"), // ID_SKELETON_BUBBLE_NAME
+				new LocalizationRow("Stone Bubble", "فقاعة الحجر"), // ID_STONE_BUBBLE_NAME
+				new LocalizationRow("Mushroom", "الفطر"), // ID_MUSHROOM_NAME
+				new LocalizationRow("Smiley Bubble", "الفقاعة المبتسمة"), // ID_SMILEY_BUBBLE_NAME
 				new LocalizationRow("", ""), // ID_FACEBOOK_CONNECT
 				new LocalizationRow("Splash", "رذاذ"), // ID_SPLASH
 				new LocalizationRow("Paints the bubbles around it.", "يلون الفقاعات من حوله."), // ID_SPLASH_DETAILS
@@ -404,10 +404,10 @@ namespace Google2u
 				new LocalizationRow("Dragon", "تنين"), // ID_DRAGON
 				new LocalizationRow("", ""), // ID_DRAGON_LEVEL_HELP
 				new LocalizationRow("", ""), // ID_NEW_DRAGON
-				new LocalizationRow("", ""), // ID_SMILEY_BUBBLE
+				new LocalizationRow("Pop it for extra points.", "افقعها لتحصل على نقاط إضافية."), // ID_SMILEY_BUBBLE
 				new LocalizationRow("", ""), // ID_QUEST
 				new LocalizationRow("Rescue", "أنقذ"), // ID_RESCUE
-				new LocalizationRow("", ""), // ID_PURCHASE_FAILED
+				new LocalizationRow("The purchase didn't go through.", "لم تتم عملية الشراء."), // ID_PURCHASE_FAILED
 				new LocalizationRow("", ""), // ID_RESCUE_BIRDS
 				new LocalizationRow("Storage access lets the game keep its pictures.", "الوصول إلى التخزين يتيح للعبة حفظ صورها."), // ID_ANDROID_EXT_STORAGE_JUSTI_CACHE
 				new LocalizationRow("Storage access saves downloads and data.", "الوصول إلى التخزين يوفر التنزيلات والبيانات."), // ID_ANDROID_EXT_STORAGE_JUSTI_INTERNET
@@ -439,7 +439,7 @@ namespace Google2u
 				new LocalizationRow("", ""), // ID_ENABLE_ADS_TITLE
 				new LocalizationRow("", ""), // ID_ENABLE_ADS_DESCRIPTION
 				new LocalizationRow("", ""), // ID_FULL_LIFE_SET
-				new LocalizationRow("", ""), // ID_LIVES
+				new LocalizationRow("Lives", "أرواح"), // ID_LIVES
 				new LocalizationRow("", ""), // ID_WELCOME_PACK_LIVES
 				new LocalizationRow("", ""), // ID_GET
 				new LocalizationRow("Boosters", "المعززات"), // ID_BOOSTER_TITLE

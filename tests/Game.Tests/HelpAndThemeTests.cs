@@ -27,11 +27,13 @@ namespace Game.Tests
             Engine.Click(Flow.Button("Help"));
             Engine.Run(1f);
             Assert.Equal(BoostType.Bomb.GetName(), Object.FindObjectOfType<BirdHelp>().heading.Get());
+            Assert.Equal("How to Play", Object.FindObjectOfType<HowToPlayHelp>().howToPlay.GetComponent<UnityEngine.UI.Text>().text);
 
             Engine.Click(Flow.Button("BubbleGuide"));
             Engine.Run(1f);
             string[] lines = Object.FindObjectsOfType<StudioText>().Where(t => t.transform.parent.name.EndsWith("(Clone)")).Select(t => t.Get()).ToArray();
             Assert.Equal(19, lines.Length);
+            Assert.DoesNotContain(lines, line => line.Length == 0);
             Assert.Contains(TextStrings.Get(Google2u.Localization.rowIds.ID_UNLOCK_TEXT) + ": 42", lines);
         }
 

@@ -94,6 +94,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SettingsInALevelPausesTheGameUntilItsCloseButtonEachTime()
+        {
+            Flow.Level(3);
+            for (int i = 0; i < 2; i++)
+            {
+                Engine.Click(Flow.Button("Settings"));
+                Engine.Run(1f);
+                Assert.True(GameplayController.Instance.gamePaused);
+                Assert.Equal(0f, Time.timeScale);
+
+                Engine.Click(Flow.Button("CloseSettings"));
+                Engine.Run(1f);
+                Assert.False(GameplayController.Instance.gamePaused);
+                Assert.Equal(1f, Time.timeScale);
+            }
+        }
+
+        [Fact]
         public void QuittingALevelAsksFirstThenGoesBackToTheMap()
         {
             Flow.Level(3);

@@ -44,6 +44,14 @@ public abstract class StudioShowTween : MonoBehaviour
         Close(() => gameObject.SetActive(false));
     }
 
+    /// <summary>
+    /// Whether a finished close also deactivates the object, as CloseDisable does.
+    /// </summary>
+    protected virtual bool DisableWhenClosed
+    {
+        get { return false; }
+    }
+
     void TweenTo(float target, Action onComplete)
     {
         LeanTween.cancel(tweenId);
@@ -54,6 +62,10 @@ public abstract class StudioShowTween : MonoBehaviour
             .setUseEstimatedTime(true)
             .setOnComplete(() =>
             {
+                if (target <= 0f && DisableWhenClosed)
+                {
+                    gameObject.SetActive(false);
+                }
                 if (onComplete != null)
                 {
                     onComplete();
@@ -92,13 +104,18 @@ public class TweenMeNonUI : StudioShowTween
 }
 
 /// <summary>
-/// A popup plane that slides up into the place the scene gave it and back down off the screen. It
-/// starts closed.
+/// A popup plane that slides up into the place the scene gave it and back down off the screen,
+/// where it is closed and inactive. It starts closed.
 /// </summary>
 public class PlaneTweener : StudioShowTween
 {
     Vector3 shownPosition;
     bool placed;
+
+    protected override bool DisableWhenClosed
+    {
+        get { return true; }
+    }
 
     void Awake()
     {
