@@ -20,7 +20,7 @@ public class SaleItem : MonoBehaviour
 
         if (text == null)
         {
-            text = GetComponentInChildren<StudioText>();
+            text = GetComponentInChildren<StudioText>(true);
         }
 
         // When the badge is hidden, the count restarts from 0 so showing it again animates from

@@ -22,10 +22,15 @@ public class SaleManager : StudioSingleton<SaleManager>
             return;
         }
         DateTime today = DateTime.UtcNow.Date;
-        if ((int)(today - DateTime.MinValue).TotalDays % SALE_EVERY_DAYS == 0)
+        if (IsSaleDay(today))
         {
             DailySale.AddActive(new DailySale.SaleInfo(SALE_PERCENT, DailySale.SaleInfo.Type.IN_APP_BONUS, today, SALE_HOURS));
         }
+    }
+
+    static bool IsSaleDay(DateTime day)
+    {
+        return (int)(day - DateTime.MinValue).TotalDays % SALE_EVERY_DAYS == 0;
     }
 
     protected override void RefreshPause()
@@ -60,14 +65,24 @@ public class SaleManager : StudioSingleton<SaleManager>
     }
 
     /// <summary>
-    /// The sales to come, one starting after each of the given hours, for their notifications.
+    /// The sales to come, for their notifications: the first sale day starting at or after each of
+    /// the given hours from now, each sale once.
     /// </summary>
     public List<DailySale.SaleInfo> GetFutureSales(int[] hoursFromNow)
     {
         var sales = new List<DailySale.SaleInfo>();
         foreach (int hours in hoursFromNow)
         {
-            sales.Add(new DailySale.SaleInfo(SALE_PERCENT, DailySale.SaleInfo.Type.IN_APP_BONUS, DateTime.UtcNow.AddHours(hours), SALE_HOURS));
+            DateTime from = DateTime.UtcNow.AddHours(hours);
+            DateTime day = from.Date < from ? from.Date.AddDays(1) : from.Date;
+            while (!IsSaleDay(day))
+            {
+                day = day.AddDays(1);
+            }
+            if (!sales.Exists(sale => sale.start == day))
+            {
+                sales.Add(new DailySale.SaleInfo(SALE_PERCENT, DailySale.SaleInfo.Type.IN_APP_BONUS, day, SALE_HOURS));
+            }
         }
         return sales;
     }

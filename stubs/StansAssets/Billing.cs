@@ -1,6 +1,7 @@
-// Stand-in for Stan's Assets' Ultimate Mobile billing (UM_InAppPurchaseManager): it connects, knows every
-// product the game asks for, and answers every purchase unpaid; only a test's own call to
-// PayNextPurchase makes the next one paid. Restoring finds nothing to restore.
+// Stand-in for Stan's Assets' Ultimate Mobile billing (UM_InAppPurchaseManager): it connects, knows the
+// products the game sells with their prices (Prices, which a test may change; any other id is no
+// product), and answers every purchase unpaid; only a test's own call to PayNextPurchase makes the
+// next one paid. Restoring finds nothing to restore.
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +14,8 @@ public class UM_BillingConnectionResult
 public class UM_InAppProduct
 {
     public string id;
-    public string LocalizedPrice = "$0.99";
+    public float ActualPrice;
+    public string LocalizedPrice { get { return "$" + ActualPrice.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture); } }
 }
 
 public class UM_PurchaseResult
@@ -54,20 +56,40 @@ public class UM_InAppClient
 public static class UM_InAppPurchaseManager
 {
     static UM_InAppClient client = new UM_InAppClient();
-    static readonly Dictionary<string, UM_InAppProduct> products = new Dictionary<string, UM_InAppProduct>();
+
+    /// <summary>The store's catalogue: each product the game sells and its price in dollars.</summary>
+    public static readonly Dictionary<string, float> Prices = new Dictionary<string, float>();
 
     static UM_InAppPurchaseManager()
     {
-        StandIn.Engine.Resetting += () => { client = new UM_InAppClient(); products.Clear(); };
+        StandIn.Engine.Resetting += () => { client = new UM_InAppClient(); SetPrices(); };
+        SetPrices();
+    }
+
+    static void SetPrices()
+    {
+        Prices.Clear();
+        Prices["CoinsSmall"] = 1.99f;
+        Prices["CoinsMedium"] = 4.99f;
+        Prices["CoinsLarge"] = 9.99f;
+        Prices["CoinsExtraLarge"] = 19.99f;
+        Prices["CoinsExtraExtraLarge"] = 49.99f;
+        Prices["StarterPack"] = 1.99f;
+        Prices["PremiumPack"] = 4.99f;
+        Prices["IndependencePack"] = 2.99f;
+        Prices["ChristmasPack"] = 2.99f;
+        Prices["LevelUp"] = 0.99f;
+        Prices["LevelUp2"] = 1.99f;
+        Prices["LevelUp5"] = 4.99f;
     }
 
     public static UM_InAppClient Client { get { return client; } }
 
+    /// <summary>The product of the catalogue, or null for an id the store doesn't sell.</summary>
     public static UM_InAppProduct GetProductById(string id)
     {
-        UM_InAppProduct product;
-        if (!products.TryGetValue(id, out product)) products[id] = product = new UM_InAppProduct { id = id };
-        return product;
+        float price;
+        return id != null && Prices.TryGetValue(id, out price) ? new UM_InAppProduct { id = id, ActualPrice = price } : null;
     }
 
     /// <summary>For a test only: the store takes the payment of the next purchase.</summary>

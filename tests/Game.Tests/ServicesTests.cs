@@ -45,6 +45,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DuringAGemSaleTheShopRowShowsItsTagAndTheCountThatIsCredited()
+        {
+            DailySale.AddActive(new DailySale.SaleInfo(50, DailySale.SaleInfo.Type.IN_APP_BONUS, System.DateTime.UtcNow, 24));
+            OpenGemShop();
+            Engine.Run(5f);
+            InAppItem row = Object.FindObjectsOfType<InAppItem>().First(item => item.productId == "CoinsSmall");
+            Assert.True(row.hangerDiscount.gameObject.activeSelf);
+            Assert.Equal("112", row.count.text);
+
+            UM_InAppPurchaseManager.PayNextPurchase();
+            Engine.Click(Flow.Button("CoinsSmall"));
+            Engine.Run(3f);
+            Assert.Equal(112, ItemManager.Gems);
+        }
+
+        [Fact]
+        public void PaidPurchasesAddTheirPriceToTheSpendThatRaisesThePriceFactor()
+        {
+            UM_InAppPurchaseManager.Prices["CoinsSmall"] = 7f;
+            for (int i = 0; i < 3; i++)
+            {
+                UM_InAppPurchaseManager.PayNextPurchase();
+                BillingManager.Instance.Purchase("CoinsSmall");
+            }
+            Assert.Equal(21, LocalAnalytics.Instance.GetDollarsInAppPurchase());
+            Assert.Equal(1.1f * 1.2f, AppConfig.ConfigAdjustFactor, 3);
+            Assert.Null(BuyDialog.Instance.BuyItem("CoinsHuge"));
+        }
+
+        [Fact]
         public void BillingNotConnectedAsksToEnableItAndConnectsWhenClosed()
         {
             Engine.Restart();
@@ -180,6 +210,11 @@ namespace Game.Tests
             Engine.Run(40f);
             Assert.Contains(StandInNotifications.Scheduled, n => n.delaySeconds == 25 * 3600);
             Assert.Contains(StandInNotifications.Scheduled, n => n.title.Contains("sale"));
+            foreach (var sale in StandInNotifications.Scheduled.Where(n => n.title.Contains("sale")))
+            {
+                System.DateTime start = System.DateTime.UtcNow.AddSeconds(sale.delaySeconds).AddMinutes(1).Date;
+                Assert.Equal(0, (int)(start - System.DateTime.MinValue).TotalDays % 3);
+            }
             StudioEventManager.Instance.ResetRegisterEventHours(SpinWheelUI.MY_EVENT_KEY, SpinWheelUI.MY_EVENT_HOURS);
             ItemManager.Instance.AddSpin(1, true);
             Assert.Contains(StandInNotifications.Scheduled, n => n.delaySeconds > 86000 && n.delaySeconds <= 86400);

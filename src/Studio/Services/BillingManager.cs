@@ -4,8 +4,9 @@ namespace Studio
 
     /// <summary>
     /// The store: it connects billing, buys products and credits what they give once the store
-    /// says the purchase is paid (gems, lives and boosts; a pack is marked bought; Level-Up turns
-    /// on for the level). A purchase that isn't paid credits nothing and the player is told.
+    /// says the purchase is paid (the price is added to the player's spend; gems, lives and boosts;
+    /// a pack is marked bought; Level-Up turns on for the level). A purchase that isn't paid
+    /// credits nothing and the player is told.
     /// </summary>
     public class BillingManager : StudioSingleton<BillingManager>
     {
@@ -69,6 +70,7 @@ namespace Studio
                 }
                 return;
             }
+            StudioSingleton<LocalAnalytics>.Instance.LocalData.TierValue += (long)System.Math.Round(result.product.ActualPrice);
             Currency reward = GetRewardNumber(sku);
             if (reward.Gold > 0)
             {
@@ -113,7 +115,8 @@ namespace Studio
         }
 
         /// <summary>
-        /// The product's gems with the running gem sale's extra percent on top.
+        /// The product's gems with the running gem sale's extra percent on top: the same count for
+        /// the shop row (which passes false) and for the purchase.
         /// </summary>
         public Currency GetRewardNumber(string productId, bool withSale)
         {
@@ -133,11 +136,12 @@ namespace Studio
         }
 
         /// <summary>
-        /// The extra percent of gems a gem product gives during an in-app sale; 0 for packs.
+        /// The extra percent of gems a gem product gives during an in-app sale, whether the shop row
+        /// or the purchase asks; 0 for packs.
         /// </summary>
         public int GetDiscountPercentage(string productId, bool withSale)
         {
-            if (!withSale || !productId.StartsWith("Coins") || !StudioSingleton<SaleManager>.HasInstance)
+            if (!productId.StartsWith("Coins"))
             {
                 return 0;
             }
