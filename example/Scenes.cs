@@ -368,6 +368,43 @@ public static class Scenes
     }
 
     /// <summary>
+    /// The Facebook gifts: asking friends, and the gift list the gift button opens from its
+    /// "FbGiftsUI" prefab.
+    /// </summary>
+    static void FbGifts(GameObject map)
+    {
+        AskFriendButton ask = Ui.Button(map, "AskFriend").gameObject.AddComponent<AskFriendButton>();
+        ask.icon = Ui.Child(ask.gameObject, "Icon").AddComponent<Image>();
+        Button giftButton = Ui.Button(map, "FbGifts");
+        giftButton.gameObject.AddComponent<Animation>();
+        giftButton.gameObject.AddComponent<FbGiftButton>().parent = map.transform;
+        Engine.RegisterPrefab("FbGiftsUI", () =>
+        {
+            var root = new GameObject("FbGiftsUI");
+            FbGiftsUI ui = root.AddComponent<FbGiftsUI>();
+            ui.noGifts = Ui.Child(root, "NoGifts");
+            ui.prefabParent = Ui.Child(root, "Gifts").transform;
+            Button accept = Ui.Button(root, "AcceptGifts");
+            accept.onClick.AddListener(ui.AcceptAwardGifts);
+            ui.acceptParent = accept.transform;
+            Button send = Ui.Button(root, "SendGifts");
+            send.onClick.AddListener(ui.AcceptSendGifts);
+            ui.sendParent = send.transform;
+            Button item = Ui.Button(ui.prefabParent.gameObject, "Gift");
+            FbGiftItem gift = item.gameObject.AddComponent<FbGiftItem>();
+            item.onClick.AddListener(gift.ButtonClicked);
+            gift.bground = item.GetComponent<Image>();
+            gift.playerPhoto = Ui.Child(item.gameObject, "Photo").AddComponent<Image>();
+            gift.playerName = Ui.Text(item.gameObject, "Name");
+            gift.playerName.gameObject.AddComponent<TruncateName>();
+            gift.message = Ui.Text(item.gameObject, "Message");
+            gift.actionImage = Ui.Child(item.gameObject, "Action").AddComponent<Image>();
+            ui.giftItemPrefab = gift;
+            return root;
+        });
+    }
+
+    /// <summary>
     /// A friend's row on the board or avatar on the map: photo, crown, frame, score, name and level
     /// star; a tap invites or pokes.
     /// </summary>
@@ -711,6 +748,8 @@ public static class Scenes
         Set(product, "unlockMaterial", new Material());
         Set(product, "lockMaterial", new Material());
         Set(product, "footer", Ui.Child(product.gameObject, "Footer"));
+
+        FbGifts(map);
 
         GameObject tutorial = Ui.Child(map, "Tutorial");
         Set(Ui.Button(tutorial, "TutorialBoost").gameObject.AddComponent<TutorialBoostButton>(), "myBoost", BoostType.Bomb);

@@ -68,9 +68,11 @@ public class FacebookManager : StudioSingleton<FacebookManager>
         }
         StudioLog.Info("Facebook login: " + UserId);
         StudioSingleton<StudioLoginReporter>.Instance.ReportFbLogin();
+        StudioSingleton<GameServiceManager>.Instance.ReportFacebook();
         if (HasGrantedFriendsPermissions)
         {
             Singleton<SPFacebook>.Instance.LoadFrendsInfo(FRIENDS_LIMIT);
+            StudioSingleton<StudioSPFacebook>.Instance.LoadInvitableFriends(FRIENDS_LIMIT, new List<string>());
         }
         OnLogin();
     }

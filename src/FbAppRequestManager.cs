@@ -68,14 +68,15 @@ public class FbAppRequestManager : StudioSingleton<FbAppRequestManager>
     }
 
     /// <summary>
-    /// Checks that the friend can be poked; the poke itself is the request the callback sends.
+    /// Checks that the friend can be poked. A caller with a callback sends the poke from it;
+    /// otherwise the poke goes here, with the message or the chase for the current level.
     /// </summary>
     public void Poke(string fbId, Action<bool> done = null, string message = null)
     {
         bool canPoke = StudioSingleton<FacebookManager>.Instance.IsLoggedIn && !string.IsNullOrEmpty(fbId);
-        if (message != null && canPoke)
+        if ((message != null || done == null) && canPoke)
         {
-            SendPokeRequestByFbId(fbId, message);
+            SendPokeRequestByFbId(fbId, message ?? Communicator.GetChasingMessage(GlobalData.GetCurrentLevel()));
         }
         if (done != null)
         {

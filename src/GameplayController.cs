@@ -274,6 +274,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
             LevelSelectController.NewUnlockedLevel = level + 1;
             LevelSelectController.FinishedMoveSquirrelIcon = false;
             LevelSelectController.NewLevelRewardRecieved = false;
+            StudioSingleton<ScoreManager>.Instance.SubmitScore(level + 1);
         }
         canPlayNextLevel = level + 1 <= StudioSingleton<ScoreManager>.Instance.MAX_LEVELS;
 

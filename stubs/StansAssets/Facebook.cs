@@ -1,6 +1,8 @@
 // Stand-in for Stan's Assets' Facebook (SPFacebook, FB_*): Login signs in the local player
-// (StandInLocalPlayer) with the permissions asked for; the friends are those of its setting; the app
-// requests are the ones sent to this player through SPFacebook in this run; Logout signs out.
+// (StandInLocalPlayer) with the permissions asked for; the friends and the friends to invite are those
+// of its settings; the app requests are the ones sent to this player through SPFacebook in this run,
+// handed over at login; a deleted request leaves the list when the service answers, a frame later;
+// Logout signs out.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,7 +36,7 @@ public class FB_UserInfo
     public string PictureUrl { get; private set; }
 }
 
-public enum FB_RequestActionType { AskFor, Send, SEND, ACCEPT }
+public enum FB_RequestActionType { Send, SEND, ACCEPT }
 
 public enum FB_AppRequestState { NOT_RESPONDED, RESPONDED }
 
@@ -54,7 +56,7 @@ public class FB_AppRequest
     public void Delete()
     {
         State = FB_AppRequestState.RESPONDED;
-        if (SPFacebook.HasInstance) SPFacebook.Instance.AppRequests.Remove(this);
+        if (SPFacebook.HasInstance) UnityEngine.Runtime.Schedule(0f, () => SPFacebook.Instance.AppRequests.Remove(this));
     }
 }
 
@@ -71,6 +73,7 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
         {
             OnUserDataRequestCompleteAction = delegate { }; OnFriendsDataRequestCompleteAction = delegate { };
             OnAppRequestsLoaded = delegate { }; OnLogOut = delegate { };
+            delivered.Clear();
         };
     }
 
@@ -88,6 +91,7 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
         UserId = StandInLocalPlayer.Id;
         GrantedPermissions = new List<string>(permissions);
         Facebook.Unity.AccessToken.CurrentAccessToken = new Facebook.Unity.AccessToken("fb-token-" + UserId, UserId, GrantedPermissions);
+        AppRequests = delivered.FindAll(r => r.Key == UserId && r.Value.State == FB_AppRequestState.NOT_RESPONDED).ConvertAll(r => r.Value);
         LoadUserData();
     }
 
@@ -117,10 +121,8 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
         return friends.TryGetValue(id, out friend) ? friend : null;
     }
 
-    public void LoadPendingRequests() { OnAppRequestsLoaded(new FB_Result(IsLoggedIn, null)); }
-
-    /// <summary>Requests this player sent, kept instead of being delivered.</summary>
-    public readonly List<FB_AppRequest> SentRequests = new List<FB_AppRequest>();
+    /// <summary>The requests sent in this run, each with the player it went to.</summary>
+    static readonly List<KeyValuePair<string, FB_AppRequest>> delivered = new List<KeyValuePair<string, FB_AppRequest>>();
 
     /// <summary>Feed posts this player shared, kept instead of being published.</summary>
     public readonly List<string> Posts = new List<string>();
@@ -132,7 +134,7 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
             {
                 var request = new FB_AppRequest { Id = Guid.NewGuid().ToString("N"), FromId = UserId, FromName = userInfo.Name, CreatedTime = DateTime.UtcNow, ActionType = action };
                 request.Object.Id = objectId;
-                SentRequests.Add(request);
+                delivered.Add(new KeyValuePair<string, FB_AppRequest>(id, request));
                 if (id == UserId) AppRequests.Add(request);
             }
         callback(new FB_Result(IsLoggedIn, message));
@@ -145,13 +147,19 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
     }
 
     /// <summary>
-    /// The graph queries the game makes: the friends to invite (every friend already plays, so
-    /// none) and the player's ids in the studio's apps (this app only).
+    /// The graph queries the game makes: the friends to invite (those of the setting) and the
+    /// player's ids in the studio's apps (this app only).
     /// </summary>
     public void API(string query, Action<FB_Result> callback)
     {
         if (!IsLoggedIn) { callback(new FB_Result(false, null)); return; }
-        if (query.Contains("/invitable_friends")) { callback(new FB_Result(true, "{\"data\":[]}")); return; }
+        if (query.Contains("/invitable_friends"))
+        {
+            var data = new List<object>();
+            foreach (KeyValuePair<string, string> f in StandInLocalPlayer.InvitableFriends) data.Add(new Dictionary<string, string> { { "id", f.Key }, { "name", f.Value } });
+            callback(new FB_Result(true, Newtonsoft.Json.JsonConvert.SerializeObject(new Dictionary<string, object> { { "data", data } })));
+            return;
+        }
         if (query.Contains("/ids_for_business"))
         {
             callback(new FB_Result(true, "{\"data\":[{\"id\":\"" + UserId + "\",\"app\":{\"id\":\"" + UnityEngine.Application.identifier + "\"}}]}"));
