@@ -354,16 +354,17 @@ public static class Scenes
         life.popupPosition = Ui.Child(lifePlane, "Popup").GetComponent<RectTransform>();
         popups.lifeShop = life;
 
-        GameObject board = Ui.Child(popups.gameObject, "FriendsBoard");
-        board.SetActive(false);
+        GameObject canvas = Ui.Child(popups.gameObject, "FriendsBoardCanvas");
+        GameObject board = Ui.Child(canvas, "FriendsBoard");
         popups.studiosLeaderboardPlane = board.AddComponent<PlaneTweener>();
-        StudiosLBCanvas friends = board.AddComponent<StudiosLBCanvas>();
+        popups.studiosLeaderboardPlane.disableOnClose = false;
+        StudiosLBCanvas friends = canvas.AddComponent<StudiosLBCanvas>();
         friends.myScrollBar = board.AddComponent<ScrollRect>();
         friends.BG = Ui.Child(board, "BG");
         friends.parent = Ui.Child(board, "Friends").transform;
         friends.connectFbButton = Ui.Button(board, "ConnectFb").transform;
         friends.friendPrefab = FriendRow(friends.parent.gameObject);
-        Set(friends, "fbCanvas", board.AddComponent<Canvas>());
+        Set(friends, "fbCanvas", canvas.AddComponent<Canvas>());
         return popups;
     }
 

@@ -1,11 +1,16 @@
 // Stand-in for the Facebook SDK (Facebook.Unity): the access token of the local player that the
-// SPFacebook stand-in signed in.
+// SPFacebook stand-in signed in, gone with an engine reset (a new install).
 using System.Collections.Generic;
 
 namespace Facebook.Unity
 {
     public class AccessToken
     {
+        static AccessToken()
+        {
+            StandIn.Engine.Resetting += () => CurrentAccessToken = null;
+        }
+
         public AccessToken(string tokenString, string userId, IEnumerable<string> permissions)
         {
             TokenString = tokenString;

@@ -11,14 +11,21 @@
 // - v1/purchase/apple and v1/purchase/google: every receipt answered as unverified (status -1), since a
 //   store's signature can't be checked here;
 // every v1 call carries the API key the server was given in x-api-key, or is refused (401).
+// - a Facebook profile picture (.../<id>/picture): a blank placeholder image;
 // - any other path: the file text a test or host put in Files under that path, or 404.
-// Records are kept in memory.
+// An https request comes as a CONNECT tunnel: the server answers it with TLS on a certificate it makes
+// at start, which the WWW stand-in trusts for this server alone, and then as above.
+// Records are kept in memory. A client gone mid-answer ends that answer only.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Authentication;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -36,6 +43,10 @@ namespace StandIn
         readonly Dictionary<string, Dictionary<long, long>> scores = new Dictionary<string, Dictionary<long, long>>();
         readonly Dictionary<string, JToken> userData = new Dictionary<string, JToken>();
         readonly Dictionary<string, JObject> devices = new Dictionary<string, JObject>();
+        readonly X509Certificate2 certificate = MakeCertificate();
+
+        /// <summary>The certificates the servers of this process made, the only ones the WWW stand-in trusts beside valid ones.</summary>
+        static readonly ConcurrentDictionary<string, bool> certificates = new ConcurrentDictionary<string, bool>();
 
         /// <summary>The purchase tier of each advertiser id, as the store's records would give it.</summary>
         public readonly ConcurrentDictionary<string, float> Tiers = new ConcurrentDictionary<string, float>();
@@ -52,6 +63,25 @@ namespace StandIn
             this.apiKey = apiKey;
             listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        static X509Certificate2 MakeCertificate()
+        {
+            using (RSA key = RSA.Create(2048))
+            {
+                var request = new CertificateRequest("CN=standin-game-server", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                using (X509Certificate2 made = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1)))
+                {
+                    X509Certificate2 certificate = X509CertificateLoader.LoadPkcs12(made.Export(X509ContentType.Pfx), null);
+                    certificates[certificate.Thumbprint] = true;
+                    return certificate;
+                }
+            }
+        }
+
+        internal static bool IsOwnCertificate(X509Certificate certificate)
+        {
+            return certificate != null && certificates.ContainsKey(new X509Certificate2(certificate).Thumbprint);
         }
 
         public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
@@ -74,31 +104,52 @@ namespace StandIn
 
         void Answer(TcpClient client)
         {
-            using (client)
-            using (NetworkStream stream = client.GetStream())
+            try
             {
-                var reader = new StreamReader(stream, Encoding.UTF8);
-                string[] requestLine = (reader.ReadLine() ?? "").Split(' ');
-                int length = 0;
-                string key = null;
-                for (string line = reader.ReadLine(); !string.IsNullOrEmpty(line); line = reader.ReadLine())
+                using (client)
+                using (NetworkStream stream = client.GetStream())
                 {
-                    if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(line.Substring(15).Trim());
-                    if (line.StartsWith("x-api-key:", StringComparison.OrdinalIgnoreCase)) key = line.Substring(10).Trim();
+                    Answer(stream, true);
                 }
-                var body = new char[length];
-                for (int read = 0; read < length;) read += reader.Read(body, read, length - read);
-                string path = requestLine.Length > 1 ? new Uri(new Uri("http://localhost"), requestLine[1]).AbsolutePath : "/";
-
-                int status = 200;
-                string text = path.StartsWith("/v1/") ? Online(path.Substring(4), key, new string(body), ref status) : Handle(path, Form(new string(body)), out status);
-                byte[] content = Encoding.UTF8.GetBytes(text);
-                string head = "HTTP/1.1 " + status + " " + (status == 200 ? "OK" : status == 404 ? "Not Found" : "Unauthorized") +
-                              "\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n";
-                byte[] headBytes = Encoding.ASCII.GetBytes(head);
-                stream.Write(headBytes, 0, headBytes.Length);
-                stream.Write(content, 0, content.Length);
             }
+            catch (IOException) { }
+            catch (AuthenticationException) { }
+        }
+
+        void Answer(Stream stream, bool tunnel)
+        {
+            var reader = new StreamReader(stream, Encoding.UTF8);
+            string[] requestLine = (reader.ReadLine() ?? "").Split(' ');
+            int length = 0;
+            string key = null;
+            for (string line = reader.ReadLine(); !string.IsNullOrEmpty(line); line = reader.ReadLine())
+            {
+                if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(line.Substring(15).Trim());
+                if (line.StartsWith("x-api-key:", StringComparison.OrdinalIgnoreCase)) key = line.Substring(10).Trim();
+            }
+            if (tunnel && requestLine[0] == "CONNECT")
+            {
+                byte[] established = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection Established\r\n\r\n");
+                stream.Write(established, 0, established.Length);
+                using (var tls = new SslStream(stream))
+                {
+                    tls.AuthenticateAsServer(certificate);
+                    Answer(tls, false);
+                }
+                return;
+            }
+            var body = new char[length];
+            for (int read = 0; read < length;) read += reader.Read(body, read, length - read);
+            string path = requestLine.Length > 1 ? new Uri(new Uri("http://localhost"), requestLine[1]).AbsolutePath : "/";
+
+            int status = 200;
+            byte[] content = path.EndsWith("/picture") ? new UnityEngine.Texture2D(128, 128).EncodeToPNG()
+                : Encoding.UTF8.GetBytes(path.StartsWith("/v1/") ? Online(path.Substring(4), key, new string(body), ref status) : Handle(path, Form(new string(body)), out status));
+            string head = "HTTP/1.1 " + status + " " + (status == 200 ? "OK" : status == 404 ? "Not Found" : "Unauthorized") +
+                          "\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n";
+            byte[] headBytes = Encoding.ASCII.GetBytes(head);
+            stream.Write(headBytes, 0, headBytes.Length);
+            stream.Write(content, 0, content.Length);
         }
 
         static Dictionary<string, string> Form(string body)

@@ -118,8 +118,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        // A 1x1 transparent PNG: the stand-in renders nothing, so every encoded picture is blank.
-        static readonly byte[] blankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
         public Texture2D() : this(2, 2) { }
 
@@ -127,7 +125,45 @@ namespace UnityEngine
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
 
-        public byte[] EncodeToPNG() { return (byte[])blankPng.Clone(); }
+        /// <summary>
+        /// A transparent PNG of the texture's size: the stand-in renders nothing, so every encoded
+        /// picture is blank.
+        /// </summary>
+        public byte[] EncodeToPNG()
+        {
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            var header = new System.IO.MemoryStream();
+            foreach (int value in new[] { width, height }) header.Write(new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value }, 0, 4);
+            header.Write(new byte[] { 8, 6, 0, 0, 0 }, 0, 5);
+            PngChunk(png, "IHDR", header.ToArray());
+            var pixels = new System.IO.MemoryStream();
+            using (var zlib = new System.IO.Compression.ZLibStream(pixels, System.IO.Compression.CompressionLevel.Fastest, true))
+            {
+                var row = new byte[1 + width * 4];
+                for (int y = 0; y < height; y++) zlib.Write(row, 0, row.Length);
+            }
+            PngChunk(png, "IDAT", pixels.ToArray());
+            PngChunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static void PngChunk(System.IO.Stream png, string type, byte[] data)
+        {
+            byte[] typeAndData = new byte[4 + data.Length];
+            System.Text.Encoding.ASCII.GetBytes(type, 0, 4, typeAndData, 0);
+            Array.Copy(data, 0, typeAndData, 4, data.Length);
+            uint crc = 0xFFFFFFFF;
+            foreach (byte b in typeAndData)
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+            }
+            crc ^= 0xFFFFFFFF;
+            png.Write(new[] { (byte)(data.Length >> 24), (byte)(data.Length >> 16), (byte)(data.Length >> 8), (byte)data.Length }, 0, 4);
+            png.Write(typeAndData, 0, typeAndData.Length);
+            png.Write(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }, 0, 4);
+        }
 
         public bool LoadImage(byte[] data)
         {

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.WWW, WWWForm): real HTTP through one HttpClient, which honours
-// HTTP_PROXY (for every request) and NO_PROXY. A coroutine that yields a WWW waits until the answer is in.
+// HTTP_PROXY (for every request, https through a tunnel) and NO_PROXY, and trusts besides valid
+// certificates only those the game server stand-in made. A coroutine that yields a WWW waits until the
+// answer is in.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -28,6 +30,7 @@ namespace UnityEngine
             {
                 if (client != null) return client;
                 var handler = new HttpClientHandler();
+                handler.ServerCertificateCustomValidationCallback = (message, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None || StandIn.GameServer.IsOwnCertificate(certificate);
                 string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
                 if (!string.IsNullOrEmpty(proxy))
                 {

@@ -8,22 +8,27 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Facebook between friends through its stand-in: pokes, invites, gift requests, and what a
-    /// sign-in and a won level report to the game services.
+    /// Facebook between friends through its stand-in, with the game's server stand-in behind
+    /// HTTP_PROXY: pokes, invites, gift requests, and what a sign-in and a won level report to the
+    /// game services.
     /// </summary>
     public class FacebookTests : GameTest
     {
+        readonly GameServer server = new GameServer(Studio.Studios.API.StudioAPI.TOKEN, StudiosAPISetting.getAPIKey());
+
         public FacebookTests()
         {
+            Environment.SetEnvironmentVariable("HTTP_PROXY", server.ProxyUrl);
             Flow.Home();
         }
 
         public override void Dispose()
         {
-            foreach (string setting in new[] { "STANDIN_PLAYER_ID", "STANDIN_FRIENDS", "STANDIN_INVITABLE_FRIENDS" })
+            foreach (string setting in new[] { "HTTP_PROXY", "STANDIN_PLAYER_ID", "STANDIN_FRIENDS", "STANDIN_INVITABLE_FRIENDS" })
             {
                 Environment.SetEnvironmentVariable(setting, null);
             }
+            server.Dispose();
             base.Dispose();
         }
 

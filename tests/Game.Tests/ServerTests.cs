@@ -88,6 +88,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAdminGiftServedOverHttpsForThisDeviceIsOfferedAtHomeAndPaidOnce()
+        {
+            Flow.Home();
+            string device = Studio.StudioSingleton<Studio.StudioIdentifiers>.Instance.StudioAdvertiserId;
+            server.Files["/bubbleicepop/GiftConfig.csv"] = "version,2\nLevel,CoinsCount,LevelsOpen,GiftCode,Message,Title\n" + device + ",40,0,77,Sorry for the trouble,A gift\n";
+            GameGiftConfigDownloader.Instance.DownloadNow();
+
+            Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<Studio.StudioDialogButton>() != null, 10f));
+            Engine.Click(UnityEngine.Object.FindObjectOfType<Studio.StudioDialogButton>().Buttons[0]);
+            Engine.Run(2f);
+            Assert.Equal(40, ItemManager.Gems);
+
+            GameGiftConfigDownloader.Instance.DownloadNow();
+            Engine.Run(5f);
+            Assert.Equal(40, ItemManager.Gems);
+        }
+
+        [Fact]
+        public void AfterAFacebookSignInTheProfileShowsTheDownloadedPictureAlsoOffline()
+        {
+            LogIn();
+            Assert.True(Engine.RunUntil(() => Studio.DownloadImage.Instance.IsValidTex2D(StudiosLBCanvas.Instance.MyPhoto), 10f));
+            Engine.Click(Flow.Button("MyPhoto"));
+            Assert.NotNull(Flow.Button("MyPhoto").GetComponent<UnityEngine.UI.Image>().overrideSprite);
+
+            Engine.Reachability = NetworkReachability.NotReachable;
+            server.Dispose();
+            Texture2D cached = null;
+            Studio.DownloadImage.Instance.Download(StudioSPFacebook.Instance.GetProfilePicUrl(SA.Common.Pattern.Singleton<SPFacebook>.Instance.userInfo), photo => cached = photo);
+            Assert.True(Engine.RunUntil(() => cached != null, 5f));
+            Assert.True(Studio.DownloadImage.Instance.IsValidTex2D(cached));
+        }
+
+        [Fact]
         public void AnUnreachableServerLeavesProgressAsItWasAndIsLogged()
         {
             server.Dispose();
