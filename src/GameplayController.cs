@@ -112,12 +112,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
     void StartLevel()
     {
         int level = GlobalData.GetCurrentLevel();
-        GlobalData.LevelConfigData config;
-        if (!GlobalData.LevelConfigDataMap.TryGetValue(level, out config))
-        {
-            StudioLog.Error("No level config for level " + level);
-            config = new GlobalData.LevelConfigData(level, 1, 30, 1000, 2000, 3000);
-        }
+        GlobalData.LevelConfigData config = GlobalData.LevelConfigDataMap[level];
         requiredSquirrel = config.Birds;
         remainBubbleShoot = config.Balls;
         starTargets = new[] { config.StarOneScore, config.StarTwoScore, config.StarThreeScore };

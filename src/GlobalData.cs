@@ -103,7 +103,7 @@ public static class GlobalData
     public static void SetCurrentBonusLevel()
     {
         var configs = new List<BonusLevelConfigData>(BonusLevelConfigDownloader.GetRawData().Values);
-        currentBonusConfig = configs.Count > 0 ? StudioRandom.pickRandom(configs) : new BonusLevelConfigData(0, 0, 0, 0, 0, 0, 0);
+        currentBonusConfig = StudioRandom.pickRandom(configs);
     }
 
     public static bool IsBonusLevel()

@@ -150,11 +150,8 @@ public class FriendFrame : MonoBehaviour
 {
     public Image frame;
 
-    public string FbId { get; private set; }
-
     public void Init(string fbId)
     {
-        FbId = fbId;
         frame.sprite = StudioSingletonSafe<SpriteLoader>.Instance.frames.defaultFrame;
     }
 }

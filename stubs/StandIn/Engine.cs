@@ -1,6 +1,6 @@
 // The host entry of the Unity engine stand-in (not Unity's API): what the engine itself does outside the
 // scripts. The start program and the tests register what a scene or a Resources prefab holds, run frames
-// of virtual time, send pause, resume and quit, tap buttons, and reset everything between tests.
+// of virtual time, send pause and quit, tap buttons, and reset everything between tests.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,9 +16,6 @@ namespace StandIn
         /// <summary>Raised by Reset and Restart, for the other stand-ins to clear what they hold.</summary>
         internal static event Action Resetting;
 
-        /// <summary>Seconds of game time that one frame lasts.</summary>
-        public static float FrameTime { get { return Runtime.frameStep; } set { Runtime.frameStep = value; } }
-
         public static RuntimePlatform Platform { get { return Application.currentPlatform; } set { Application.currentPlatform = value; } }
 
         public static SystemLanguage SystemLanguage { get { return Application.language; } set { Application.language = value; } }
@@ -26,17 +23,8 @@ namespace StandIn
         /// <summary>The device's network: NotReachable makes it offline.</summary>
         public static NetworkReachability Reachability { get { return Application.reachability; } set { Application.reachability = value; } }
 
-        public static bool LogToConsole { get { return UnityEngine.Debug.toConsole; } set { UnityEngine.Debug.toConsole = value; } }
-
         /// <summary>Exceptions that the game's code threw into the engine (logged as Unity logs them) since the last reset.</summary>
         public static IReadOnlyList<Exception> Exceptions { get { return UnityEngine.Debug.exceptions; } }
-
-        /// <summary>Folder that Application.persistentDataPath names (PlayerPrefs are saved there).</summary>
-        public static string PersistentDataPath
-        {
-            get { return Application.persistentDataPath; }
-            set { Application.persistentPath = value; PlayerPrefs.Reset(); }
-        }
 
         /// <summary>A new install: everything is cleared and the saved data starts empty, in a folder of its own.</summary>
         public static void Reset()
@@ -105,8 +93,6 @@ namespace StandIn
 
         public static void Frame() { Runtime.Frame(); }
 
-        public static void Frames(int count) { for (int i = 0; i < count; i++) Runtime.Frame(); }
-
         /// <summary>Runs frames until the given seconds of unscaled time have passed.</summary>
         public static void Run(float seconds)
         {
@@ -128,8 +114,6 @@ namespace StandIn
 
         /// <summary>The app goes to the background: OnApplicationPause(true), and PlayerPrefs are written, as the mobile player does.</summary>
         public static void Pause() { Runtime.Broadcast("OnApplicationPause", true); Runtime.Broadcast("OnApplicationFocus", false); PlayerPrefs.Save(); }
-
-        public static void Resume() { Runtime.Broadcast("OnApplicationFocus", true); Runtime.Broadcast("OnApplicationPause", false); }
 
         /// <summary>The app quits: OnApplicationQuit, PlayerPrefs written, then every object is destroyed.</summary>
         public static void Quit()
@@ -162,14 +146,6 @@ namespace StandIn
 
         /// <summary>The project's Assets folder, for the editor scripts that read and write it.</summary>
         public static string DataPath { get { return Application.dataPath; } set { Application.assetsPath = value; } }
-
-        /// <summary>What the event system sends an object's EventTrigger when the pointer acts on it.</summary>
-        public static void Pointer(GameObject target, EventTriggerType type)
-        {
-            foreach (EventTrigger trigger in target.GetComponents<EventTrigger>())
-                foreach (EventTrigger.Entry e in trigger.triggers.ToArray())
-                    if (e.eventID == type) e.callback.Invoke(new PointerEventData());
-        }
 
         public static void Seed(int seed) { UnityEngine.Random.Seed(seed); }
     }

@@ -4,10 +4,8 @@ using System;
 
 public class GoogleMobileAdController
 {
-    public string InterstitialUnitId { get; private set; }
-    public string RewardedVideoUnitId { get; private set; }
-    public void SetInterstisialsUnitID(string id) { InterstitialUnitId = id; }
-    public void SetRewardedVideoAdUnitID(string id) { RewardedVideoUnitId = id; }
+    public void SetInterstisialsUnitID(string id) { }
+    public void SetRewardedVideoAdUnitID(string id) { }
 }
 
 public static class GoogleMobileAd

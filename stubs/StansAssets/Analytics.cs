@@ -79,12 +79,9 @@ namespace SA.Analytics.Google
     {
         static GoogleAnalyticsClient client = new GoogleAnalyticsClient();
 
-        /// <summary>Raw hits the game sends as text, kept as they are.</summary>
-        public static readonly List<string> SentRaw = new List<string>();
-
         static Manager()
         {
-            StandIn.Engine.Resetting += () => { client = new GoogleAnalyticsClient(); SentRaw.Clear(); };
+            StandIn.Engine.Resetting += () => client = new GoogleAnalyticsClient();
         }
 
         public static GoogleAnalyticsClient Client { get { return client; } }
@@ -93,6 +90,6 @@ namespace SA.Analytics.Google
 
         public static string ClientId { get; } = System.Guid.NewGuid().ToString();
 
-        public static void Send(string data) { SentRaw.Add(data); }
+        public static void Send(string data) { }
     }
 }

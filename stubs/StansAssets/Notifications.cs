@@ -41,11 +41,10 @@ public class AndroidNotificationBuilder
 {
     internal readonly string title, message;
     internal readonly int seconds;
-    public string LargeIcon { get; private set; }
 
     public AndroidNotificationBuilder(int id, string title, string message, int seconds) { this.title = title; this.message = message; this.seconds = seconds; }
 
-    public void SetLargeIcon(string icon) { LargeIcon = icon; }
+    public void SetLargeIcon(string icon) { }
 }
 
 public class AndroidNotificationManager
@@ -73,9 +72,7 @@ public class ISN_LocalNotification
     readonly int seconds;
     public int Id { get; private set; }
     public string Message { get; private set; }
-    public int BadgesNumber { get; private set; }
-
-    public void SetBadgesNumber(int badges) { BadgesNumber = badges; }
+    public void SetBadgesNumber(int badges) { }
 
     public void Schedule() { Id = StandInNotifications.Add("", Message, seconds); }
 }
@@ -91,7 +88,5 @@ public class ISN_LocalNotificationsController
 
 public static class IOSNativeUtility
 {
-    public static int BadgesNumber { get; private set; }
-
-    public static void SetApplicationBagesNumber(int badges) { BadgesNumber = badges; }
+    public static void SetApplicationBagesNumber(int badges) { }
 }

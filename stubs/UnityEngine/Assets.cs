@@ -11,13 +11,12 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        internal static string root;
         internal static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         internal static void Reset() { prefabBuilders.Clear(); cache.Clear(); }
 
-        internal static string Root { get { return root ?? Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+        internal static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
@@ -207,7 +206,6 @@ namespace UnityEngine
         public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
         public void SetColor(string name, Color value) { colors[name] = value; }
         public void SetColor(int nameID, Color value) { colors["#" + nameID] = value; }
-        public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : Color.white; }
     }
 
     public class AudioSource : Behaviour
@@ -218,8 +216,7 @@ namespace UnityEngine
         public bool mute { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
-        public AudioClip lastOneShot { get; private set; }
+        public void PlayOneShot(AudioClip oneShot) { }
         public void Stop() { isPlaying = false; }
     }
 
@@ -242,13 +239,12 @@ namespace UnityEngine
 
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public string currentState { get; private set; }
-        public string lastTrigger { get; private set; }
         public bool isInitialized { get { return true; } }
         public void Play(string stateName) { currentState = stateName; Start(stateName); }
         public void SetBool(string name, bool value) { bools[name] = value; if (value) Start(name); }
         public bool GetBool(string name) { bool b; return bools.TryGetValue(name, out b) && b; }
-        public void SetTrigger(string name) { lastTrigger = name; Start(name); }
-        public void Rebind() { bools.Clear(); currentState = null; lastTrigger = null; }
+        public void SetTrigger(string name) { Start(name); }
+        public void Rebind() { bools.Clear(); currentState = null; }
 
         void Start(string name)
         {
@@ -315,7 +311,6 @@ namespace UnityEngine
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public class Renderer : Component

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float unscaledTime { get { return (float)Runtime.unscaledTime; } }
         public static float unscaledDeltaTime { get { return Runtime.unscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return (float)Runtime.realtime; } }
-        public static int frameCount { get { return Runtime.frame; } }
         public static float timeScale
         {
             get { return Runtime.timeScale; }
@@ -97,21 +96,18 @@ namespace UnityEngine
 
         public static void SetStackTraceLogType(LogType logType, StackTraceLogType stackTraceType) { }
 
-        /// <summary>The URLs the app asked the device to open, newest last; the stand-in opens none.</summary>
-        public static readonly System.Collections.Generic.List<string> openedUrls = new System.Collections.Generic.List<string>();
-
-        public static void OpenURL(string url) { openedUrls.Add(url); }
+        /// <summary>The stand-in opens no URL.</summary>
+        public static void OpenURL(string url) { }
     }
 
     public static class Debug
     {
-        internal static bool toConsole = true;
         internal static readonly List<Exception> exceptions = new List<Exception>();
 
         static void Write(object message, LogType type)
         {
             string text = message == null ? "Null" : message.ToString();
-            if (toConsole) Console.WriteLine((type == LogType.Log ? "" : type + ": ") + text);
+            Console.WriteLine((type == LogType.Log ? "" : type + ": ") + text);
             Application.Raise(text, "", type);
         }
 
@@ -122,7 +118,7 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             exceptions.Add(exception);
-            if (toConsole) Console.WriteLine("Exception: " + exception);
+            Console.WriteLine("Exception: " + exception);
             Application.Raise(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
         }
     }

@@ -13,8 +13,6 @@ namespace UnityEngine
         internal bool awoken, enabledState, started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
@@ -53,15 +51,11 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Runtime.AddInvoke(this, methodName, time, -1f); }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.AddInvoke(this, methodName, time, repeatRate); }
-
         public void CancelInvoke() { Runtime.CancelInvoke(this, null); }
 
         public void CancelInvoke(string methodName) { Runtime.CancelInvoke(this, methodName); }
 
         public bool IsInvoking(string methodName) { return Runtime.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -138,7 +132,6 @@ namespace UnityEngine
         internal bool done;
         public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Complete() { done = true; if (completed != null) completed(this); }

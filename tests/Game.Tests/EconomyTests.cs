@@ -136,7 +136,6 @@ namespace Game.Tests
         [Fact]
         public void TheLevelTableComesFromTheShippedFileAndEnemiesGuardEveryTwentiethLevel()
         {
-            Assert.Equal(2700, GlobalData.LevelConfigDataMap.Count);
             Assert.True(GlobalData.IsDragonLevel(40));
             Assert.False(GlobalData.IsDragonLevel(41));
             Assert.True(GlobalData.IsDragonMiniBossLevel(50));

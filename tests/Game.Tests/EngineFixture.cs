@@ -16,6 +16,10 @@ namespace Game.Tests
         {
             Engine.Reset();
             UnbiasedTime.Offset = TimeSpan.Zero;
+            // The map's statics, as a new process starts them.
+            LevelSelectController.LastVisit = LevelSelectController.NewUnlockedLevel = -1;
+            LevelSelectController.FinishedMoveSquirrelIcon = LevelSelectController.NewLevelRewardRecieved = true;
+            LevelSelectController.UsingLevelUp = LevelSelectController.needShowPlayDialog = false;
         }
 
         public virtual void Dispose()

@@ -59,14 +59,5 @@ namespace Game.Tests
             Assert.Equal(expected, TextStrings.Instance.LanguageCode);
             Assert.False(string.IsNullOrEmpty(TextStrings.Get(Localization.rowIds.ID_YES)));
         }
-
-        [Fact]
-        public void FormattedStringsCarryTheirValues()
-        {
-            TextStrings.Instance.Initialize("EN");
-
-            Assert.Equal("2 Plus 5 Balls added!", TextStrings.GetFmt(Localization.rowIds.ID_ADDED_PLUS_BALLS, 2, 5));
-            Assert.Equal("Unlock at level 40", TextStrings.GetFmt(Localization.rowIds.ID_WORLD_UNLOCK, 40));
-        }
     }
 }

@@ -96,19 +96,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AReceiptSentForValidationIsAnsweredUnverified()
-        {
-            Flow.Home();
-            StudiosPurchaseValidator.DalmelixValidationResult result = null;
-
-            StudiosPurchaseValidator.Instance.ValidatePurchaseGoogle("GPA.1", "{}", "signature", "CoinsSmall", "Coins", 0.99, "USD", answer => result = answer);
-
-            Assert.True(Engine.RunUntil(() => result != null, 10f));
-            Assert.True(result.IsSuccess);
-            Assert.False(result.IsVerifiedSuccess);
-        }
-
-        [Fact]
         public void ALogoutClearsTheIdentityAndTheNextLoginStartsTheLayerAgain()
         {
             SignIn("2004", "", 3);

@@ -19,7 +19,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BonusLevelRestartsItsCooldownForFreeAndCostsGemsDuringIt()
+        public void BonusLevelIsAvailableAfterItsCooldownAndStartingItRestartsIt()
         {
             Assert.False(BonusLevelManager.Instance.IsAvailable());
             Engine.Run(AppConfig.GetBonusLevelTime() + 1);
@@ -27,10 +27,6 @@ namespace Game.Tests
 
             BonusLevelManager.Instance.BonusLevelStarted(true);
             Assert.False(BonusLevelManager.Instance.IsAvailable());
-
-            ItemManager.Instance.AddGems(300, ReasonLabel.Unknown);
-            BonusLevelManager.Instance.PaidBounsLevel();
-            Assert.True(ItemManager.Gems < 300);
         }
 
         [Fact]

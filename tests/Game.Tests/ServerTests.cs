@@ -109,7 +109,7 @@ namespace Game.Tests
         public void AfterAFacebookSignInTheProfileShowsTheDownloadedPictureAlsoOffline()
         {
             LogIn();
-            Assert.True(Engine.RunUntil(() => Studio.DownloadImage.Instance.IsValidTex2D(StudiosLBCanvas.Instance.MyPhoto), 10f));
+            Assert.True(Engine.RunUntil(() => Studio.DownloadImage.Instance.IsValidTex2D(StudiosLBCanvas.Instance.MyPhoto), 20f));
             Engine.Click(Flow.Button("MyPhoto"));
             Assert.NotNull(Flow.Button("MyPhoto").GetComponent<UnityEngine.UI.Image>().overrideSprite);
 

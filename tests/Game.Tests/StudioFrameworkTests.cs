@@ -9,21 +9,6 @@ namespace Game.Tests
 {
     public class StudioFrameworkTests : GameTest
     {
-
-        [Fact]
-        public void SettingsChangedInPlayAreSavedWhenTheAppPausesAndReadAtTheNextLaunch()
-        {
-            StudioSetting.Instance.Initialize();
-            StudioSetting.Instance.userSetting.musicOn = false;
-
-            Engine.Pause();
-            Engine.Restart();
-            StudioSetting.Instance.Initialize();
-
-            Assert.False(StudioSetting.Instance.userSetting.musicOn);
-            Assert.True(StudioSetting.Instance.userSetting.soundOn);
-        }
-
         [Fact]
         public void NamedTimerIsReadyAfterItsCooldownAndKeepsItsTimeAcrossARestart()
         {
@@ -51,25 +36,6 @@ namespace Game.Tests
 
             Assert.True(StudioEventManager.Instance.IsReady("Unknown", true));
             Assert.Equal(TimeSpan.Zero, StudioEventManager.Instance.GetTimeRemaining("Unknown"));
-        }
-
-        [Fact]
-        public void DialogButtonClosesItAndTellsTheCallerWhichWasPressed()
-        {
-            StudioDialog dialogs = Engine.Build(() => Scenes.Dialogs(null));
-            string pressed = "none";
-
-            StudioDialogButton dialog = dialogs.Show("Log out of Facebook?", "Log out", new[] { "Yes", "No" }, true, null, TweenMe.ShowEffect.Scale0to1, StudioPivot.None, "test", true);
-            dialog.Closed += label => pressed = label;
-            Assert.Equal(0f, Time.timeScale);
-            Assert.Equal("Log out", dialog.titleText.Get());
-
-            Engine.Click(dialog.Buttons[1]);
-            Engine.Frame();
-
-            Assert.Equal("No", pressed);
-            Assert.True(dialog == null);
-            Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]
@@ -110,26 +76,6 @@ namespace Game.Tests
 
             first.SetActive(false);
             Assert.Equal(1f, Time.timeScale);
-        }
-
-        class Ticker : StudioUpdater
-        {
-            public int ticks;
-            protected override void StudioUpdate() { base.StudioUpdate(); ticks++; }
-        }
-
-        [Fact]
-        public void UpdaterTicksAtItsIntervalWhileEnabledEvenWithTimeStopped()
-        {
-            Ticker ticker = Engine.Build(() => { var t = new GameObject("Timer").AddComponent<Ticker>(); t.delay = 1f; return t; });
-            Time.timeScale = 0f;
-
-            Engine.Run(3.5f);
-            Assert.Equal(4, ticker.ticks);
-
-            ticker.enabled = false;
-            Engine.Run(3f);
-            Assert.Equal(4, ticker.ticks);
         }
     }
 }

@@ -4,52 +4,45 @@ namespace Studio
     using UnityEngine;
 
     /// <summary>
-    /// A short message over the screen that hides itself after a while (real time). ShowMog is the
-    /// same message in the toast's second style.
+    /// A short message over the screen that hides itself after a while (real time). ShowMog shows
+    /// it the same way.
     /// </summary>
     public class StudioToast : StudioSingletonSafe<StudioToast>
     {
         public GameObject panel;
         public StudioText message;
-        public GameObject mogPanel;
-        public StudioText mogMessage;
 
         Coroutine hiding;
 
         public bool IsVisible
         {
-            get { return panel.activeSelf || (mogPanel != null && mogPanel.activeSelf); }
+            get { return panel.activeSelf; }
         }
 
         public void Show(string text, float duration = 2f)
-        {
-            Present(panel, message, text, duration);
-        }
-
-        public void ShowMog(string text, float duration = 2f)
-        {
-            Present(mogPanel != null ? mogPanel : panel, mogMessage != null ? mogMessage : message, text, duration);
-        }
-
-        void Present(GameObject shownPanel, StudioText shownText, string text, float duration)
         {
             if (!gameObject.activeInHierarchy)
             {
                 gameObject.SetActive(true);
             }
-            shownText.Set(text);
-            shownPanel.SetActive(true);
+            message.Set(text);
+            panel.SetActive(true);
             if (hiding != null)
             {
                 StopCoroutine(hiding);
             }
-            hiding = StartCoroutine(HideAfter(shownPanel, duration));
+            hiding = StartCoroutine(HideAfter(duration));
         }
 
-        IEnumerator HideAfter(GameObject shownPanel, float duration)
+        public void ShowMog(string text, float duration = 2f)
+        {
+            Show(text, duration);
+        }
+
+        IEnumerator HideAfter(float duration)
         {
             yield return new WaitForSecondsRealtime(duration);
-            shownPanel.SetActive(false);
+            panel.SetActive(false);
             hiding = null;
         }
     }

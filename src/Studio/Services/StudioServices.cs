@@ -13,11 +13,8 @@ namespace Studio
     /// </summary>
     public class StudioPushManager : StudioSingleton<StudioPushManager>
     {
-        public bool IsRegistered { get; private set; }
-
         public void Initialize()
         {
-            IsRegistered = false;
             StudioLog.Info("Push notifications are not registered on this build");
         }
     }
