@@ -17,29 +17,17 @@ namespace Game.Tests
             Assert.True(Scenes.Boot());
         }
 
-        static LifeTimer LifeCounterHud()
-        {
-            return Engine.Build(() =>
-            {
-                LifeTimer timer = Ui.Child(null, "Lives").AddComponent<LifeTimer>();
-                timer.lifeCountText = Ui.Text(timer.gameObject, "Count");
-                GameObject t = Ui.Child(timer.gameObject, "Timer");
-                t.AddComponent<Text>();
-                timer.lifeTimerText = t.AddComponent<UnicodeManualText>();
-                return timer;
-            });
-        }
-
         [Fact]
         public void LivesAreSpentRefilledEverySixteenMinutesAndNeverPassTheCap()
         {
-            LifeTimer hud = LifeCounterHud();
+            LifeTimer hud = UnityEngine.Object.FindObjectOfType<LifeTimer>();
+            StudioText count = UnityEngine.Object.FindObjectOfType<LifeCounter>().GetComponent<StudioText>();
             Assert.Equal(4, ItemManager.Instance.GetLife());
 
             ItemManager.Instance.SpendLife(1);
             ItemManager.Instance.SpendLife(1);
             Engine.Run(1.5f);
-            Assert.Equal("2", hud.lifeCountText.Get());
+            Assert.Equal("2", count.Get());
 
             UnbiasedTime.Offset = TimeSpan.FromMinutes(17);
             Engine.Run(5f);

@@ -1,0 +1,72 @@
+using Google2u;
+using Studio;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Screens reached from the scenes' buttons: the rate prompt after a win, total stars, the
+    /// unlock popup and the tutorial panel.
+    /// </summary>
+    public class ScreenTests : GameTest
+    {
+        [Fact]
+        public void WinningARateLevelPromptsForARatingWithGemsThatLaterCloses()
+        {
+            Flow.Level(10);
+            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++) GameplayAnimReporter.Instance.BirdLanded();
+            Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<RateDialogUI>() != null, 10f));
+            RateDialogUI rate = Object.FindObjectOfType<RateDialogUI>();
+            Assert.Contains(int.Parse(rate.rewardedCoinsText.text), AppConfig.GoldGiftRate);
+
+            Engine.Click(Flow.Button("Later"));
+            Engine.Run(1f);
+            Assert.False(rate.gameObject.activeSelf);
+            Assert.True(UniRate.Instance.waitingByRemindLater);
+        }
+
+        [Fact]
+        public void TotalStarsCountTheStarsOfTheLevelsOpenAndOpenTheirDialog()
+        {
+            Flow.Home();
+            LevelPlayerPrefs.SetUnlock(3);
+            LevelPlayerPrefs.SetScore(1, LevelPlayerPrefs.GetScoreForStar(1, 3));
+            LevelPlayerPrefs.SetScore(2, LevelPlayerPrefs.GetScoreForStar(2, 1));
+            Flow.ToMap();
+            Assert.Equal("4/9", Object.FindObjectOfType<TotalStarsCounter>().Get());
+
+            Engine.Click(Flow.Button("TotalStars"));
+            Engine.Run(1f);
+            Assert.Equal(TextStrings.Get(Localization.rowIds.ID_EARNED_STARS), Object.FindObjectOfType<StudioDialogButton>().titleText.Get());
+        }
+
+        [Fact]
+        public void TheUnlockPopupTellsWhereALockedBoostIsMetAndHidesItself()
+        {
+            Flow.Home();
+            UnlockUI.Instance.UnlockBoost(BoostType.Arrow, StudioPivot.Middle, true);
+            Engine.Run(1f);
+            Assert.Equal(TextStrings.GetFmt(Localization.rowIds.ID_MEET_AT_LEVEL, 42), UnlockUI.Instance.descriptionText.Get());
+
+            Engine.Run(12f);
+            Assert.False(UnlockUI.Instance.myTweener.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheTutorialPanelIsMadeOnceAndShownAgain()
+        {
+            Flow.Map();
+            Engine.Click(Flow.Button("TutorialInfo"));
+            TutorialDescription panel = Object.FindObjectOfType<TutorialDescription>();
+            panel.SetText(Localization.rowIds.ID_BOMB_DETAILS, Localization.rowIds.ID_BOMB);
+            Assert.Equal("Bomb", panel.header.Get());
+            panel.gameObject.SetActive(false);
+
+            Engine.Run(1f);
+            Engine.Click(Flow.Button("TutorialInfo"));
+            Assert.Same(panel, Object.FindObjectOfType<TutorialDescription>());
+        }
+    }
+}
