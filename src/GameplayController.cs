@@ -401,11 +401,6 @@ public class GameplayController : StudioSingletonScene<GameplayController>
     /// </summary>
     public void LoadBoostBubble(BoostType boost, float delay)
     {
-        if (delay <= 0f)
-        {
-            ConvertToBoostBubble(boost.GetBoostBubbleId());
-            return;
-        }
         allLoadingDone = false;
         StartCoroutine(LoadLater(boost, delay));
     }

@@ -81,7 +81,7 @@ namespace StandIn
 
         internal static bool IsOwnCertificate(X509Certificate certificate)
         {
-            return certificate != null && certificates.ContainsKey(new X509Certificate2(certificate).Thumbprint);
+            return certificate != null && certificates.ContainsKey(certificate.GetCertHashString());
         }
 
         public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
