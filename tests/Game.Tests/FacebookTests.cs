@@ -101,7 +101,7 @@ namespace Game.Tests
             Assert.Equal(100f, UM_GameServiceManager.Instance.GetAchievementProgress(GameServiceManager.AchievementIds.FACEBOOK));
 
             Flow.StartLevel(5);
-            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++) GameplayAnimReporter.Instance.BirdLanded();
+            Flow.WinLevel();
             Engine.Run(1f);
             Assert.Equal(6, UM_GameServiceManager.Instance.GetCurrentPlayerScore("LevelScore", UM_TimeSpan.ALL_TIME, UM_CollectionType.FRIENDS_WITH_PLAYER).LongScore);
         }

@@ -58,6 +58,15 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Every bird of the level lands, as the board reports them, and the win menu shows.
+        /// </summary>
+        public static void WinLevel()
+        {
+            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++) GameplayAnimReporter.Instance.BirdLanded();
+            Assert.True(Engine.RunUntil(() => GameSceneController.Instance.WinMenu.activeSelf, 10f));
+        }
+
+        /// <summary>
         /// The loading screen is gone and takes taps no more.
         /// </summary>
         public static bool Loaded()

@@ -69,8 +69,7 @@ namespace Game.Tests
             Assert.True(LevelSelectController.UsingLevelUp);
             Assert.Contains(GameplayController.Instance._loadedBubble.id, new[] { BubbleIds.BOMB, BubbleIds.MAGIC });
 
-            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++) GameplayAnimReporter.Instance.BirdLanded();
-            Assert.True(Engine.RunUntil(() => GameSceneController.Instance.WinMenu.activeSelf, 10f));
+            Flow.WinLevel();
             Engine.Click(Flow.Button("Next"));
             Engine.Run(1f);
             Assert.False(LevelSelectController.UsingLevelUp);
@@ -83,8 +82,7 @@ namespace Game.Tests
             EnemyTheme dragon = LevelCharacterManager.Instance.selectedDragon.me;
             StudioQuestTask task = QuestTask(StudioQuestType.DRAGON, dragon.ToString());
             task.endCounter = 1;
-            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++) GameplayAnimReporter.Instance.BirdLanded();
-            Assert.True(Engine.RunUntil(() => GameSceneController.Instance.WinMenu.activeSelf, 10f));
+            Flow.WinLevel();
             Assert.True(task.IsCompleted());
         }
 

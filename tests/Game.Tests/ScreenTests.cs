@@ -16,7 +16,7 @@ namespace Game.Tests
         public void WinningARateLevelPromptsForARatingWithGemsThatLaterCloses()
         {
             Flow.Level(10);
-            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++) GameplayAnimReporter.Instance.BirdLanded();
+            Flow.WinLevel();
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<RateDialogUI>() != null, 10f));
             RateDialogUI rate = Object.FindObjectOfType<RateDialogUI>();
             Assert.Contains(int.Parse(rate.rewardedCoinsText.text), AppConfig.GoldGiftRate);

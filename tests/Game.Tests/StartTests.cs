@@ -47,8 +47,7 @@ namespace Game.Tests
             Assert.Equal(3, ItemManager.Lifes);
             Assert.Equal(1, GlobalData.GetCurrentLevel());
 
-            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++) GameplayAnimReporter.Instance.BirdLanded();
-            Assert.True(Engine.RunUntil(() => GameSceneController.Instance.WinMenu.activeSelf, 10f));
+            Flow.WinLevel();
             Engine.Click(Find("Next"));
             Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 4, 20f));
 
@@ -76,8 +75,7 @@ namespace Game.Tests
         {
             LevelPlayerPrefs.SetUnlock(level);
             Flow.Level(level);
-            for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++) GameplayAnimReporter.Instance.BirdLanded();
-            Assert.True(Engine.RunUntil(() => GameSceneController.Instance.WinMenu.activeSelf, 10f));
+            Flow.WinLevel();
             Engine.Click(Find("Next"));
             Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 4 && Flow.Loaded(), 20f));
         }
