@@ -119,6 +119,8 @@ public static class Scenes
         }
         sprites.levelSprites = new[] { new SpriteLoader.LevelButtonThemeSet() };
         sprites.itemSprites.levelUp = new Sprite[3];
+        sprites.emptyStar = new Sprite { name = "EmptyStar" };
+        sprites.fillStar = new Sprite { name = "FilledStar" };
         foreach (var field in typeof(SpriteLoader.Effects).GetFields())
         {
             field.SetValue(sprites.effects, Engine.Prefab(() => new GameObject(field.Name)));
@@ -183,13 +185,14 @@ public static class Scenes
     static void Unlock(GameObject parent)
     {
         GameObject root = Ui.Child(parent, "UnlockUI");
-        root.AddComponent<StudioAudioSource>();
+        root.AddComponent<StudioAudioSource>().clip = new AudioClip { name = "Unlock" };
         UnlockUI ui = root.AddComponent<UnlockUI>();
         ui.myTweener = Ui.Child(root, "Plane").AddComponent<PlaneTweener>();
         GameObject plane = ui.myTweener.gameObject;
         GameObject title = Ui.Child(plane, "Title");
         title.AddComponent<Text>();
         ui.titleText = title.AddComponent<G2UText>();
+        ui.titleText.textId = Google2u.Localization.rowIds.ID_UNLOCKED;
         ui.descriptionText = Ui.Text(plane, "Description");
         Ui.Child(plane, "Boost").AddComponent<Image>().gameObject.AddComponent<BoostItem>();
         GameObject spine = Ui.Child(plane, "Spine");
@@ -319,12 +322,17 @@ public static class Scenes
         GameObject shopPlane = Ui.Child(shopRoot, "Plane");
         ShopUI shop = shopRoot.AddComponent<ShopUI>();
         shop.myTweener = shopPlane.AddComponent<PlaneTweener>();
-        shop.gemCounter = Ui.Child(shopPlane, "Gems").AddComponent<TweenMe>();
-        shop.saleFooter = Ui.Child(shopPlane, "SaleFooter").AddComponent<TweenMe>();
+        shop.gemCounter = Gems(shopPlane, false).AddComponent<TweenMe>();
+        GameObject footer = Ui.Child(shopPlane, "SaleFooter");
+        footer.SetActive(false);
+        shop.saleFooter = footer.AddComponent<TweenMe>();
+        footer.AddComponent<SaleFooter>();
+        Ui.Text(footer, "FooterText");
         shop.hostSkeletons = new[] { Ui.Child(shopPlane, "Host").AddComponent<Spine.Unity.SkeletonGraphic>() };
-        foreach (string sku in new[] { "CoinsSmall", "CoinsMedium", "CoinsLarge", "CoinsExtraLarge", "CoinsExtraExtraLarge" })
+        foreach (string sku in new[] { "CoinsSmall", "CoinsMedium", "CoinsLarge", "CoinsExtraLarge", "CoinsExtraExtraLarge", "LevelUp" })
         {
-            InAppItem item = Ui.Button(shopPlane, sku).gameObject.AddComponent<InAppItem>();
+            GameObject row = Ui.Button(shopPlane, sku).gameObject;
+            InAppItem item = sku == "LevelUp" ? row.AddComponent<LevelUpShop>() : row.AddComponent<InAppItem>();
             item.productId = sku;
             item.price = Ui.Child(item.gameObject, "Price").AddComponent<TMPro.TextMeshProUGUI>();
             item.count = Ui.Child(item.gameObject, "Count").AddComponent<TMPro.TextMeshProUGUI>();
@@ -357,12 +365,12 @@ public static class Scenes
         GameObject canvas = Ui.Child(popups.gameObject, "FriendsBoardCanvas");
         GameObject board = Ui.Child(canvas, "FriendsBoard");
         popups.studiosLeaderboardPlane = board.AddComponent<PlaneTweener>();
-        popups.studiosLeaderboardPlane.disableOnClose = false;
-        StudiosLBCanvas friends = canvas.AddComponent<StudiosLBCanvas>();
+        StudiosLBCanvas friends = board.AddComponent<StudiosLBCanvas>();
         friends.myScrollBar = board.AddComponent<ScrollRect>();
         friends.BG = Ui.Child(board, "BG");
         friends.parent = Ui.Child(board, "Friends").transform;
         friends.connectFbButton = Ui.Button(board, "ConnectFb").transform;
+        friends.connectFbButton.gameObject.AddComponent<FbLoginButton>();
         friends.friendPrefab = FriendRow(friends.parent.gameObject);
         Set(friends, "fbCanvas", canvas.AddComponent<Canvas>());
         return popups;
@@ -391,15 +399,16 @@ public static class Scenes
             Button send = Ui.Button(root, "SendGifts");
             send.onClick.AddListener(ui.AcceptSendGifts);
             ui.sendParent = send.transform;
-            Button item = Ui.Button(ui.prefabParent.gameObject, "Gift");
-            FbGiftItem gift = item.gameObject.AddComponent<FbGiftItem>();
-            item.onClick.AddListener(gift.ButtonClicked);
-            gift.bground = item.GetComponent<Image>();
-            gift.playerPhoto = Ui.Child(item.gameObject, "Photo").AddComponent<Image>();
-            gift.playerName = Ui.Text(item.gameObject, "Name");
+            GameObject item = Ui.Child(ui.prefabParent.gameObject, "Gift");
+            FbGiftItem gift = item.AddComponent<FbGiftItem>();
+            gift.bground = item.AddComponent<Image>();
+            gift.playerPhoto = Ui.Child(item, "Photo").AddComponent<Image>();
+            gift.playerName = Ui.Text(item, "Name");
             gift.playerName.gameObject.AddComponent<TruncateName>();
-            gift.message = Ui.Text(item.gameObject, "Message");
-            gift.actionImage = Ui.Child(item.gameObject, "Action").AddComponent<Image>();
+            gift.message = Ui.Text(item, "Message");
+            Button action = Ui.Button(item, "Action");
+            action.onClick.AddListener(gift.ButtonClicked);
+            gift.actionImage = action.GetComponent<Image>();
             ui.giftItemPrefab = gift;
             return root;
         });
@@ -416,6 +425,7 @@ public static class Scenes
         friend.GetComponent<Button>().onClick.AddListener(row.FriendClicked);
         row.photo = Ui.Child(friend, "Photo").AddComponent<Image>();
         row.crown = Ui.Child(friend, "Crown").AddComponent<Image>();
+        row.crown.gameObject.SetActive(false);
         row.scoreText = Ui.Text(friend, "Score");
         GameObject frame = Ui.Child(friend, "Frame");
         row.frame = frame.AddComponent<FriendFrame>();
@@ -634,12 +644,14 @@ public static class Scenes
         Ui.Button(canvas, "AddFbFriend").gameObject.AddComponent<AddFbFriendButton>();
         Ui.Child(canvas, "PlusOne").AddComponent<PlusOneButton>();
         Ui.Child(canvas, "GameServiceData").AddComponent<GameServiceData>();
+        Ui.Child(canvas, "HideLeaderboard").AddComponent<HideStudiosLeaderboard>();
         MenuButtonsUI menu = new GameObject("MenuButtons").AddComponent<MenuButtonsUI>();
         menu.menu = Ui.Child(menu.gameObject, "Panel").AddComponent<TweenMe>();
         Ui.Button(canvas, "Menu").onClick.AddListener(menu.Show);
         Ui.Button(menu.menu.gameObject, "CloseMenu").onClick.AddListener(menu.Close);
         SettingsButton(canvas);
         Lives(canvas);
+        Gems(canvas, true);
     }
 
     /// <summary>
@@ -655,6 +667,24 @@ public static class Scenes
         text.AddComponent<Text>();
         timer.lifeTimerText = text.AddComponent<UnicodeManualText>();
         timer.heartIcon = Ui.Child(root, "Heart").AddComponent<Image>();
+        timer.normalIcon = new Sprite { name = "Heart" };
+        timer.infiniteIcon = new Sprite { name = "InfiniteHeart" };
+    }
+
+    /// <summary>
+    /// The gem balance, and on home and the map the "+" that opens the gem shop.
+    /// </summary>
+    static GameObject Gems(GameObject parent, bool plus)
+    {
+        GameObject root = Ui.Child(parent, "Gems");
+        GameObject count = Ui.Child(root, "GemCount");
+        count.AddComponent<Text>();
+        count.AddComponent<GemCounter>();
+        if (plus)
+        {
+            Ui.Button(root, "BuyGems").gameObject.AddComponent<PopupTypeButton>().myType = PopupCanvas.PopupType.DIAMOND_SHOP;
+        }
+        return root;
     }
 
     /// <summary>
@@ -689,6 +719,9 @@ public static class Scenes
         select.highScoreText = Ui.Child(scorePanel, "HighScore").AddComponent<TMPro.TextMeshProUGUI>();
         select.HighestStars = new[] { Ui.Child(card, "Star1"), Ui.Child(card, "Star2"), Ui.Child(card, "Star3") };
         Ui.Button(card, "Play").onClick.AddListener(select.PlayGame);
+        ShowStudiosLeaderboard board = Ui.Child(card, "ShowLeaderboard").AddComponent<ShowStudiosLeaderboard>();
+        board.showOnlyIfFBConnected = true;
+        board.addDelay = 1f;
         GameObject boosts = Ui.Child(card, "Boosts");
         boosts.AddComponent<Image>();
         foreach (BoostType type in new[] { BoostType.Arrow, BoostType.ThreeBubbles, BoostType.DoubleScore, BoostType.PlusBalls, BoostType.Splash })
@@ -714,6 +747,8 @@ public static class Scenes
         MapButtons(map);
         SettingsButton(map);
         Lives(map);
+        Gems(map, true);
+        Ui.Child(map, "HideLeaderboard").AddComponent<HideStudiosLeaderboard>();
         MapSocial(map);
     }
 
@@ -728,9 +763,6 @@ public static class Scenes
         stars.counter = counter.AddComponent<TotalStarsCounter>();
         StudiosFriendsMap friends = Ui.Child(map, "FriendsMap").AddComponent<StudiosFriendsMap>();
         friends.friendPrefab = FriendRow(friends.gameObject);
-        ShowStudiosLeaderboard board = Ui.Child(map, "ShowLeaderboard").AddComponent<ShowStudiosLeaderboard>();
-        board.showOnlyIfFBConnected = true;
-        board.addDelay = 1f;
 
         GameObject sale = Ui.Button(map, "Sale").gameObject;
         sale.AddComponent<LayoutElement>();
@@ -753,7 +785,7 @@ public static class Scenes
         FbGifts(map);
 
         GameObject tutorial = Ui.Child(map, "Tutorial");
-        Set(Ui.Button(tutorial, "TutorialBoost").gameObject.AddComponent<TutorialBoostButton>(), "myBoost", BoostType.Bomb);
+        Set(Ui.Button(tutorial, "TutorialBoost").gameObject.AddComponent<TutorialBoostButton>(), "myBoost", BoostType.Arrow);
         SpawnResourceUI info = Ui.Button(tutorial, "TutorialInfo").gameObject.AddComponent<SpawnResourceUI>();
         info.parent = tutorial.transform;
         info.resourcePath = "TutorialDescription";
@@ -783,12 +815,15 @@ public static class Scenes
         Set(spinButton, "rotatingAnim", Ui.Child(spin.gameObject, "Rays").AddComponent<RotatingBackground>());
 
         Ui.Button(map, "Themes").gameObject.AddComponent<ThemeButton>();
-        GameObject free = Ui.Button(map, "FreeSocialRewards").gameObject;
-        FreeSocialRewardsButton freeRewards = free.AddComponent<FreeSocialRewardsButton>();
-        freeRewards.content = Ui.Child(free, "Content");
-        freeRewards.reward = RewardType.GOLD;
-        Set(freeRewards, "rewardText", Ui.Child(freeRewards.content, "Reward").AddComponent<TMPro.TextMeshProUGUI>());
-        free.GetComponent<Button>().onClick.AddListener(freeRewards.ButtonClicked);
+        foreach (RewardType reward in new[] { RewardType.GOLD, RewardType.LIFE })
+        {
+            GameObject free = Ui.Button(map, reward == RewardType.GOLD ? "FreeSocialRewards" : "FreeLives").gameObject;
+            FreeSocialRewardsButton freeRewards = free.AddComponent<FreeSocialRewardsButton>();
+            freeRewards.content = Ui.Child(free, "Content");
+            freeRewards.reward = reward;
+            Set(freeRewards, "rewardText", Ui.Child(freeRewards.content, "Reward").AddComponent<TMPro.TextMeshProUGUI>());
+            free.GetComponent<Button>().onClick.AddListener(freeRewards.ButtonClicked);
+        }
         GameObject video = Ui.Button(map, "RewardedVideo").gameObject;
         RewardedVideoGiftButton videoButton = video.AddComponent<RewardedVideoGiftButton>();
         videoButton.coins = video.GetComponentInChildren<StudioText>(true);
@@ -870,7 +905,11 @@ public static class Scenes
         ui.wheel.spinButton.onClick.AddListener(ui.wheel.Spin);
         ui.buySpinButton = Ui.Button(plane, "BuySpin").gameObject.AddComponent<TweenMe>();
         ui.buySpinButton.GetComponent<Button>().onClick.AddListener(ui.BuySpinClicked);
-        ui.spinNowText = Ui.Text(plane, "SpinNow");
+        GameObject spinNow = Ui.Child(plane, "SpinNow");
+        spinNow.AddComponent<Text>();
+        G2UText spinNowText = spinNow.AddComponent<G2UText>();
+        spinNowText.textId = Google2u.Localization.rowIds.ID_SPIN_NOW;
+        ui.spinNowText = spinNowText;
         ui.nextFreeSpinText = Ui.Text(Ui.Child(plane, "FreeSpinTimer"), "NextFreeSpin");
         ui.buySpinPrice = Ui.Text(plane, "BuySpinPrice");
         Button close = Ui.Button(plane, "CloseSpinWheel");
@@ -978,7 +1017,7 @@ public static class Scenes
             for (int s = 0; s < 3; s++)
             {
                 starImages[s] = Ui.Child(stars, "Star" + s).AddComponent<Image>();
-                Ui.Child(starImages[s].gameObject, "Fill").AddComponent<Image>();
+                Ui.Child(starImages[s].gameObject, "Fill").AddComponent<Image>().gameObject.SetActive(false);
             }
             Set(starContainer, "stars", starImages);
             level.StarContainer = starContainer;
@@ -1247,7 +1286,7 @@ public static class Scenes
             Ui.Child(reward, "Particles");
             Ui.Child(reward, "Icon").AddComponent<Image>();
             reward.AddComponent<CanvasGroup>();
-            reward.AddComponent<MoveMe>().travelTime = 0.5f;
+            reward.AddComponent<MoveMe>().travelTime = 1f;
             return reward;
         }));
         Set(bonus, "canvasUI", root.transform);

@@ -60,7 +60,7 @@ namespace Google2u
 				new LocalizationRow("Arrow", "سهم"), // ID_ARROW
 				new LocalizationRow("Shows where your bubble goes.", "يُظهر أين تذهب فقاعتك."), // ID_ARROW_DETAILS
 				new LocalizationRow("Longer aiming arrow!", "سهم تصويب أطول!"), // ID_ARROW_INCREASED
-				new LocalizationRow("", ""), // ID_UNLOCKED
+				new LocalizationRow("Unlocked!", "تم الفتح!"), // ID_UNLOCKED
 				new LocalizationRow("Extra shots to clear the level.", "رميات إضافية لإنهاء المستوى."), // ID_LEVEL_UP_DESCRIPTION
 				new LocalizationRow("Level Up", "ارتقاء"), // ID_LEVEL_UP
 				new LocalizationRow("more gems, ends in", "جواهر أكثر، ينتهي خلال"), // ID_SALE_FOOTER

@@ -69,6 +69,9 @@ namespace UnityEngine
 
         internal static void BeginDefer() { deferDepth++; }
 
+        /// <summary>A scene or prefab is being built: what is set now is set as in the editor.</summary>
+        internal static bool Building { get { return deferDepth > 0; } }
+
         internal static void EndDefer()
         {
             if (--deferDepth > 0) return;
@@ -332,7 +335,6 @@ namespace UnityEngine
             }
             var map = new Dictionary<Object, Object>();
             BeginDefer();
-            cloningAsset = source.isAsset;
             GameObject clone = CloneHierarchy(source, map);
             clone.name = source.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
@@ -414,8 +416,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Listeners added at run time are not copied to a clone. A prefab's own listeners on its own
-        /// objects stand for the ones wired in the editor: the clone calls its own copies.
+        /// Listeners added at run time are not copied to a clone. The persistent ones, wired in the
+        /// editor, are: one on an object of the clone calls the clone's copy, any other the same object.
         /// </summary>
         static Type EventType(Type t)
         {
@@ -424,18 +426,18 @@ namespace UnityEngine
             return null;
         }
 
-        static bool cloningAsset;
-
         static object CloneEvent(object value, Type eventType, Dictionary<Object, Object> map)
         {
             object copy = Activator.CreateInstance(value.GetType());
-            if (!cloningAsset) return copy;
-            FieldInfo field = eventType.GetField("listeners", BindingFlags.Instance | BindingFlags.NonPublic);
-            var to = (IList)field.GetValue(copy);
-            foreach (Delegate d in (IList)field.GetValue(value))
+            FieldInfo listeners = eventType.GetField("listeners", BindingFlags.Instance | BindingFlags.NonPublic);
+            FieldInfo persistent = eventType.GetField("persistent", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (Delegate d in (IList)persistent.GetValue(value))
             {
+                if (!(d.Target is Object o)) continue;
                 Object mapped;
-                if (d.Target is Object o && map.TryGetValue(o, out mapped)) to.Add(Delegate.CreateDelegate(d.GetType(), mapped, d.Method));
+                Delegate call = map.TryGetValue(o, out mapped) ? Delegate.CreateDelegate(d.GetType(), mapped, d.Method) : d;
+                ((IList)listeners.GetValue(copy)).Add(call);
+                ((IList)persistent.GetValue(copy)).Add(call);
             }
             return copy;
         }

@@ -11,11 +11,16 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
+    /// <summary>
+    /// A listener added while a scene or prefab is built stands for one wired in the editor: it is
+    /// persistent, and a clone of its object keeps it (Runtime.Clone). Listeners added at run time are not.
+    /// </summary>
     [Serializable]
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) { listeners.Add(call); }
+        readonly List<UnityAction> persistent = new List<UnityAction>();
+        public void AddListener(UnityAction call) { listeners.Add(call); if (Runtime.Building) persistent.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
@@ -24,7 +29,8 @@ namespace UnityEngine.Events
     public class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+        readonly List<UnityAction<T0>> persistent = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); if (Runtime.Building) persistent.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
     }

@@ -40,11 +40,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void InfiniteLivesAreNotSpentUntilTheyRunOutAndTheCapCanBeRaised()
+        public void InfiniteLivesShowTheirHeartAreNotSpentUntilTheyRunOutAndTheCapCanBeRaised()
         {
+            LifeTimer hud = UnityEngine.Object.FindObjectOfType<LifeTimer>();
+            Engine.Run(1f);
+            Sprite heart = hud.heartIcon.sprite;
             ItemManager.Instance.SetInfinite(30);
             ItemManager.Instance.SpendLife(1);
             Assert.Equal(4, ItemManager.Lifes);
+            Engine.Run(1f);
+            Assert.NotSame(heart, hud.heartIcon.sprite);
+            Assert.Same(hud.infiniteIcon, hud.heartIcon.sprite);
 
             UnbiasedTime.Offset = TimeSpan.FromMinutes(31);
             ItemManager.Instance.SpendLife(1);
@@ -62,6 +68,8 @@ namespace Game.Tests
 
             Assert.True(ItemManager.Instance.TrySpendGems(100, ReasonLabel.LifeBuy));
             Assert.False(ItemManager.Instance.TrySpendGems(50, ReasonLabel.LifeBuy));
+            Engine.Run(4f);
+            Assert.Equal("20", UnityEngine.Object.FindObjectOfType<GemCounter>().Get());
 
             Engine.Restart();
             ItemManager.Instance.Initialize();

@@ -73,7 +73,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnAskMadeInTheGameShowsInTheFriendsGiftListAndAnExpiredGiftIsDropped()
+        public void AnAskMadeInTheGameShowsInTheFriendsGiftListIsSentFromItAndAnExpiredGiftIsDropped()
         {
             SignIn("1", "2:Bea");
             Flow.ToMap();
@@ -90,6 +90,10 @@ namespace Game.Tests
             Assert.Single(gifts);
             Assert.Equal(TextStrings.Get(Google2u.Localization.rowIds.ID_NEED_GEMS), gifts[0].message.Get());
             Assert.DoesNotContain(expired, SA.Common.Pattern.Singleton<SPFacebook>.Instance.AppRequests);
+
+            Engine.Click(gifts[0].actionImage.GetComponent<UnityEngine.UI.Button>());
+            SignIn("1", "2:Bea");
+            Assert.True(HasRequestFrom("2"));
         }
 
         [Fact]

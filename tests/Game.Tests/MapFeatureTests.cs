@@ -30,6 +30,7 @@ namespace Game.Tests
             Engine.Click(Flow.Button("SpinWheel"));
             Engine.Run(1f);
             Assert.Equal(1, ItemManager.Spins);
+            Assert.Equal("Spin now!", Object.FindObjectOfType<SpinWheelUI>().spinNowText.Get());
             int before = ItemManager.Gems + ItemManager.Lifes + BoostManager.Instance.boostPurchased.Values.Sum();
 
             Engine.Click(Flow.Button("Spin"));
@@ -71,6 +72,13 @@ namespace Game.Tests
             Assert.Equal(arrows - 1, BoostManager.Instance.GetBoostCount(BoostType.Arrow));
             Assert.Equal(2, GameplayController.Instance._shootArrow.length);
             Assert.False(BoostManager.Instance.IsPreLevelBoostActivated(BoostType.Arrow));
+        }
+
+        [Fact]
+        public void TheTutorialsBoostButtonPicksItsBoostForTheNextLevel()
+        {
+            Engine.Click(Flow.Button("TutorialBoost"));
+            Assert.True(BoostManager.Instance.IsPreLevelBoostActivated(BoostType.Arrow));
         }
 
         [Fact]
@@ -125,7 +133,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheBonusRoundEndsOnItsClockAndKeepsTheCoinsBurst()
+        public void TheBonusRoundCountsTheCoinsBurstEndsOnItsClockAndKeepsThem()
         {
             BonusLevelManager.Instance.BonusLevelStarted();
             Assert.True(Engine.RunUntil(() => GameplayController.HasInstance && GameplayController.Instance.gameStarted, 20f));
@@ -133,6 +141,7 @@ namespace Game.Tests
             GameplayController.Instance.BubblesBurst(2, 11);
             Engine.Run(30f);
             Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
+            Assert.Equal("2", Object.FindObjectOfType<BonusSceneController>().coinObj.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
 
             Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().buildIndex != 5, 70f));
             Assert.Equal(2, BonusLevelManager.Instance.GetBonusLevelReward().Sum(r => r.quantity));

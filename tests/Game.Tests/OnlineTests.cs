@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using StandIn;
 using Studio;
 using Studio.Studios;
@@ -49,7 +50,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FacebookFriendsSeeEachOthersLevelsAndScores()
+        public void FacebookFriendsSeeEachOthersLevelsAndALevelCardRanksTheirScoresOnIt()
         {
             SignIn("2001", "2002:Bea", 12);
             string ann = SELDAVEX.Instance.UserId;
@@ -63,6 +64,13 @@ namespace Game.Tests
             Engine.Run(1f);
             Assert.Contains(StudiosLBCanvas.Instance.LevelScoreList, friend => friend.UserId == ann && friend.Score == 11);
             Assert.True(Engine.RunUntil(() => SELDAVEX.Instance.ScoreManager.GetMyScore(4) == 1504, 60f));
+
+            Flow.ToMap();
+            LevelSelectController.ShowPlayDialog(3);
+            Assert.True(Engine.RunUntil(() => StudiosLBCanvas.Instance.spawnedFriends.Count(row => row.gameObject.activeInHierarchy) == 2, 10f));
+            Assert.Equal(new long[] { 1503, 1503 }, StudiosLBCanvas.Instance.LevelScoreList.Select(friend => friend.Score));
+            Assert.Equal(ann, StudiosLBCanvas.Instance.LevelScoreList[0].UserId);
+            Assert.Equal(new[] { true, false }, StudiosLBCanvas.Instance.spawnedFriends.Select(row => row.crown.gameObject.activeSelf));
 
             SignIn("2001", "2002:Bea", 12);
             Assert.True(Engine.RunUntil(() => SELDAVEX.Instance.ScoreManager.GetUserMaxLevelScore(bea) == 4, 60f));

@@ -24,17 +24,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PopupButtonsOpenTheGemShopTheLifeShopAndTheFriendsBoard()
+        public void PopupButtonsOpenTheGemShopTheLifeShopAndTheFriendsBoardWhoseConnectSignsIn()
         {
             Flow.Home();
-            Engine.Click(PopupButton(PopupCanvas.PopupType.DIAMOND_SHOP));
+            ItemManager.Instance.AddGems(30, ReasonLabel.Unknown);
+            Engine.Click(Flow.Button("BuyGems"));
             Engine.Click(PopupButton(PopupCanvas.PopupType.LIFE_SHOP));
             Engine.Click(PopupButton(PopupCanvas.PopupType.DALMELIX_LEADERBOARD));
             Engine.Run(1f);
 
             Assert.True(PopupCanvas.Instance.shop.myTweener.gameObject.activeSelf);
+            Assert.Equal("30", PopupCanvas.Instance.shop.gemCounter.GetComponentInChildren<GemCounter>().Get());
             Assert.Equal(Vector3.zero, PopupCanvas.Instance.lifeShop.transform.localPosition);
             Assert.True(PopupCanvas.Instance.studiosLeaderboardPlane.gameObject.activeSelf);
+
+            Engine.Click(Flow.Button("ConnectFb"));
+            Assert.True(FacebookManager.Instance.HasGrantedFriendsPermissions);
         }
 
         [Fact]

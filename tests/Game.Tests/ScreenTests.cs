@@ -1,7 +1,9 @@
+using System.Linq;
 using Google2u;
 using Studio;
 using StandIn;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -28,7 +30,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TotalStarsCountTheStarsOfTheLevelsOpenAndOpenTheirDialog()
+        public void EachLevelShowsItsStarsAndTotalStarsCountThemAndOpenTheirDialog()
         {
             Flow.Home();
             LevelPlayerPrefs.SetUnlock(3);
@@ -36,10 +38,20 @@ namespace Game.Tests
             LevelPlayerPrefs.SetScore(2, LevelPlayerPrefs.GetScoreForStar(2, 1));
             Flow.ToMap();
             Assert.Equal("4/9", Object.FindObjectOfType<TotalStarsCounter>().Get());
+            Assert.Equal(new[] { 3, 1, 0 }, new[] { 1, 2, 3 }.Select(FilledStars));
 
             Engine.Click(Flow.Button("TotalStars"));
             Engine.Run(1f);
             Assert.Equal(TextStrings.Get(Localization.rowIds.ID_EARNED_STARS), Object.FindObjectOfType<StudioDialogButton>().titleText.Get());
+        }
+
+        /// <summary>
+        /// The filled stars the map's button of this level shows.
+        /// </summary>
+        static int FilledStars(int level)
+        {
+            SelectLevel button = Object.FindObjectsOfType<SelectLevel>().First(b => b.ID == level);
+            return button.StarContainer.GetComponentsInChildren<Image>().Count(image => image.name == "Fill");
         }
 
         [Fact]
@@ -52,6 +64,21 @@ namespace Game.Tests
 
             Engine.Run(12f);
             Assert.False(UnlockUI.Instance.myTweener.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AnUnlockedCharacterIsAnnouncedWithTheUnlockedTitleAndSoundInEachLanguage()
+        {
+            Flow.Home();
+            LevelPlayerPrefs.SetUnlock(60);
+            UnlockManager.Instance.Initialize();
+            UnlockUI.Instance.UnlockCharacterTheme(CharacterTheme.PlrCharacter_2, StudioPivot.Middle);
+            Engine.Run(1f);
+            Assert.Equal("Unlocked!", UnlockUI.Instance.titleText.Get());
+            Assert.True(UnlockUI.Instance.GetComponent<AudioSource>().isPlaying);
+
+            TextStrings.Instance.Initialize("AR");
+            Assert.Equal("تم الفتح!", UnlockUI.Instance.titleText.Get());
         }
 
         [Fact]

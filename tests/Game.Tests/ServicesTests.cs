@@ -27,7 +27,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnUnpaidPurchaseCreditsNothingAndAPaidOneCreditsItsGemsOnce()
+        public void AnUnpaidPurchaseCreditsNothingAndAPaidOneCreditsItsGemsOnceOrItsLevelUp()
         {
             OpenGemShop();
             int gems = ItemManager.Gems;
@@ -42,10 +42,14 @@ namespace Game.Tests
             Engine.Click(Flow.Button("CoinsSmall"));
             Engine.Run(3f);
             Assert.Equal(gems + 75, ItemManager.Gems);
+
+            UM_InAppPurchaseManager.PayNextPurchase();
+            Engine.Click(Flow.Button("LevelUp"));
+            Assert.True(LevelSelectController.UsingLevelUp);
         }
 
         [Fact]
-        public void DuringAGemSaleTheShopRowShowsItsTagAndTheCountThatIsCredited()
+        public void DuringAGemSaleTheShopRowShowsItsTagAndCreditedCountAndTheFooterTheSalesEnd()
         {
             DailySale.AddActive(new DailySale.SaleInfo(50, DailySale.SaleInfo.Type.IN_APP_BONUS, System.DateTime.UtcNow, 24));
             OpenGemShop();
@@ -53,6 +57,7 @@ namespace Game.Tests
             InAppItem row = Object.FindObjectsOfType<InAppItem>().First(item => item.productId == "CoinsSmall");
             Assert.True(row.hangerDiscount.gameObject.activeSelf);
             Assert.Equal("112", row.count.text);
+            Assert.StartsWith("+50% more gems, ends in ", Object.FindObjectOfType<SaleFooter>().GetComponentInChildren<StudioText>().Get());
 
             UM_InAppPurchaseManager.PayNextPurchase();
             Engine.Click(Flow.Button("CoinsSmall"));
@@ -75,13 +80,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BillingNotConnectedAsksToEnableItAndConnectsWhenClosed()
+        public void BillingNotConnectedIsToldInTheSaleFooterAsksToEnableItAndConnectsWhenClosed()
         {
             Engine.Restart();
             Engine.Reachability = NetworkReachability.NotReachable;
             Flow.Home();
             Assert.False(UM_InAppPurchaseManager.Client.IsConnected);
+            var sale = new DailySale.SaleInfo(40, DailySale.SaleInfo.Type.IN_APP_BONUS, System.DateTime.UtcNow, 24);
+            DailySale.AddActive(sale);
             OpenGemShop();
+            Engine.Run(1f);
+            Assert.Equal(TextStrings.Get(Google2u.Localization.rowIds.ID_ENABLE_IAP), Object.FindObjectOfType<SaleFooter>().GetComponentInChildren<StudioText>().Get());
+            DailySale.Remove(sale);
             Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
             Engine.Click(Flow.Button("CoinsSmall"));
@@ -184,6 +194,22 @@ namespace Game.Tests
             Engine.Run(1f);
             Assert.False(SocialRewardsUI.Instance.IsRewardPending);
             Assert.Equal(gems, ItemManager.Gems);
+        }
+
+        [Fact]
+        public void TheFreeLivesPanelRefillsLivesForASocialAction()
+        {
+            UnbiasedTime.Offset = System.TimeSpan.FromHours(25);
+            Flow.ToMap();
+            ItemManager.Instance.SpendLife(3);
+            Engine.Click(Flow.Button("FreeLives"));
+            Engine.Run(1f);
+
+            Engine.Click(Flow.Button("TWITTER_POST"));
+            Engine.Run(1f);
+            Engine.Click(Flow.Button("CollectSocialReward"));
+            Engine.Run(3f);
+            Assert.True(ItemManager.Lifes > 1);
         }
 
         [Fact]

@@ -105,18 +105,16 @@ public class TweenMeNonUI : StudioShowTween
 
 /// <summary>
 /// A popup plane that slides up into the place the scene gave it and back down off the screen,
-/// where it is inactive unless the scene keeps it active to refresh while hidden. It starts closed.
+/// where it is inactive. It starts closed.
 /// </summary>
 public class PlaneTweener : StudioShowTween
 {
-    public bool disableOnClose = true;
-
     Vector3 shownPosition;
     bool placed;
 
     protected override bool DisableWhenClosed
     {
-        get { return disableOnClose; }
+        get { return true; }
     }
 
     void Awake()
