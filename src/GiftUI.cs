@@ -202,6 +202,8 @@ public class GiftUI : StudioSingletonScene<GiftUI>
             {
                 StudioSingleton<GiftManager>.Instance.AwardGiftImmediately(mygift);
                 RemoveGiftFromPending(mygift);
+                // The saved list loses it too, or the next scene's gift UI would give it again.
+                Save();
                 Awarded(isGiftTop, isGiftBoost, mygift.reason, unscaledTime);
                 if (onAwarded != null)
                     onAwarded();

@@ -50,11 +50,15 @@ public class HomeCanvas : MonoBehaviour
     }
 
     /// <summary>
-    /// A gift the admin left for this player is offered on the home screen once it is found.
+    /// A gift the admin left for this player is offered on the home screen once its config has made
+    /// the checker, and once a visit: a later check while its dialog is open opens no second one.
     /// </summary>
     void OfferAdminGift()
     {
-        StudioSingleton<AdminGiftChecker>.Instance.AwardGiftIfAny();
+        if (AdminGiftChecker.HasInstance && AdminGiftChecker.Instance.AwardGiftIfAny())
+        {
+            AdminGiftChecker.Checked -= OfferAdminGift;
+        }
     }
 
     void CheckFb(FB_Result obj)

@@ -121,6 +121,8 @@ public class SelectLevel : StudioButtonInteractable
             !GlobalData.IsDragonMiniBossLevel(ID) &&
             !GlobalData.IsDragonDoubleBossLevel(ID));
 
+        starBase.SetActive(false);
+
         #region NEW BUTTON – ANIM
         if (StudioMapAchievementManager.Instance.IsAchievementLevel(ID))
         {

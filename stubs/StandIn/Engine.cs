@@ -115,6 +115,9 @@ namespace StandIn
         /// <summary>The app goes to the background: OnApplicationPause(true), and PlayerPrefs are written, as the mobile player does.</summary>
         public static void Pause() { Runtime.Broadcast("OnApplicationPause", true); Runtime.Broadcast("OnApplicationFocus", false); PlayerPrefs.Save(); }
 
+        /// <summary>The app comes back to the foreground: OnApplicationPause(false), then OnApplicationFocus(true).</summary>
+        public static void Resume() { Runtime.Broadcast("OnApplicationPause", false); Runtime.Broadcast("OnApplicationFocus", true); }
+
         /// <summary>The app quits: OnApplicationQuit, PlayerPrefs written, then every object is destroyed.</summary>
         public static void Quit()
         {

@@ -88,7 +88,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnAdminGiftServedOverHttpsForThisDeviceIsOfferedAtHomeAndPaidOnce()
+        public void AnAdminGiftServedOverHttpsForThisDeviceIsOfferedAtHomeInOneDialogAndPaidOnce()
         {
             Flow.Home();
             string device = Studio.StudioSingleton<Studio.StudioIdentifiers>.Instance.StudioAdvertiserId;
@@ -96,6 +96,10 @@ namespace Game.Tests
             GameGiftConfigDownloader.Instance.DownloadNow();
 
             Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<Studio.StudioDialogButton>() != null, 10f));
+            Engine.Pause();
+            Engine.Resume();
+            Engine.Run(5f);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<Studio.StudioDialogButton>());
             Engine.Click(UnityEngine.Object.FindObjectOfType<Studio.StudioDialogButton>().Buttons[0]);
             Engine.Run(2f);
             Assert.Equal(40, ItemManager.Gems);

@@ -107,7 +107,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGiftCutOffByAQuitIsGivenAfterTheRestart()
+        public void AGiftCutOffByAQuitIsGivenOnceAfterTheRestart()
         {
             Flow.Map();
             GiftUI.Instance.GiveGift(new GiftManager.GiftReward(GiftManager.GiftType.GEMS, 7, ReasonLabel.Unknown));
@@ -117,6 +117,22 @@ namespace Game.Tests
             Flow.Map();
 
             Assert.True(Engine.RunUntil(() => ItemManager.Gems == 7, 10f));
+            Flow.ToMap();
+            Flow.ToMap();
+            Engine.Run(5f);
+            Assert.Equal(7, ItemManager.Gems);
+        }
+
+        [Fact]
+        public void AStartOfflineAndANewSessionAfterFiveMinutesAwayThrowNothing()
+        {
+            Engine.Reachability = NetworkReachability.NotReachable;
+            Flow.Home();
+            Engine.Pause();
+            StudioPlayerPrefs.SetDate("LocalAnalytics.LastSessionEnd", System.DateTime.UtcNow.AddMinutes(-5));
+
+            Engine.Resume();
+            Engine.Run(2f);
         }
 
         [Fact]
