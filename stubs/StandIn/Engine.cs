@@ -16,6 +16,9 @@ namespace StandIn
         /// <summary>Raised by Reset and Restart, for the other stand-ins to clear what they hold.</summary>
         internal static event Action Resetting;
 
+        /// <summary>Raised by ForgetServices, for the services' stand-ins to drop what they keep for their players.</summary>
+        internal static event Action Forgetting;
+
         public static RuntimePlatform Platform { get { return Application.currentPlatform; } set { Application.currentPlatform = value; } }
 
         public static SystemLanguage SystemLanguage { get { return Application.language; } set { Application.language = value; } }
@@ -48,6 +51,16 @@ namespace StandIn
             WWW.Reset();
             UnityEngine.Debug.exceptions.Clear();
             if (Resetting != null) Resetting();
+        }
+
+        /// <summary>
+        /// The outside services forget every player: the game services' scores and achievements,
+        /// Facebook's requests and granted permissions. Reset and Restart keep them, as the services
+        /// keep them across installs; each test starts its own world with this.
+        /// </summary>
+        public static void ForgetServices()
+        {
+            if (Forgetting != null) Forgetting();
         }
 
         public static void RegisterScene(int buildIndex, string name, Action build)
@@ -145,6 +158,12 @@ namespace StandIn
         {
             GUI.pressed = text;
             Runtime.Frame();
+        }
+
+        /// <summary>A tap on the button of this title in the native popup on the screen; tells whether there was one.</summary>
+        public static bool ClickPopup(string title)
+        {
+            return MNPopup.shown != null && MNPopup.shown.Press(title);
         }
 
         /// <summary>The project's Assets folder, for the editor scripts that read and write it.</summary>

@@ -1,8 +1,9 @@
 // Stand-in for Stan's Assets' Facebook (SPFacebook, FB_*): Login signs in the local player
-// (StandInLocalPlayer) with the permissions asked for; the friends and the friends to invite are those
-// of its settings; the app requests are the ones sent to this player through SPFacebook in this run,
-// handed over at login; a deleted request leaves the list when the service answers, a frame later;
-// Logout signs out.
+// (StandInLocalPlayer) with the permissions asked for and every one it granted before; the friends and
+// the friends to invite are those of its settings; the app requests are the ones sent to this player
+// through SPFacebook, handed over at login; a deleted request leaves the list when the service answers,
+// a frame later; Logout signs out. The requests and granted permissions are kept on Facebook's side
+// across restarts and installs (until StandIn.Engine.ForgetServices).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -73,8 +74,8 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
         {
             OnUserDataRequestCompleteAction = delegate { }; OnFriendsDataRequestCompleteAction = delegate { };
             OnAppRequestsLoaded = delegate { }; OnLogOut = delegate { };
-            delivered.Clear();
         };
+        StandIn.Engine.Forgetting += () => { delivered.Clear(); granted.Clear(); };
     }
 
     public bool IsLoggedIn { get; private set; }
@@ -89,7 +90,10 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
     {
         IsLoggedIn = true;
         UserId = StandInLocalPlayer.Id;
-        GrantedPermissions = new List<string>(permissions);
+        List<string> kept;
+        if (!granted.TryGetValue(UserId, out kept)) granted[UserId] = kept = new List<string>();
+        foreach (string permission in permissions) if (!kept.Contains(permission)) kept.Add(permission);
+        GrantedPermissions = new List<string>(kept);
         Facebook.Unity.AccessToken.CurrentAccessToken = new Facebook.Unity.AccessToken("fb-token-" + UserId, UserId, GrantedPermissions);
         AppRequests = delivered.FindAll(r => r.Key == UserId && r.Value.State == FB_AppRequestState.NOT_RESPONDED).ConvertAll(r => r.Value);
         LoadUserData();
@@ -121,8 +125,11 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
         return friends.TryGetValue(id, out friend) ? friend : null;
     }
 
-    /// <summary>The requests sent in this run, each with the player it went to.</summary>
+    /// <summary>The requests sent, each with the player it went to.</summary>
     static readonly List<KeyValuePair<string, FB_AppRequest>> delivered = new List<KeyValuePair<string, FB_AppRequest>>();
+
+    /// <summary>The permissions each player granted the app.</summary>
+    static readonly Dictionary<string, List<string>> granted = new Dictionary<string, List<string>>();
 
     /// <summary>Feed posts this player shared, kept instead of being published.</summary>
     public readonly List<string> Posts = new List<string>();

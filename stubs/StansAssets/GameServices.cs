@@ -1,6 +1,7 @@
 // Stand-in for Stan's Assets' game services (UM_GameServiceManager over Google Play and Game Center,
 // GooglePlayManager, GameCenterManager): Connect signs in the local player (StandInLocalPlayer), with
-// the friends of its setting; scores and achievements are the ones the game itself submitted.
+// the friends of its setting; scores and achievements are the ones the game itself submitted for that
+// player, kept on the service's side across restarts and installs (until StandIn.Engine.ForgetServices).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -48,10 +49,21 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
     static UM_GameServiceManager()
     {
         StandIn.Engine.Resetting += () => { OnPlayerConnected = delegate { }; OnPlayerDisconnected = delegate { }; ActionFriendsListLoaded = delegate { }; };
+        StandIn.Engine.Forgetting += () => { playerScores.Clear(); playerAchievements.Clear(); };
     }
 
-    readonly Dictionary<string, long> scores = new Dictionary<string, long>();
-    readonly Dictionary<string, float> achievements = new Dictionary<string, float>();
+    static readonly Dictionary<string, Dictionary<string, long>> playerScores = new Dictionary<string, Dictionary<string, long>>();
+    static readonly Dictionary<string, Dictionary<string, float>> playerAchievements = new Dictionary<string, Dictionary<string, float>>();
+
+    Dictionary<string, long> scores { get { return OfLocalPlayer(playerScores); } }
+    Dictionary<string, float> achievements { get { return OfLocalPlayer(playerAchievements); } }
+
+    static Dictionary<string, T> OfLocalPlayer<T>(Dictionary<string, Dictionary<string, T>> records)
+    {
+        Dictionary<string, T> record;
+        if (!records.TryGetValue(StandInLocalPlayer.Id, out record)) records[StandInLocalPlayer.Id] = record = new Dictionary<string, T>();
+        return record;
+    }
     public List<string> FriendsList = new List<string>();
 
     public UM_ConnectionState ConnectionSate { get; private set; }

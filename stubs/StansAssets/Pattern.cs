@@ -1,7 +1,8 @@
 // Stand-in for Stan's Assets' common code (SA.Common.Pattern.Singleton, SA.Common.Models.Result) and the
 // small device services the game calls: package and URL checks, permissions, native popups, immersive
 // mode, the Google+ button, app invites, the device id and the replay kit. The device has none of these
-// features: no package is installed, no permission is granted, no popup or recording is shown.
+// features: no package is installed, no permission is granted, no recording is shown. A native popup
+// shows until the host presses one of its buttons.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -88,17 +89,36 @@ public class PermissionsManager : SA.Common.Pattern.Singleton<PermissionsManager
     public void RequestPermissions(AN_Permission permission) { ActionPermissionsRequestCompleted(new AN_GrantPermissionsResult()); }
 }
 
-/// <summary>A native popup; the device shows none, so no action is ever chosen.</summary>
+/// <summary>
+/// A native popup: Show puts it on the device's screen, where the host presses one of its buttons
+/// (StandIn.Engine.ClickPopup); that button's action runs and the popup goes.
+/// </summary>
 public class MNPopup
 {
-    public readonly string title, message;
-    public readonly List<string> actions = new List<string>();
+    internal static MNPopup shown;
 
-    public MNPopup(string title, string message) { this.title = title; this.message = message; }
+    static MNPopup() { StandIn.Engine.Resetting += () => shown = null; }
 
-    public void AddAction(string title, Action action) { actions.Add(title); }
+    readonly List<KeyValuePair<string, Action>> actions = new List<KeyValuePair<string, Action>>();
 
-    public void Show() { }
+    public MNPopup(string title, string message) { }
+
+    public void AddAction(string title, Action action) { actions.Add(new KeyValuePair<string, Action>(title, action)); }
+
+    public void Show() { shown = this; }
+
+    /// <summary>Presses the button of this title; tells whether the popup had one.</summary>
+    internal bool Press(string buttonTitle)
+    {
+        foreach (KeyValuePair<string, Action> action in actions)
+        {
+            if (action.Key != buttonTitle) continue;
+            shown = null;
+            action.Value();
+            return true;
+        }
+        return false;
+    }
 }
 
 public class ImmersiveMode : SA.Common.Pattern.Singleton<ImmersiveMode>

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine.WWW, WWWForm): real HTTP through one HttpClient, which honours
 // HTTP_PROXY (for every request, https through a tunnel) and NO_PROXY, and trusts besides valid
 // certificates only those the game server stand-in made. A coroutine that yields a WWW waits until the
-// answer is in.
+// answer is in. On an offline device (NetworkReachability.NotReachable) a request fails as one to an
+// unreachable host does.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -71,6 +72,7 @@ namespace UnityEngine
 
         static Task<HttpResponseMessage> Start(Func<Task<HttpResponseMessage>> send)
         {
+            if (Application.internetReachability == NetworkReachability.NotReachable) return Task.FromException<HttpResponseMessage>(new HttpRequestException("Network is unreachable"));
             try { return send(); }
             catch (Exception e) { return Task.FromException<HttpResponseMessage>(e); }
         }

@@ -97,7 +97,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFacebookSignInUnlocksItsAchievementAndAWonLevelRaisesTheLevelLeaderboard()
+        public void AFacebookSignInUnlocksItsAchievementAndAWonLevelRaisesTheLevelLeaderboardThatANewInstallRestores()
         {
             LoginManager.Instance.Connect();
             Engine.Run(1f);
@@ -108,6 +108,13 @@ namespace Game.Tests
             Flow.WinLevel();
             Engine.Run(1f);
             Assert.Equal(6, UM_GameServiceManager.Instance.GetCurrentPlayerScore("LevelScore", UM_TimeSpan.ALL_TIME, UM_CollectionType.FRIENDS_WITH_PLAYER).LongScore);
+
+            Engine.Reset();
+            NewProcess();
+            Flow.Home();
+            Flow.Settings();
+            Engine.Click(Flow.Button("Leaderboard"));
+            Assert.True(Engine.RunUntil(() => LevelPlayerPrefs.GetMaxUnlockedLevel() == 6, 10f));
         }
     }
 }

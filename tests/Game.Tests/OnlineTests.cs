@@ -50,7 +50,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FacebookFriendsSeeEachOthersLevelsAndALevelCardRanksTheirScoresOnIt()
+        public void FacebookFriendsSeeEachOthersLevelsAndALevelCardRanksTheirScoresOnItWhereATapPokes()
         {
             SignIn("2001", "2002:Bea", 12);
             string ann = SELDAVEX.Instance.UserId;
@@ -71,9 +71,11 @@ namespace Game.Tests
             Assert.Equal(new long[] { 1503, 1503 }, StudiosLBCanvas.Instance.LevelScoreList.Select(friend => friend.Score));
             Assert.Equal(ann, StudiosLBCanvas.Instance.LevelScoreList[0].UserId);
             Assert.Equal(new[] { true, false }, StudiosLBCanvas.Instance.spawnedFriends.Select(row => row.crown.gameObject.activeSelf));
+            Engine.Click(StudiosLBCanvas.Instance.spawnedFriends[0].GetComponent<UnityEngine.UI.Button>());
 
             SignIn("2001", "2002:Bea", 12);
             Assert.True(Engine.RunUntil(() => SELDAVEX.Instance.ScoreManager.GetUserMaxLevelScore(bea) == 4, 60f));
+            Assert.Contains(SA.Common.Pattern.Singleton<SPFacebook>.Instance.AppRequests, request => request.FromId == "2002");
         }
 
         [Fact]

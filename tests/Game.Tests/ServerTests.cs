@@ -74,13 +74,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ANewerLevelTableFromTheWebReplacesTheShippedOne()
+        public void ANewerLevelTableFromTheWebReplacesTheShippedOneOnceTheDeviceIsOnline()
         {
             string[] rows = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources/MapData/GameLevelsConfigNew.csv"));
             rows[0] = "version,2";
             rows[2] = "1,1020,2040,3060,40,2,5,4,30,0";
             server.Files["/game/GameLevelsConfigNew.csv"] = string.Join("\n", rows);
+            Engine.Reachability = NetworkReachability.NotReachable;
+            Flow.Home();
+            string offline = null;
+            Studio.DownloadText.Instance.Download(LevelsConfigDownloader.CLOUD_PATH, text => offline = text, false);
+            Assert.True(Engine.RunUntil(() => offline != null, 5f));
+            Assert.Empty(offline);
+            Assert.NotEqual(45, GlobalData.LevelConfigDataMap[1].Balls);
 
+            Engine.Restart();
             Flow.Home();
 
             Assert.True(Engine.RunUntil(() => GlobalData.LevelConfigDataMap[1].Balls == 45, 10f));

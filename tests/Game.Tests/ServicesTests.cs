@@ -173,19 +173,27 @@ namespace Game.Tests
             Assert.False(FacebookManager.Instance.IsLoggedIn);
         }
 
-        [Fact]
-        public void ASocialRewardIsGrantedOncePerCooldown()
+        /// <summary>
+        /// A day after the install, on the map: the free rewards panel that this button opens, its
+        /// action tapped and the reward collected.
+        /// </summary>
+        static void EarnSocialReward(string panel, string action)
         {
             UnbiasedTime.Offset = System.TimeSpan.FromHours(25);
             Flow.ToMap();
-            Engine.Click(Flow.Button("FreeSocialRewards"));
+            Engine.Click(Flow.Button(panel));
             Engine.Run(1f);
-            int gems = ItemManager.Gems;
-
-            Engine.Click(Flow.Button("TWITTER_POST"));
+            Engine.Click(Flow.Button(action));
             Engine.Run(1f);
             Engine.Click(Flow.Button("CollectSocialReward"));
             Engine.Run(3f);
+        }
+
+        [Fact]
+        public void ASocialRewardIsGrantedOncePerCooldown()
+        {
+            int gems = ItemManager.Gems;
+            EarnSocialReward("FreeSocialRewards", "TWITTER_POST");
             Assert.True(ItemManager.Gems > gems);
             gems = ItemManager.Gems;
 
@@ -197,18 +205,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFacebookLoginRewardPaysAPlayerWhoOnceGrantedTheFriendsPermission()
+        {
+            FacebookManager.Instance.LoginWithFriendsPermission();
+            SA.Common.Pattern.Singleton<SPFacebook>.Instance.Logout();
+            int gems = ItemManager.Gems;
+            EarnSocialReward("FreeSocialRewards", "FB_LOGIN");
+            Assert.True(ItemManager.Gems > gems);
+        }
+
+        [Fact]
+        public void ThePhotoPermissionPopupRunsItsCallbackOnceItIsAnswered()
+        {
+            int calls = 0;
+            StudioPermissionRequester.Instance.RequestExtPermForPhoto(() => calls++);
+            Assert.Equal(0, calls);
+
+            Assert.True(Engine.ClickPopup(TextStrings.Get(Google2u.Localization.rowIds.ID_OKAY)));
+            Assert.Equal(1, calls);
+        }
+
+        [Fact]
         public void TheFreeLivesPanelRefillsLivesForASocialAction()
         {
-            UnbiasedTime.Offset = System.TimeSpan.FromHours(25);
-            Flow.ToMap();
             ItemManager.Instance.SpendLife(3);
-            Engine.Click(Flow.Button("FreeLives"));
-            Engine.Run(1f);
-
-            Engine.Click(Flow.Button("TWITTER_POST"));
-            Engine.Run(1f);
-            Engine.Click(Flow.Button("CollectSocialReward"));
-            Engine.Run(3f);
+            EarnSocialReward("FreeLives", "TWITTER_POST");
             Assert.True(ItemManager.Lifes > 1);
         }
 

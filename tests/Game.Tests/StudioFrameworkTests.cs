@@ -39,6 +39,12 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTimelyLifeTimerOfANewInstallIsDueNow()
+        {
+            Assert.True(TimelyEventsManager.CheckVisibility(TimelyEventsManager.BonusEvents.Life));
+        }
+
+        [Fact]
         public void BackKeyClosesOnlyTheTopDialogAndLeavesAModalOne()
         {
             StudioDialog dialogs = Engine.Build(() => Scenes.Dialogs(null));
