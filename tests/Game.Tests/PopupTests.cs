@@ -24,7 +24,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PopupButtonsOpenTheGemShopTheLifeShopAndTheFriendsBoardWhoseConnectSignsIn()
+        public void PopupButtonsOpenTheGemShopWithItsBalanceEachTimeTheLifeShopAndTheFriendsBoardWhoseConnectSignsIn()
         {
             Flow.Home();
             ItemManager.Instance.AddGems(30, ReasonLabel.Unknown);
@@ -40,6 +40,12 @@ namespace Game.Tests
 
             Engine.Click(Flow.Button("ConnectFb"));
             Assert.True(FacebookManager.Instance.HasGrantedFriendsPermissions);
+
+            PopupCanvas.Instance.shop.Close();
+            Engine.Run(1f);
+            Engine.Click(Flow.Button("BuyGems"));
+            Engine.Run(1f);
+            Assert.Equal(Vector3.one, PopupCanvas.Instance.shop.gemCounter.transform.localScale);
         }
 
         [Fact]

@@ -75,7 +75,7 @@ public abstract class StudioShowTween : MonoBehaviour
 }
 
 /// <summary>
-/// A UI panel that grows in and shrinks out.
+/// A UI panel that grows in and shrinks out; activated again after a close, it grows in by itself.
 /// </summary>
 public class TweenMe : StudioShowTween
 {
@@ -85,6 +85,14 @@ public class TweenMe : StudioShowTween
     }
 
     public ShowEffect effect = ShowEffect.Scale0to1;
+
+    void OnEnable()
+    {
+        if (shown <= 0f)
+        {
+            Show();
+        }
+    }
 
     protected override void Apply(float amount)
     {
