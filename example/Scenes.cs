@@ -223,6 +223,7 @@ public static class Scenes
             Button template = Ui.Button(root, "LanguageButton");
             ui.buttonPrefab = template.gameObject.AddComponent<LanguageButton>();
             ui.buttonPrefab.displayText = template.GetComponentInChildren<StudioText>(true);
+            Ui.Button(root, "CloseLanguage").onClick.AddListener(ui.Close);
             return root;
         });
     }
@@ -299,6 +300,7 @@ public static class Scenes
         GameObject collect = Ui.Button(ui.myTweener.gameObject, "CollectSocialReward").gameObject;
         CollectReward reward = collect.AddComponent<CollectReward>();
         reward.quantityText = collect.GetComponentInChildren<StudioText>(true);
+        Ui.Button(ui.myTweener.gameObject, "CloseSocialRewards").onClick.AddListener(ui.Close);
     }
 
     static CustomToggle Toggle(GameObject parent, string name, UnityEngine.Events.UnityAction<bool> changed)
@@ -342,6 +344,7 @@ public static class Scenes
             Ui.Text(item.hangerDiscount.gameObject, "Percent");
         }
         Ui.Button(shopPlane, "Restore").gameObject.AddComponent<RestoreButtonIos>();
+        Ui.Button(shopPlane, "CloseShop").onClick.AddListener(shop.Close);
         popups.shop = shop;
 
         GameObject lifePlane = Ui.Child(popups.gameObject, "LifeShop");
@@ -410,6 +413,7 @@ public static class Scenes
             action.onClick.AddListener(gift.ButtonClicked);
             gift.actionImage = action.GetComponent<Image>();
             ui.giftItemPrefab = gift;
+            Ui.Button(root, "CloseGifts").onClick.AddListener(root.AddComponent<TweenMe>().CloseDisable);
             return root;
         });
     }
@@ -476,6 +480,7 @@ public static class Scenes
             item.counterText = Ui.Child(item.gameObject, "Count").AddComponent<TMPro.TextMeshProUGUI>();
             item.costText = Ui.Child(item.gameObject, "Cost").AddComponent<TMPro.TextMeshProUGUI>();
         }
+        Ui.Button(dialog.content.gameObject, "CloseBoost").onClick.AddListener(dialog.ClosePressed);
         dialog.coins = Ui.Child(root, "Coins").AddComponent<TweenMe>();
         dialog.imgPrefab = Ui.Child(root, "FlyingIcon");
         dialog.imgPrefab.AddComponent<Image>();
@@ -661,8 +666,9 @@ public static class Scenes
     {
         GameObject root = Ui.Button(canvas, "Lives").gameObject;
         root.AddComponent<BuyLifeButton>();
-        Ui.Text(root, "LifeCount").gameObject.AddComponent<LifeCounter>();
         LifeTimer timer = root.AddComponent<LifeTimer>();
+        timer.lifeCountText = Ui.Text(root, "LifeCount");
+        timer.lifeCountText.gameObject.AddComponent<LifeCounter>();
         GameObject text = Ui.Child(root, "LifeTimer");
         text.AddComponent<Text>();
         timer.lifeTimerText = text.AddComponent<UnicodeManualText>();
@@ -795,6 +801,7 @@ public static class Scenes
             TutorialDescription description = panel.AddComponent<TutorialDescription>();
             description.header = Ui.Text(panel, "Header");
             description.text = Ui.Text(panel, "Text");
+            Ui.Button(panel, "CloseTutorial").onClick.AddListener(panel.AddComponent<TweenMe>().CloseDisable);
             return panel;
         });
     }
@@ -924,7 +931,7 @@ public static class Scenes
     static GameObject Quest()
     {
         var root = new GameObject("StudioQuestUI");
-        root.AddComponent<PlaneTweener>();
+        Ui.Button(root, "CloseQuest").onClick.AddListener(root.AddComponent<TweenMe>().CloseDisable);
         StudioQuestUI ui = root.AddComponent<StudioQuestUI>();
         ui.taskList = new StudioQuestTaskUI[3];
         for (int i = 0; i < 3; i++)
@@ -1069,6 +1076,7 @@ public static class Scenes
         scene.PauseMenu = Ui.Child(hud, "PauseMenu");
         scene.WinMenu = Ui.Child(hud, "WinMenu");
         Ui.Button(scene.WinMenu, "Next").onClick.AddListener(scene.NextLevel);
+        Ui.Button(scene.WinMenu, "CloseWin").onClick.AddListener(scene.CloseWinMenu);
         scene.ContinueMenu = Ui.Child(hud, "ContinueMenu");
         ContinueUI continueUI = scene.ContinueMenu.AddComponent<ContinueUI>();
         continueUI.priceText = Ui.Text(scene.ContinueMenu, "Price");
@@ -1268,6 +1276,7 @@ public static class Scenes
         ui.nameText = Ui.Text(ui.tweener.gameObject, "Name");
         ui.descriptionText = Ui.Text(ui.tweener.gameObject, "Description");
         Ui.Button(ui.tweener.gameObject, "Install").onClick.AddListener(ui.Install);
+        Ui.Button(ui.tweener.gameObject, "ClosePromo").onClick.AddListener(ui.tweener.CloseDisable);
     }
 
     /// <summary>

@@ -51,6 +51,7 @@ namespace Game.Tests
             Engine.Run(1f);
             Assert.NotSame(heart, hud.heartIcon.sprite);
             Assert.Same(hud.infiniteIcon, hud.heartIcon.sprite);
+            Assert.Equal("", UnityEngine.Object.FindObjectOfType<LifeCounter>().GetComponent<StudioText>().Get());
 
             UnbiasedTime.Offset = TimeSpan.FromMinutes(31);
             ItemManager.Instance.SpendLife(1);

@@ -92,6 +92,11 @@ namespace Game.Tests
             Assert.DoesNotContain(expired, SA.Common.Pattern.Singleton<SPFacebook>.Instance.AppRequests);
 
             Engine.Click(gifts[0].actionImage.GetComponent<UnityEngine.UI.Button>());
+            Engine.Click(Flow.Button("CloseGifts"));
+            Engine.Run(1f);
+            Assert.False(Flow.Shown("CloseGifts"));
+            Engine.Click(Flow.Button("FbGifts"));
+            Assert.True(Flow.Shown("CloseGifts"));
             SignIn("1", "2:Bea");
             Assert.True(HasRequestFrom("2"));
         }

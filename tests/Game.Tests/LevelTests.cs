@@ -43,11 +43,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BombsUsedInALevelCountForTheQuest()
+        public void BombsUsedInALevelCountForTheQuestAndTheDialogOfferingMoreClosesBackToTheBoard()
         {
             Flow.Level(8);
             StudioQuestTask task = QuestTask(StudioQuestType.BOOST, BoostType.Bomb.ToString());
-            BoostManager.Instance.AddBoost(BoostType.Bomb, 2, false, ReasonLabel.Unknown);
+            BoostManager.Instance.AddBoost(BoostType.Bomb, 1, false, ReasonLabel.Unknown);
             for (int i = 0; i < 2; i++)
             {
                 Engine.Click(Flow.Button("Bomb"));
@@ -57,6 +57,13 @@ namespace Game.Tests
                 Engine.Run(1f);
             }
             Assert.True(task.IsCompleted());
+
+            Engine.Click(Flow.Button("Bomb"));
+            Engine.Run(1f);
+            Assert.False(GameplayController.Instance.IsGameTouchable());
+            Engine.Click(Flow.Button("CloseBoost"));
+            Engine.Run(1f);
+            Assert.True(GameplayController.Instance.IsGameTouchable());
         }
 
         [Fact]
@@ -76,7 +83,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWonDragonLevelCountsForTheQuestsBossTask()
+        public void AWonDragonLevelCountsForTheQuestsBossTaskAndTheWinMenusCloseLeadsToTheMap()
         {
             Flow.Level(20);
             EnemyTheme dragon = LevelCharacterManager.Instance.selectedDragon.me;
@@ -84,6 +91,9 @@ namespace Game.Tests
             task.endCounter = 1;
             Flow.WinLevel();
             Assert.True(task.IsCompleted());
+
+            Engine.Click(Flow.Button("CloseWin"));
+            Assert.True(Engine.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 4, 20f));
         }
 
         [Fact]

@@ -29,6 +29,12 @@ namespace Game.Tests
             Assert.Equal("AR", PlayerPrefs.GetString("LanguageCode"));
             Assert.Equal(1, changes);
             Assert.Equal("طريقة اللعب", TextStrings.Get(Localization.rowIds.ID_HOW_TO_PLAY));
+
+            Engine.Click(Flow.Button("Language"));
+            Engine.Run(1f);
+            Engine.Click(Flow.Button("CloseLanguage"));
+            Engine.Run(1f);
+            Assert.Null(Object.FindObjectOfType<LanguageUIContent>());
         }
 
         [Theory]

@@ -107,7 +107,8 @@ namespace Game.Tests
             Assert.False(ui.rewardButton.interactable);
 
             foreach (StudioQuestTask task in StudioQuestManager.Instance.ActiveQuest.tasks) task.counter = task.endCounter;
-            ui.gameObject.SetActive(false);
+            Engine.Click(Flow.Button("CloseQuest"));
+            Engine.Run(1f);
             Engine.Click(Flow.Button("Quest"));
             Engine.Run(1f);
             Assert.True(ui.rewardButton.interactable);

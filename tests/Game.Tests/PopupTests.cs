@@ -41,8 +41,9 @@ namespace Game.Tests
             Engine.Click(Flow.Button("ConnectFb"));
             Assert.True(FacebookManager.Instance.HasGrantedFriendsPermissions);
 
-            PopupCanvas.Instance.shop.Close();
+            Engine.Click(Flow.Button("CloseShop"));
             Engine.Run(1f);
+            Assert.False(PopupCanvas.Instance.shop.myTweener.gameObject.activeSelf);
             Engine.Click(Flow.Button("BuyGems"));
             Engine.Run(1f);
             Assert.Equal(Vector3.one, PopupCanvas.Instance.shop.gemCounter.transform.localScale);

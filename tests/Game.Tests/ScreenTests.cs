@@ -89,9 +89,9 @@ namespace Game.Tests
             TutorialDescription panel = Object.FindObjectOfType<TutorialDescription>();
             panel.SetText(Localization.rowIds.ID_BOMB_DETAILS, Localization.rowIds.ID_BOMB);
             Assert.Equal("Bomb", panel.header.Get());
-            panel.gameObject.SetActive(false);
-
+            Engine.Click(Flow.Button("CloseTutorial"));
             Engine.Run(1f);
+            Assert.False(panel.gameObject.activeSelf);
             Engine.Click(Flow.Button("TutorialInfo"));
             Assert.Same(panel, Object.FindObjectOfType<TutorialDescription>());
         }

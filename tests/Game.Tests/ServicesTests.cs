@@ -202,6 +202,10 @@ namespace Game.Tests
             Engine.Run(1f);
             Assert.False(SocialRewardsUI.Instance.IsRewardPending);
             Assert.Equal(gems, ItemManager.Gems);
+
+            Engine.Click(Flow.Button("CloseSocialRewards"));
+            Engine.Run(1f);
+            Assert.False(SocialRewardsUI.Instance.myTweener.gameObject.activeSelf);
         }
 
         [Fact]
