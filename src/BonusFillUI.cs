@@ -59,7 +59,7 @@ public class BonusFillUI : MonoBehaviour {
       fireTime = TimelyEventsManager.BonusEventInfo[(int)bonusEvent].nextTime;
       // The stored value is scaled by 3600: 2 gives 7200 seconds.
       totalSeconds = TimelyEventsManager.BonusEventInfo[(int)bonusEvent].refreshDelayInSeconds * 60 * 60;
-      if (totalSeconds < 0)
+      if (totalSeconds <= 0)
       {
           StudioLog.Error($"{ gameObject.name} totalSeconds <= 0.");
           enabled = false;

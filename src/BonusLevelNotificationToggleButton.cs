@@ -39,7 +39,8 @@ public class BonusLevelNotificationToggleButton : StudioButtonInteractable
 		isOn = !isOn;
 		SetSprite();
 
-		StudioSetting.Instance.userSetting.bonusLevelNotificationOn = isOn;
+		if (StudioSetting.HasUserSetting)
+			StudioSetting.Instance.userSetting.bonusLevelNotificationOn = isOn;
 	}
 
 	void SetSprite()

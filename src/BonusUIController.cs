@@ -46,7 +46,7 @@ public class BonusUIController : StudioSingletonScene<BonusUIController> {
   }
 
   public bool IsAnyRewardAvailable() {
-    return !isAnyRewardAvailable;
+    return isAnyRewardAvailable;
   }
 
   /* Gives Reward after bonus level */

@@ -112,7 +112,7 @@ public class BoostButton : StudioButtonInteractable
         if (counterText != null) {
             // A gameplay boost that unlocks on the current level shows the infinite image instead
             // of a count.
-            if (infiniteImg != null && StudioSingleton<UnlockManager>.Instance.boostUnlockMap.ContainsKey(myBoost) && StudioSingleton<UnlockManager>.Instance.boostUnlockMap[myBoost] == GlobalData.GetCurrentLevel() && Extensions.IsGameplayBoost(myBoost))
+            if (infiniteImg != null && IsUnlocked && StudioSingleton<UnlockManager>.Instance.boostUnlockMap.ContainsKey(myBoost) && StudioSingleton<UnlockManager>.Instance.boostUnlockMap[myBoost] == GlobalData.GetCurrentLevel() && Extensions.IsGameplayBoost(myBoost))
             {
                 counterText.gameObject.SetActive(false);
                 infiniteImg.gameObject.SetActive(true);

@@ -175,10 +175,12 @@ public class GiftUI : StudioSingletonScene<GiftUI>
                 isGiftBoost = true;
                 break;
 
-            // FIREBALL and any unknown type end here before the animation starts, so the gift
-            // stays in pending and isAwardingGift stays true.
+            // FIREBALL and any unknown type end here before the animation starts; the gift leaves
+            // pending, as there is nothing to award.
             default:
                 StudioLog.Error("Invalid gift: " + mygift.ToString());
+                RemoveGiftFromPending(mygift);
+                isAwardingGift = false;
                 return;
         }
 

@@ -98,7 +98,7 @@ public class LevelUpBoostVisibility : StudioUpdater
 		levelUpButtonBase.material = matUnlocked;
 		levelUpIconImage.material = matUnlocked;
 		levelupUnlocked.enabled = true;
-		LeanTween.delayedCall(1f, (Action)delegate
+		LeanTween.delayedCall(base.gameObject, 1f, (Action)delegate
 		{
 			particlesLevelup.gameObject.SetActive(true);
 		});
@@ -107,7 +107,7 @@ public class LevelUpBoostVisibility : StudioUpdater
 
 	private void OnDestroy()
 	{
-		// Cancels the delayed call tied to this object; the untied one in Show is not cancelled.
+		// Cancels the delayed calls tied to this object.
 		LeanTween.cancel(base.gameObject);
 	}
 

@@ -40,8 +40,9 @@ public class LifeNotificationToggleButton :StudioButtonInteractable
         isOn = !isOn;
         SetSprite();
 
-        // This write needs StudioSetting.Instance to exist, unlike the guarded read in OnEnable.
-        StudioSetting.Instance.userSetting.lifeNotificationOn = isOn;
+        // Guarded like the read in OnEnable.
+        if (StudioSetting.HasUserSetting)
+            StudioSetting.Instance.userSetting.lifeNotificationOn = isOn;
     }
 
     void SetSprite()

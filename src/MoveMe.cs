@@ -44,9 +44,6 @@ public class MoveMe : MonoBehaviour
         particleEffect.SetActive(false);
 
         transform.localScale = Vector3.one * minSize;
-
-        // Show is called right away in Awake with a count of 1.
-        Show(1);
     }
     private void OnEnable()
     {

@@ -98,9 +98,15 @@ public class PlayGiftManager : StudioSingleton<PlayGiftManager> {
 
                 sessionHitIndex = (i+1);
             }
+            else
+            {
+                // The gift fell due while the game was closed.
+                MarkReady();
+                return;
+            }
         }
 
-        // Runs whether or not a date was found, so nextHit is always set from the current
+        // Runs when no date was found or it is still ahead, so nextHit is set from the current
         // sessionHitIndex.
         Reset();
     }

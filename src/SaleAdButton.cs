@@ -76,12 +76,12 @@ public class SaleAdButton : CancelAutoPlayButton
         // Disabling only the Button component keeps the visuals but stops clicks.
         this.button.enabled = !isLocked;
         this.sale.gameObject.SetActive(state);
-        if (!state && backupButton.activeSelf)
+        if (state || backupButton.activeSelf)
         {
             content.SetActive(state);
             GetComponent<Image>().enabled = state;
             GetComponent<LayoutElement>().ignoreLayout = !state;
-            backupButton.SetActive(true);
+            backupButton.SetActive(!state);
         }
     }
 

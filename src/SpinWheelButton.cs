@@ -1,4 +1,5 @@
 using BubbleShootAndRescue.LobbySceneController;
+using CodeStage.AntiCheat.ObscuredTypes;
 using Google2u;
 using Studio;
 using UnityEngine;
@@ -66,13 +67,14 @@ public class SpinWheelButton : CancelAutoPlayButton
     
     /// <summary>
     /// Grants the daily free spin here too, so the button shows it without the wheel panel ever
-    /// being opened.
+    /// being opened; like the panel's, it resets the purchase price ladder.
     /// </summary>
     private void CheckAddSpin()
     {
         if (StudioSingleton<StudioEventManager>.Instance.IsReady(SpinWheelUI.MY_EVENT_KEY, true))
         {
             StudioSingleton<StudioEventManager>.Instance.ResetRegisterEventHours(SpinWheelUI.MY_EVENT_KEY, SpinWheelUI.MY_EVENT_HOURS);
+            ObscuredPrefs.SetInt(SpinWheelUI.BUY_INDEX_KEY, 0);
             StudioSingleton<ItemManager>.Instance.AddSpin(1, true);
         }
     }

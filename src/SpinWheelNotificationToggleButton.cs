@@ -40,8 +40,9 @@ public class SpinWheelNotificationToggleButton : StudioButtonInteractable
 		isOn = !isOn;
 		SetSprite();
 
-		// Assumes StudioSetting.Instance and its userSetting exist whenever the button is clicked.
-		StudioSetting.Instance.userSetting.spinNotificationOn = isOn;
+		// Written only when the user settings exist, as OnEnable reads them.
+		if (StudioSetting.HasUserSetting)
+			StudioSetting.Instance.userSetting.spinNotificationOn = isOn;
 	}
 
 	void SetSprite()

@@ -36,7 +36,7 @@ public class SpinWheelUI : StudioUpdater
     /// free spin.
     /// </summary>
     private             int                 buyIndex;
-    private             const string        BUY_INDEX_KEY   = "SpinWheelUI.buyIndex";
+    public              const string        BUY_INDEX_KEY   = "SpinWheelUI.buyIndex";
     private             float               configAdjustFactor = 1.0f;
 
     private void Awake()
@@ -168,9 +168,9 @@ public class SpinWheelUI : StudioUpdater
             StudioSingleton<GiftManager>.Instance.GiveGift(reward, spawnPoint.position);
         }
 
+        isWheelSpinning = false;
         Check();
         spinNowText.Set(TextStrings.Get(Localization.rowIds.ID_SPIN_NOW));
-        isWheelSpinning = false;
     }
 
     /// <summary>

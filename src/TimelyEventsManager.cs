@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -37,8 +38,8 @@ public class TimelyEventsManager
             this.numCoins = numCoins;
             this.key = key;
             // Stored with DateTime.ToString and read back with DateTime.Parse, both using the
-            // current culture.
-            nextTime = DateTime.Parse(ObscuredPrefs.GetString(key, UnbiasedTime.Instance.Now().ToString()));
+            // invariant culture, so a change of device culture reads the same time.
+            nextTime = DateTime.Parse(ObscuredPrefs.GetString(key, UnbiasedTime.Instance.Now().ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
             this.refreshDelayInSeconds = refreshDelayInSeconds;
         }
     }
@@ -98,7 +99,7 @@ public class TimelyEventsManager
         bonusEventInfo[index].nextTime = UnbiasedTime.Instance.Now().AddSeconds(bonusEventInfo[index].refreshDelayInSeconds);
         if (bonusEventInfo[index].key != null)
         {
-            ObscuredPrefs.SetString(bonusEventInfo[index].key, bonusEventInfo[index].nextTime.ToString());
+            ObscuredPrefs.SetString(bonusEventInfo[index].key, bonusEventInfo[index].nextTime.ToString(CultureInfo.InvariantCulture));
         }
     }
 

@@ -34,14 +34,20 @@ namespace Game.Tests
             int before = ItemManager.Gems + ItemManager.Lifes + BoostManager.Instance.boostPurchased.Values.Sum();
 
             Engine.Click(Flow.Button("Spin"));
-            Engine.Run(9f);
+            Engine.Run(1f);
+            // The next day's free spin comes while the wheel turns.
+            UnbiasedTime.Offset = System.TimeSpan.FromHours(25);
+            Engine.Run(8f);
 
-            Assert.Equal(0, ItemManager.Spins);
+            Assert.Equal(1, ItemManager.Spins);
             Assert.True(ItemManager.Gems + ItemManager.Lifes + BoostManager.Instance.boostPurchased.Values.Sum() > before);
+            Engine.Click(Flow.Button("Spin"));
+            Engine.Run(9f);
+            Assert.Equal(0, ItemManager.Spins);
         }
 
         [Fact]
-        public void ASpinIsBoughtWithGemsOnceTheFreeOneIsSpent()
+        public void ASpinIsBoughtWithGemsOnceTheFreeOneIsSpentAndTheNextFreeOneResetsItsPrice()
         {
             Engine.Click(Flow.Button("SpinWheel"));
             Engine.Run(1f);
@@ -55,6 +61,12 @@ namespace Game.Tests
 
             Assert.Equal(1, ItemManager.Spins);
             Assert.True(ItemManager.Gems < gems);
+
+            Engine.Click(Flow.Button("CloseSpinWheel"));
+            Engine.Run(1f);
+            UnbiasedTime.Offset = System.TimeSpan.FromHours(25);
+            Flow.ToMap();
+            Assert.Equal(0, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(SpinWheelUI.BUY_INDEX_KEY));
         }
 
         [Fact]
@@ -158,12 +170,14 @@ namespace Game.Tests
             int gems = ItemManager.Gems;
             int boosts = BoostManager.Instance.boostPurchased.Values.Sum();
 
+            Assert.True(BonusUIController.Instance.IsAnyRewardAvailable());
             Engine.Click(Flow.Button("CollectBonus"));
             Engine.Run(3f);
 
             Assert.Equal(gems + 6, ItemManager.Gems);
             Assert.Equal(boosts + 2, BoostManager.Instance.boostPurchased.Values.Sum());
             Assert.False(BonusLevelManager.Instance.IsRewardAvaialable());
+            Assert.False(BonusUIController.Instance.IsAnyRewardAvailable());
         }
     }
 }

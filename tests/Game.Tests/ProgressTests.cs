@@ -85,6 +85,15 @@ namespace Game.Tests
             Engine.Run(PlayGiftManager.Instance.GetRemainingSeconds() + 1);
 
             Assert.True(PlayGiftManager.Instance.IsAvailable());
+
+            // Due while the game was closed.
+            PlayGiftManager.Instance.Reset();
+            Engine.Pause();
+            Engine.Restart();
+            StudioObscuredPrefs.SetDate("PlayGiftManager.NextLocalGift", DateTime.Now.AddMinutes(-1));
+            PlayGiftManager.Instance.Initialize();
+            Engine.Frame();
+            Assert.True(PlayGiftManager.Instance.IsAvailable());
         }
 
         [Fact]

@@ -49,9 +49,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DuringAGemSaleTheShopRowShowsItsTagAndCreditedCountAndTheFooterTheSalesEnd()
+        public void DuringAGemSaleTheMapsSaleButtonShowsTheShopRowItsTagAndCreditedCountAndTheFooterTheSalesEnd()
         {
-            DailySale.AddActive(new DailySale.SaleInfo(50, DailySale.SaleInfo.Type.IN_APP_BONUS, System.DateTime.UtcNow, 24));
+            Flow.ToMap();
+            SaleAdButton saleButton = Object.FindObjectOfType<SaleAdButton>();
+            Assert.True(saleButton.backupButton.activeSelf);
+            var sale = new DailySale.SaleInfo(50, DailySale.SaleInfo.Type.IN_APP_BONUS, System.DateTime.UtcNow, 24);
+            DailySale.AddActive(sale);
+            Engine.Seed(1);
+            saleButton.gameObject.SetActive(false);
+            saleButton.gameObject.SetActive(true);
+            Assert.True(saleButton.content.activeSelf && saleButton.GetComponent<Image>().enabled);
+            Assert.False(saleButton.backupButton.activeSelf);
             OpenGemShop();
             Engine.Run(5f);
             InAppItem row = Object.FindObjectsOfType<InAppItem>().First(item => item.productId == "CoinsSmall");
@@ -63,6 +72,7 @@ namespace Game.Tests
             Engine.Click(Flow.Button("CoinsSmall"));
             Engine.Run(3f);
             Assert.Equal(112, ItemManager.Gems);
+            DailySale.Remove(sale);
         }
 
         [Fact]

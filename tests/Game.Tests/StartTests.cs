@@ -107,9 +107,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGiftCutOffByAQuitIsGivenOnceAfterTheRestart()
+        public void AGiftCutOffByAQuitIsGivenOnceAfterTheRestartAJackpotWithNothingToAwardIsDroppedAndAGiftFliesOnce()
         {
             Flow.Map();
+            GiftUI.Instance.GiveGift(new GiftManager.GiftReward(GiftManager.GiftType.JACKPOT, 1, ReasonLabel.SpinWheelGift));
             GiftUI.Instance.GiveGift(new GiftManager.GiftReward(GiftManager.GiftType.GEMS, 7, ReasonLabel.Unknown));
             Engine.Pause();
             Engine.Quit();
@@ -121,6 +122,12 @@ namespace Game.Tests
             Flow.ToMap();
             Engine.Run(5f);
             Assert.Equal(7, ItemManager.Gems);
+            Assert.True(GiftUI.Instance.IsNotAwardingGift());
+
+            GiftUI.Instance.gemMover.GetComponent<MoveMe>().toSpawn = new GameObject("Sparkle");
+            GiftUI.Instance.GiveGift(new GiftManager.GiftReward(GiftManager.GiftType.GEMS, 1, ReasonLabel.Unknown));
+            Engine.Run(2.5f);
+            Assert.Single(Object.FindObjectsOfType<Studio.SelfDestroy>());
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Studio;
 using StandIn;
 using UnityEngine;
@@ -39,9 +40,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheTimelyLifeTimerOfANewInstallIsDueNow()
+        public void TheTimelyLifeTimerOfANewInstallIsDueNowAndItsTimeReadsBackInAnotherCulture()
         {
             Assert.True(TimelyEventsManager.CheckVisibility(TimelyEventsManager.BonusEvents.Life));
+
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                TimelyEventsManager.ResetTime(TimelyEventsManager.BonusEvents.Life);
+                DateTime due = TimelyEventsManager.GetNextFireTime(TimelyEventsManager.BonusEvents.Life);
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                TimelyEventsManager.Initilize();
+                Assert.InRange((TimelyEventsManager.GetNextFireTime(TimelyEventsManager.BonusEvents.Life) - due).TotalSeconds, -1, 1);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
