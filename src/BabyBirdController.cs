@@ -196,7 +196,7 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
 
     void OnDisable()
     {
-        if(!isSpriteAnimation)
+        if(!isSpriteAnimation && spineAnimationState != null)
             spineAnimationState.Complete -= SpineAnimationState_Complete;
 
         StopAllCoroutines();

@@ -22,7 +22,7 @@ public class BabyBirdThemeDisplayItem : MonoBehaviour {
             lockOnlyObj.SetActive(!StudioSingleton<UnlockManager>.Instance.IsUnlocked(me));
         }
 
-		if (playDisplayAnim) {
+		if (playDisplayAnim && gameObject.activeSelf) {
 			PlayRandomAnim ();
 		}
 	}

@@ -12,7 +12,8 @@ public class BirdHelp : MonoBehaviour
 
 	public void Set(ImageBlinker blink)
 	{
-		// Falls back to the ImageBlinker on this GameObject when none is assigned.
+		blinker = blink;
+		// Falls back to the ImageBlinker on this GameObject when none is given.
 		if (blinker == null)
 			blinker = GetComponent<ImageBlinker>();
 	}

@@ -48,8 +48,13 @@ public class BubbleBoardRewardDistribution {
       lastRewardIndex = currRewardIndex;
       // Truncation can drop rewards: 10 rewards give 2 + 5 + 2 = 9 placed.
       currRewardIndex += (int)(rewardCount * rewardDistBoardCategory[i]);
-      // Spreads placements evenly, e.g. 12 rows / 2 rewards = every 6th row.
-      int rowInterval = (int)(currIndex - lastIndex) / (int)(currRewardIndex - lastRewardIndex);
+      // A band whose truncated share is zero gets no reward.
+      if (currRewardIndex == lastRewardIndex) {
+        continue;
+      }
+      // Spreads placements evenly, e.g. 12 rows / 2 rewards = every 6th row, and at least every
+      // row when the band has more rewards than rows.
+      int rowInterval = Mathf.Max(1, (int)(currIndex - lastIndex) / (int)(currRewardIndex - lastRewardIndex));
       for (int j = lastIndex; j < currIndex; j += rowInterval) {
         if (bubbleboardRows[j] != null && bubbleboardRows[j].Count > 0) {
           PlaceReward(ref mapData, ref rewardBubbles, ref bubbleboardRows, j);
@@ -61,8 +66,8 @@ public class BubbleBoardRewardDistribution {
         }
       }
       // Rewards the even pass could not place, because rows were empty, go to random rows in the
-      // same band.
-      while (lastRewardIndex < currRewardIndex) {
+      // same band while any of its rows has a bubble left.
+      while (lastRewardIndex < currRewardIndex && bubbleboardRows.GetRange(lastIndex, currIndex - lastIndex).Any(r => r.Count > 0)) {
         int rowId = UnityEngine.Random.Range(lastIndex, currIndex);
         if (bubbleboardRows[rowId] == null || bubbleboardRows[rowId].Count <= 0) { // No bubbles left to replace
           continue;
@@ -75,9 +80,12 @@ public class BubbleBoardRewardDistribution {
     // The first time bubble lands in the last band left over from the loop; later ones go in the
     // middle band (rows 60%-90%).
     for (int i = 0; i < timeBubbles; i++) {
-      int rowId = UnityEngine.Random.Range(lastIndex, currIndex);
-      // An explicit reward id leaves the rewardBubbles pool untouched.
-      PlaceReward(ref mapData, ref rewardBubbles, ref bubbleboardRows, rowId, 13); // Reward bubble for bonus time
+      // A row of the band with bubbles left, if it has one.
+      List<int> rowIds = Enumerable.Range(lastIndex, currIndex - lastIndex).Where(r => bubbleboardRows[r].Count > 0).ToList();
+      if (rowIds.Count > 0) {
+        // An explicit reward id leaves the rewardBubbles pool untouched.
+        PlaceReward(ref mapData, ref rewardBubbles, ref bubbleboardRows, rowIds.pickRandom(), 13); // Reward bubble for bonus time
+      }
       lastIndex = (int)(bubbleboardRows.Count * bubbleBoardCategorySize[0]);
       currIndex = (int)(bubbleboardRows.Count * bubbleBoardCategorySize[1]) + lastIndex;
     }

@@ -124,6 +124,7 @@ public class CharacterItem : MonoBehaviour, IGameplayAnim
         // already idle.
         if (LevelSelectController.IsSecondWitchAttack)
         {
+            gameObject.SetActive(true);
             transform.localPosition = endPosition;
             PlayNormal();
         }
@@ -420,8 +421,9 @@ public class CharacterItem : MonoBehaviour, IGameplayAnim
 
     string GetCurrentAnimation()
     {
-        // Assumes track 0 has an animation playing; an empty track would throw here.
-        return !SpriteAnim ? spineAnimation.state.GetCurrent(0).animation.name : string.Empty;
+        // An empty track 0, or a state not set up yet, has no current animation.
+        TrackEntry current = SpriteAnim || spineAnimation.state == null ? null : spineAnimation.state.GetCurrent(0);
+        return current != null ? current.animation.name : string.Empty;
     }
 
     /// <summary>

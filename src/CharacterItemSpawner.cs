@@ -28,14 +28,18 @@ public class CharacterItemSpawner : MonoBehaviour
     }
 
     /// <summary>
-    /// The item reference is not cleared, so Spawn keeps returning the destroyed item.
+    /// Destroys the spawned prefab, whichever of its objects carries the item, and clears the item
+    /// reference, so the next Spawn makes a new one.
     /// </summary>
     public void Free()
     {
         if (item != null)
         {
-            Destroy(item.gameObject);
+            Transform spawned = item.transform;
+            while (spawned.parent != null && spawned.parent != transform) spawned = spawned.parent;
+            Destroy(spawned.gameObject);
         }
+        item = null;
     }
 
     string GetPath()

@@ -25,6 +25,7 @@ public class DragonItemSpawner : MonoBehaviour
     {
         if (item != null)
             Destroy(item.gameObject);
+        item = null;
     }
 
     string GetPath()

@@ -44,10 +44,12 @@ public class FlyingBird : MonoBehaviour
 
     public void OffScreenPoint() // WaitPath #3
     {
-		// After game over the bird hides at the next off-screen point, but the rest of the method
-		// still runs.
+		// After game over the bird hides at the next off-screen point and stays there.
 		if (isGameOver)
+		{
 			gameObject.SetActive (false);
+			return;
+		}
         //pausing between two screens.
         BirdBrust bb = birdMover.GetComponentInChildren<BirdBrust>(false);
         if (bb != null)

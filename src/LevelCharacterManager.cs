@@ -191,7 +191,7 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 			{
 				selectedCharacter = characterItemSpawner.Spawn();
 			}
-			else
+			else if (characterItemSpawner != null)
 			{
 				// Every spawner that is not picked is freed, so at most one character stays live.
 				characterItemSpawner.Free();
@@ -256,7 +256,7 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 				// unchanged.
 				dragonPath = dragonItemSpawner.dragonPath;
 			}
-			else
+			else if (dragonItemSpawner != null)
 			{
 				dragonItemSpawner.Free();
 			}

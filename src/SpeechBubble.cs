@@ -42,7 +42,8 @@ public class SpeechBubble : MonoBehaviour
 
 		tweenMe.Show(null);
 
-		// Hide runs VISIBLE_DELAY seconds after Show unless the object is disabled first.
+		// Hide runs VISIBLE_DELAY seconds after the latest Show unless the object is disabled first.
+		StopAllCoroutines();
 		StartCoroutine(Delay());
 	}
 

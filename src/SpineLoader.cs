@@ -37,10 +37,9 @@ public class SpineLoader : StudioSingletonSafe<SpineLoader> {
 
 	public SkeletonDataAsset GetSkeletonData(CharacterTheme theme) {
 
-		// A value of 0 gives index -1, which passes the length check and then throws on the array
-		// access.
+		// A value of 0 gives index -1, which has no data, like an index past the array.
 		int resourceDataIndex = ((int)theme) - 1;
-		if (resourceDataIndex >= playableCharacterData.Length) {
+		if (resourceDataIndex < 0 || resourceDataIndex >= playableCharacterData.Length) {
 			return null;
 		}
 		// Loaded lazily from Resources on first request and cached in the slot; the path array
@@ -55,7 +54,7 @@ public class SpineLoader : StudioSingletonSafe<SpineLoader> {
 	public SkeletonDataAsset GetSkeletonData(EnemyTheme theme) {
 
 		int resourceDataIndex = ((int)theme) - 1;
-		if (resourceDataIndex >= enemyCharacterData.Length) {
+		if (resourceDataIndex < 0 || resourceDataIndex >= enemyCharacterData.Length) {
 			return null;
 		}
 		if (enemyCharacterData [resourceDataIndex] == null) {
@@ -72,7 +71,7 @@ public class SpineLoader : StudioSingletonSafe<SpineLoader> {
 	public SkeletonDataAsset GetSkeletonData(RescueBirdTheme theme) {
 
 		int resourceDataIndex = ((int)theme) - 1;
-		if (resourceDataIndex >= rescuableAnimalsData.Length) {
+		if (resourceDataIndex < 0 || resourceDataIndex >= rescuableAnimalsData.Length) {
 			return null;
 		}
 		return rescuableAnimalsData [resourceDataIndex];
@@ -81,7 +80,7 @@ public class SpineLoader : StudioSingletonSafe<SpineLoader> {
 	public SkeletonDataAsset GetSkeletonData(Animals theme) {
 
 		int resourceDataIndex = ((int)theme) - 1;
-		if (resourceDataIndex >= backgroundAnimalData.Length) {
+		if (resourceDataIndex < 0 || resourceDataIndex >= backgroundAnimalData.Length) {
 			return null;
 		}
 		return backgroundAnimalData [resourceDataIndex];

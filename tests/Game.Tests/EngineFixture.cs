@@ -30,7 +30,7 @@ namespace Game.Tests
         {
             LevelSelectController.LastVisit = LevelSelectController.NewUnlockedLevel = -1;
             LevelSelectController.FinishedMoveSquirrelIcon = LevelSelectController.NewLevelRewardRecieved = true;
-            LevelSelectController.UsingLevelUp = LevelSelectController.needShowPlayDialog = false;
+            LevelSelectController.UsingLevelUp = LevelSelectController.needShowPlayDialog = LevelSelectController.IsSecondWitchAttack = false;
             typeof(GameServiceData).GetField("_startedToLoadAvatar", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             typeof(FacebookManager).GetField("OnLogin", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, (Action)delegate { });
         }

@@ -143,15 +143,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ADragonLevelStartedFromItsCardIsWonByTheBirdsThatHitTheDragon()
+        public void ADragonLevelStartedFromItsCardOnTheWitchsSecondAttackIsWonByTheBirdsThatHitTheDragon()
         {
             LevelPlayerPrefs.SetUnlock(20);
             Flow.Map();
             LevelSelectController.ShowPlayDialog(20);
             Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<LevelSelectController>().PlayMenuUI.gameObject.activeSelf, 10f));
+            LevelSelectController.IsSecondWitchAttack = true;
             Engine.Click(Find("Play"));
             Assert.True(Engine.RunUntil(() => GameplayController.HasInstance && GameplayController.Instance.gameStarted, 20f));
             Assert.NotNull(LevelCharacterManager.Instance.selectedDragon);
+            Assert.True(LevelCharacterManager.Instance.selectedCharacter.gameObject.activeInHierarchy);
 
             for (int i = 0; i < GameplayController.Instance.requiredSquirrel; i++)
             {
@@ -160,6 +162,13 @@ namespace Game.Tests
             }
             Assert.True(Engine.RunUntil(() => GameSceneController.Instance.WinMenu.activeSelf, 10f));
             Assert.Equal(21, LevelPlayerPrefs.GetMaxUnlockedLevel());
+
+            // A character freed and spawned again in one frame, as a theme swap does.
+            CharacterItemSpawner spawner = LevelCharacterManager.Instance.characters.First(s => s.item != null);
+            spawner.Free();
+            CharacterItem again = spawner.Spawn();
+            Engine.Frame();
+            Assert.True(again != null);
         }
     }
 }
