@@ -73,7 +73,7 @@ public static class Scenes
     /// </summary>
     public static void BootScene()
     {
-        new GameObject("TextStrings").AddComponent<TextStrings>();
+        new GameObject("TextStrings").AddComponent<TextStrings>().unicodeFont = new Font { name = "Tahoma" };
         var boot = new GameObject("Loader");
         Loader loader = boot.AddComponent<Loader>();
         loader.logging = StudioLog.LoggingLevel.WARNING;

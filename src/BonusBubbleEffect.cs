@@ -17,9 +17,9 @@ public class BonusBubbleEffect : MonoBehaviour
 
     public void ShowEffect(System.Action callback = null)
     {
+        // The last effect's callback goes, so an earlier callback does not run on later effects.
+        onFinish.RemoveAllListeners();
         if (callback != null) {
-            // Each call adds one more listener and none are removed, so earlier callbacks also run
-            // on later effects.
             onFinish.AddListener (() => {
                 callback ();
             });

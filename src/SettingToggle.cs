@@ -45,7 +45,6 @@ public class SettingToggle : MonoBehaviour {
 
             MusicToggle.SetToggle(StudioSingleton<StudioSetting>.Instance.userSetting.musicOn, false);
             SoundToggle.SetToggle(StudioSingleton<StudioSetting>.Instance.userSetting.soundOn, false);
-            NotificationToggle.SetToggle(StudioSingleton<StudioSetting>.Instance.userSetting.notificationOn, false);
                 musicInGameToggle.SetToggle(StudioSingleton<StudioSetting>.Instance.userSetting.musicOn, false);
             soundInGameToggle.SetToggle(StudioSingleton<StudioSetting>.Instance.userSetting.soundOn, false);
 

@@ -204,6 +204,7 @@ public class ThemeUI : StudioSingletonSafe<ThemeUI> {
 		selectedObj.SetActive (false);
 		selectObj.SetActive (false);
 		lockedImg.gameObject.SetActive (false);
+		shadow.SetActive (false);
 		nameText.Set (string.Empty);
 	}
 	void ShowItem() {

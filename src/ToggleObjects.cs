@@ -33,7 +33,7 @@ public class ToggleObjects : MonoBehaviour {
 				
 				if (go != null) {
 
-					if (go.GetComponent<TweenMe> () != null) {
+					if (value && go.GetComponent<TweenMe> () != null) {
 						// Objects with a TweenMe are closed by their tween, and the callback
 						// checks that the object has not been destroyed in the meantime.
 						go.GetComponent<TweenMe> ().Close (delegate { 
@@ -42,7 +42,8 @@ public class ToggleObjects : MonoBehaviour {
 							}
 						});
 					} else {
-						// Objects without a tween simply get the opposite state.
+						// Objects without a tween, or being turned back on, simply get the opposite
+						// state.
 						go.SetActive (!value);
 					}
 				}

@@ -28,6 +28,7 @@ public class UnicodeManualText : StudioText
 	{
 		if (TextStrings.Instance.IsUnicode && Application.isPlaying && !isUnicode)
 		{
+			SetFont(TextStrings.Instance.unicodeFont, TextStrings.Instance.unicodeFontPro);
 			isUnicode = true;
 		}
 		Set(val);

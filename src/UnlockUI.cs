@@ -87,7 +87,7 @@ public class UnlockUI : StudioSingletonSafe<UnlockUI>
 
 		SetSpineObject(bgAnimalScale * Vector3.one, SpineLoader.Instance.GetSkeletonData(toUnlock));
 
-		Show(onShow: null, autoHide: autoHide, playUnlockClip: playUnlockClip);
+		Show(onShow: null, pivot: pivot, autoHide: autoHide, playUnlockClip: playUnlockClip);
 	}
 
 	/// <summary>
@@ -193,7 +193,7 @@ public class UnlockUI : StudioSingletonSafe<UnlockUI>
 			Debug.LogError("Here...Nothing to show  " + toShow.ToString());
 		}
 
-		Show(null, pivot);
+		Show(null, pivot, false, autoHide);
 	}
 
 	/// <summary>
@@ -261,7 +261,7 @@ public class UnlockUI : StudioSingletonSafe<UnlockUI>
 			Debug.LogError("No Boss To Show.... " + toUnlock.ToString());
 		}
 
-		Show(null, StudioPivot.None, false, autoHide, playUnlockClip);
+		Show(null, pivot, false, autoHide, playUnlockClip);
 	}
 
 	public void UnlockBabyBirdTheme(RescueBirdTheme toUnlock, StudioPivot pivot, bool autoHide = false)
@@ -284,7 +284,7 @@ public class UnlockUI : StudioSingletonSafe<UnlockUI>
 
 		SetSpineObject(rescuedAnimalScale * Vector3.one, SpineLoader.Instance.GetSkeletonData(toUnlock));
 
-		Show(null, StudioPivot.None, false, autoHide, playUnlockClip);
+		Show(null, pivot, false, autoHide, playUnlockClip);
 	}
 
 	/// <summary>

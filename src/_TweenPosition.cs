@@ -142,8 +142,9 @@ public class _TweenPosition : MonoBehaviour
 
 	public void Tween(List<Vector3> pointsToTravel, bool reverse, float duration, System.Action<int> onReachPoint, System.Action onComplete)
 	{
-		// Listeners are added on every call and never removed, so repeated tweens fire earlier
-		// callbacks too.
+		// The last tween's listeners go, so a repeated tween fires only its own callbacks.
+		onReachWaypoint.RemoveAllListeners();
+		onTweenComplete.RemoveAllListeners();
 		if(onReachPoint != null)
 			onReachWaypoint.AddListener((point) => onReachPoint(point));
 		if(onComplete != null)

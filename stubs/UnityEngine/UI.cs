@@ -22,6 +22,7 @@ namespace UnityEngine.Events
         readonly List<UnityAction> persistent = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); if (Runtime.Building) persistent.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+        public void RemoveAllListeners() { listeners.RemoveAll(call => !persistent.Contains(call)); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 
@@ -32,6 +33,7 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> persistent = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); if (Runtime.Building) persistent.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
+        public void RemoveAllListeners() { listeners.RemoveAll(call => !persistent.Contains(call)); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
     }
 }

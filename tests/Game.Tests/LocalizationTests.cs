@@ -29,6 +29,9 @@ namespace Game.Tests
             Assert.Equal("AR", PlayerPrefs.GetString("LanguageCode"));
             Assert.Equal(1, changes);
             Assert.Equal("طريقة اللعب", TextStrings.Get(Localization.rowIds.ID_HOW_TO_PLAY));
+            ItemManager.Instance.AddLife(1, true, false);
+            Engine.Run(1f);
+            Assert.Same(TextStrings.Instance.unicodeFont, GameObject.Find("LifeTimer").GetComponent<Text>().font);
 
             Engine.Click(Flow.Button("Language"));
             Engine.Run(1f);

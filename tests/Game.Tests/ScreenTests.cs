@@ -55,13 +55,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheUnlockPopupTellsWhereALockedBoostIsMetAndHidesItself()
+        public void TheUnlockPopupTellsWhereALockedBoostOrDragonIsMetAndHidesItself()
         {
             Flow.Home();
             UnlockUI.Instance.UnlockBoost(BoostType.Arrow, StudioPivot.Middle, true);
             Engine.Run(1f);
             Assert.Equal(TextStrings.GetFmt(Localization.rowIds.ID_MEET_AT_LEVEL, 42), UnlockUI.Instance.descriptionText.Get());
 
+            Engine.Run(12f);
+            Assert.False(UnlockUI.Instance.myTweener.gameObject.activeSelf);
+
+            UnlockUI.Instance.ShowDragonMeet(EnemyTheme.Minion_First, "Dragon", "Meet it at level 20", StudioPivot.Middle, true);
+            Engine.Run(1f);
+            Assert.True(UnlockUI.Instance.myTweener.gameObject.activeSelf);
             Engine.Run(12f);
             Assert.False(UnlockUI.Instance.myTweener.gameObject.activeSelf);
         }
