@@ -61,7 +61,10 @@ public class FbGiftItem : MonoBehaviour
         }
 
         if (null != actionImage)
+        {
             actionImage.overrideSprite = null;
+            actionImage.GetComponent<Button>().interactable = true;
+        }
         this.onAccept = onAccept;
         this.req = req;
         SetConfiguration();

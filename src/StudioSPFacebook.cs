@@ -227,6 +227,6 @@ public class StudioSPFacebook : StudioSingleton<StudioSPFacebook>
 		
     public void LoadFbUserPhoto(FB_UserInfo user, Action<Texture2D> downloaded, bool memory = true)
     {
-        StudioSingleton<DownloadImage>.Instance.Download(GetProfilePicUrl(user), downloaded, true);
+        StudioSingleton<DownloadImage>.Instance.Download(GetProfilePicUrl(user), downloaded, memory);
     }
 }

@@ -87,6 +87,7 @@ public class StudiosLBCanvas : StudioSingletonSafe<StudiosLBCanvas>
 		StudioSPFacebook.OnInvitableFriendsLoaded -= ActivateFb;
 		SPFacebook.OnUserDataRequestCompleteAction -= ActivateFbRes;
 		UM_GameServiceManager.OnPlayerConnected -= DownloadMyImage;
+		SELDAVEX.OnDataLoaded -= Activate;
 	}
 
 	void DownloadMyImage()

@@ -42,6 +42,8 @@ public class StudiosLBFriendUI : MonoBehaviour
                 if (StudioSingleton<DownloadImage>.Instance.IsValidTex2D(res))
                 {
                     photo.overrideSprite = StudioUILib.SpriteFromTexture2d(res);
+                    photo.gameObject.SetActive(true);
+                    alternatePhotoText.gameObject.SetActive(false);
                 }
                 else
                 {
@@ -58,16 +60,19 @@ public class StudiosLBFriendUI : MonoBehaviour
         {
             crown.gameObject.SetActive(true);
         }
+        else
+        {
+            crown.gameObject.SetActive(false);
+        }
 
-        // SetActive(true) here is overridden below; only Init has lasting effect.
         if(user.IsFbUser() && StudioSPFacebook.Instance.GetActiveFrame(user.GetFbId()))
         {
             frame.gameObject.SetActive(true);
             frame.Init(user.GetFbId());
         }
 
-        // The frame is visible for every Facebook user, whether or not they have an active frame.
-        frame.gameObject.SetActive(user.IsFbUser());
+        // The frame is visible only for a Facebook user with an active frame, the one just set.
+        frame.gameObject.SetActive(user.IsFbUser() && StudioSPFacebook.Instance.GetActiveFrame(user.GetFbId()));
 
         star.Initialize(user);
     }

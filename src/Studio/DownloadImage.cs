@@ -111,10 +111,10 @@ namespace Studio
 
         /// <summary>
         /// Returns true only when the caller has been served and no download is needed. A disk file
-        /// older than 120 hours is still served, but false is returned, so a fresh copy is fetched
-        /// and the callback runs a second time.
+        /// older than 120 hours is still served, unless freshOnly, but kept out of memory and false
+        /// is returned, so a fresh copy is fetched and the callback runs a second time.
         /// </summary>
-        bool TryReadFromCache(string url, System.Action<Texture2D> downloaded, bool memory = false)
+        bool TryReadFromCache(string url, System.Action<Texture2D> downloaded, bool memory = false, bool freshOnly = false)
         {
             // A memory hit is served regardless of age.
             if (memCache.ContainsKey(url) && IsValidTex2D(memCache[url]))
@@ -127,22 +127,27 @@ namespace Studio
             {
 
                 string persistentFilePath = GetPersistentFilePath(url);
-                if (File.Exists(persistentFilePath))
+                bool fresh = File.Exists(persistentFilePath) && DateTime.UtcNow.Subtract(File.GetLastWriteTimeUtc(persistentFilePath)).TotalHours < MAX_CACHE_HOURS;
+                if (File.Exists(persistentFilePath) && (fresh || !freshOnly))
                 {
                     Texture2D res = new Texture2D(2, 2, FORMAT, false);
                     // LoadImage resizes the 2x2 texture to the size of the stored image.
                     res.LoadImage(File.ReadAllBytes(persistentFilePath));
                     if (IsValidTex2D(res))
                     {
-                        if (memory)
+                        if (memory && fresh)
                         {
                             AddToMemory(url, res);
                         }
                         downloaded(res);
-                        if (DateTime.UtcNow.Subtract(File.GetLastWriteTimeUtc(persistentFilePath)).TotalHours < MAX_CACHE_HOURS)
+                        if (fresh)
                         {
                             return true;
                         }
+                    }
+                    else
+                    {
+                        UnityEngine.Object.Destroy(res);
                     }
                 }
             }
@@ -199,8 +204,8 @@ namespace Studio
                 yield return null;
             }
             // Checks the cache again because another coroutine may have saved this URL during the
-            // wait.
-            if(!TryReadFromCache(url, downloaded, memory)){
+            // wait; a stale file was served already.
+            if(!TryReadFromCache(url, downloaded, memory, true)){
                 isDownloading = true;
                 using (WWW imageDownloaded = new WWW(url))
                 {
@@ -239,6 +244,10 @@ namespace Studio
                         }
                         else
                         {
+                            if (textureDownloaded != null)
+                            {
+                                UnityEngine.Object.Destroy(textureDownloaded);
+                            }
                             downloaded(null);
                         }
                     }

@@ -35,13 +35,13 @@ namespace Studio
             using (WWW textDownloaded = new WWW(url))
             {
                 yield return textDownloaded;
-                // When an error is logged, the callback is not called, so callers must not depend
-                // on getting one.
+                // On an error the callback is not called, so callers must not depend on getting
+                // one; the error is logged only while the network is reachable.
                 if ((!string.IsNullOrEmpty(textDownloaded.error)) && StudioReachability.Instance.IsReachable)
                 {
                     StudioLog.Error(StudioStringLib.RemoveParams(url) + " Failed to download text: " + textDownloaded.error);
                 }
-                else if (textDownloaded.isDone)
+                else if (textDownloaded.isDone && string.IsNullOrEmpty(textDownloaded.error))
                 {
                     callback(textDownloaded.text);
                 }

@@ -256,7 +256,7 @@ namespace Studio
         public long GetAppSessionCount() { return LocalData.SessionCount; }
         public double GetTotalTimePlayed() { return LocalData.TotalPlayTimeMin; }
         public double GetTotalDaysPlayed() { return LocalData.NumUniqueDays; }
-        public float GetAverageSessionTime() { return (float)(GetTotalTimePlayed() / GetAppSessionCount()); }
+        public float GetAverageSessionTime() { return GetAppSessionCount() == 0 ? 0f : (float)(GetTotalTimePlayed() / GetAppSessionCount()); }
         public long GetDollarsInAppPurchase() { return LocalData.TierValue; }
         public float GetSessionPlayTimeFromLastResumeInSeconds() { return Time.time - startTime; }
         public float GetSessionPlayTimeInSeconds() { return Time.time - origStartTime; }

@@ -83,7 +83,7 @@ namespace Studio
                 double count = (diff.TotalSeconds / eventDict[eventName].lifeTime);
                 return 1 + (int)count;
             }
-            return 0;
+            return Validate(eventName) ? 0 : defaultVal;
         }
 
         /// <summary>

@@ -44,6 +44,8 @@ namespace Studio
             Application.logMessageReceived -= HandleLog;
         }
 
+        Coroutine waitForAdvId;
+
         public void Initialize()
         {
             // Fresh users start blocked. Send queues hits until SendCampaignData clears the flag.
@@ -53,8 +55,11 @@ namespace Studio
 
             UpdateGAVersionAndName();
 
-            StopCoroutine(WaitForAdvId());
-            StartCoroutine(WaitForAdvId());
+            if (waitForAdvId != null)
+            {
+                StopCoroutine(waitForAdvId);
+            }
+            waitForAdvId = StartCoroutine(WaitForAdvId());
         }
 
         protected override void RefreshPause()

@@ -63,11 +63,13 @@ namespace Studio {
 
 		}
 
+		Coroutine crossFade;
+
 		public void CrossFadeAlpha(CanvasGroup cg, float target = 0f , float time = 1f) {
 
 			if (cg != null) {
 				Stop ();
-				StartCoroutine(CrossFadeAlphaCoroutine (cg, target, time));	
+				crossFade = StartCoroutine(CrossFadeAlphaCoroutine (cg, target, time));	
 			}
 		}
 
@@ -96,7 +98,9 @@ namespace Studio {
 
 		public void Stop()
 		{
-			StopCoroutine("CrossFadeAlphaCoroutine");
+			if (crossFade != null) {
+				StopCoroutine(crossFade);
+			}
 		}
 
         public void DelayFrame(Action onComplete)

@@ -73,7 +73,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnAskMadeInTheGameShowsInTheFriendsGiftListIsSentFromItAndAnExpiredGiftIsDropped()
+        public void AnAskMadeInTheGameShowsInTheFriendsGiftListIsSentFromItAnExpiredGiftIsDroppedAndTheNextAskIsAnswerable()
         {
             SignIn("1", "2:Bea");
             Flow.ToMap();
@@ -95,8 +95,12 @@ namespace Game.Tests
             Engine.Click(Flow.Button("CloseGifts"));
             Engine.Run(1f);
             Assert.False(Flow.Shown("CloseGifts"));
+            var ask = new FB_AppRequest { Id = "ask", FromId = "3", FromName = "Cy", CreatedTime = DateTime.UtcNow, ActionType = FB_RequestActionType.SEND };
+            ask.Object.Id = FbGiftManager.LIFE_GIFT_OBJECT_ID;
+            SA.Common.Pattern.Singleton<SPFacebook>.Instance.AppRequests.Add(ask);
             Engine.Click(Flow.Button("FbGifts"));
             Assert.True(Flow.Shown("CloseGifts"));
+            Assert.True(gifts[0].actionImage.GetComponent<UnityEngine.UI.Button>().interactable);
             SignIn("1", "2:Bea");
             Assert.True(HasRequestFrom("2"));
         }

@@ -84,8 +84,8 @@ namespace Game.Tests
             Flow.Home();
             string offline = null;
             Studio.DownloadText.Instance.Download(LevelsConfigDownloader.CLOUD_PATH, text => offline = text, false);
-            Assert.True(Engine.RunUntil(() => offline != null, 5f));
-            Assert.Empty(offline);
+            // A failed download is not answered as a downloaded text.
+            Assert.False(Engine.RunUntil(() => offline != null, 5f));
             Assert.NotEqual(45, GlobalData.LevelConfigDataMap[1].Balls);
 
             Engine.Restart();
@@ -124,6 +124,17 @@ namespace Game.Tests
             Assert.True(Engine.RunUntil(() => Studio.DownloadImage.Instance.IsValidTex2D(StudiosLBCanvas.Instance.MyPhoto), 20f));
             Engine.Click(Flow.Button("MyPhoto"));
             Assert.NotNull(Flow.Button("MyPhoto").GetComponent<UnityEngine.UI.Image>().overrideSprite);
+
+            // A picture cached six days ago is shown, then fetched afresh and shown again.
+            string friendPicture = "https://graph.facebook.com/friend/picture?width=128&height=128";
+            var served = new List<Texture2D>();
+            Studio.DownloadImage.Instance.Download(friendPicture, served.Add);
+            Assert.True(Engine.RunUntil(() => served.Count == 1, 10f));
+            foreach (string file in Directory.GetFiles(Path.Combine(Application.persistentDataPath, "img"))) File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddDays(-6));
+            served.Clear();
+            Studio.DownloadImage.Instance.Download(friendPicture, served.Add);
+            Engine.Run(5f);
+            Assert.Equal(2, served.Count);
 
             Engine.Reachability = NetworkReachability.NotReachable;
             server.Dispose();
