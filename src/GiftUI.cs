@@ -175,8 +175,8 @@ public class GiftUI : StudioSingletonScene<GiftUI>
                 isGiftBoost = true;
                 break;
 
-            // FIREBALL and any unknown type end here before the animation starts; the gift leaves
-            // pending, as there is nothing to award.
+            // Any other type (JACKPOT, UNKNOWN) ends here before the animation starts; the gift
+            // leaves pending, as there is nothing to award.
             default:
                 StudioLog.Error("Invalid gift: " + mygift.ToString());
                 RemoveGiftFromPending(mygift);
