@@ -70,9 +70,11 @@ public class StudiosLBFriendUI : MonoBehaviour
             frame.gameObject.SetActive(true);
             frame.Init(user.GetFbId());
         }
-
-        // The frame is visible only for a Facebook user with an active frame, the one just set.
-        frame.gameObject.SetActive(user.IsFbUser() && StudioSPFacebook.Instance.GetActiveFrame(user.GetFbId()));
+        else
+        {
+            // Only a Facebook user with an active frame, the one just set, shows a frame.
+            frame.gameObject.SetActive(false);
+        }
 
         star.Initialize(user);
     }
