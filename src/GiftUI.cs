@@ -224,13 +224,14 @@ public class GiftUI : StudioSingletonScene<GiftUI>
             instantiateGift.transform.position = initialPos.Value;
         }
 
-        // Purchased gifts skip the flying animation and are granted after half a second.
+        // Purchased gifts are granted after half a second, without waiting for their icon's flight.
         if (mygift.reason != ReasonLabel.Purchased)
         {
             me.Show(mygift.quantity, action, unscaledTime);
         }
         else
         {
+            me.Show(1, null, unscaledTime);
             LeanTween.delayedCall(0.5f, action);
         }
 

@@ -38,6 +38,8 @@ public class LevelUpBoostVisibility : StudioUpdater
 
 	private bool ishiding;
 
+	private int? particlesTweenId;
+
 	/// <summary>
 	/// 50 is used until the real shot count is read a second after start.
 	/// </summary>
@@ -86,6 +88,11 @@ public class LevelUpBoostVisibility : StudioUpdater
 		levelUpButtonBase.material = matLocked;
 		levelUpIconImage.transform.localScale = Vector3.one;
 		levelupUnlocked.enabled = false;
+		// A hide within a second of Show cancels its pending particles.
+		if (particlesTweenId.HasValue)
+		{
+			LeanTween.cancel(particlesTweenId.Value);
+		}
 		particlesLevelup.gameObject.SetActive(false);
 		content.gameObject.SetActive(false);
 	}
@@ -98,10 +105,10 @@ public class LevelUpBoostVisibility : StudioUpdater
 		levelUpButtonBase.material = matUnlocked;
 		levelUpIconImage.material = matUnlocked;
 		levelupUnlocked.enabled = true;
-		LeanTween.delayedCall(base.gameObject, 1f, (Action)delegate
+		particlesTweenId = LeanTween.delayedCall(base.gameObject, 1f, (Action)delegate
 		{
 			particlesLevelup.gameObject.SetActive(true);
-		});
+		}).id;
 		content.gameObject.SetActive(true);
 	}
 

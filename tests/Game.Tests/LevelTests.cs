@@ -83,6 +83,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLevelUpButtonShowsOnceHalfTheShotsAreGoneAndGoesWithItsParticlesWhenTheLevelEnds()
+        {
+            Flow.Level(150);
+            Engine.Run(1.5f);
+            LevelUpBoostVisibility levelUp = Object.FindObjectOfType<LevelUpBoostVisibility>();
+            for (int i = 0; i < 100 && !levelUp.content.gameObject.activeSelf; i++)
+            {
+                GameplayController.Instance.ShootBubble();
+                Engine.Run(0.1f);
+            }
+            Assert.True(levelUp.content.gameObject.activeSelf);
+
+            Flow.WinLevel();
+            Engine.Run(1f);
+            Assert.False(levelUp.content.gameObject.activeSelf);
+            Assert.False(levelUp.transform.Find("Particles").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void AWonDragonLevelCountsForTheQuestsBossTaskAndTheWinMenusCloseLeadsToTheMap()
         {
             Flow.Level(20);

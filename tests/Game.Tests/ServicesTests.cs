@@ -72,6 +72,8 @@ namespace Game.Tests
             Engine.Click(Flow.Button("CoinsSmall"));
             Engine.Run(3f);
             Assert.Equal(112, ItemManager.Gems);
+            Engine.Run(8f);
+            Assert.Empty(Object.FindObjectsOfType<MoveMe>());
             DailySale.Remove(sale);
         }
 
