@@ -127,8 +127,9 @@ namespace Studio
             {
 
                 string persistentFilePath = GetPersistentFilePath(url);
-                bool fresh = File.Exists(persistentFilePath) && DateTime.UtcNow.Subtract(File.GetLastWriteTimeUtc(persistentFilePath)).TotalHours < MAX_CACHE_HOURS;
-                if (File.Exists(persistentFilePath) && (fresh || !freshOnly))
+                bool exists = File.Exists(persistentFilePath);
+                bool fresh = exists && DateTime.UtcNow.Subtract(File.GetLastWriteTimeUtc(persistentFilePath)).TotalHours < MAX_CACHE_HOURS;
+                if (exists && (fresh || !freshOnly))
                 {
                     Texture2D res = new Texture2D(2, 2, FORMAT, false);
                     // LoadImage resizes the 2x2 texture to the size of the stored image.
