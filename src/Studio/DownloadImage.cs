@@ -222,7 +222,7 @@ namespace Studio
                     }
                     if (imageDownloaded.isDone)
                     {
-                        Texture2D textureDownloaded = (Texture2D)imageDownloaded.texture;
+                        Texture2D textureDownloaded = imageDownloaded.texture;
                         if (IsValidTex2D(textureDownloaded))
                         {
                             // save image for later use

@@ -238,8 +238,8 @@ namespace Studio
             StudioLog.Warn("--- Delete Cache configs. ReDownloadNow: " + reDownloadNow);
 
             StudioSingleton<LevelsConfigDownloader>.Instance.DeleteCache();
-            StudioSingleton<StudioEventManager>.Instance.NowEvent("StudioAPIDeviceManager.EVENT_LAST_FETCH_GAME");
-            ObscuredPrefs.DeleteKey("StudioAPIDeviceManager.PP_KEY_LAST_GAME");
+            StudioSingleton<StudioEventManager>.Instance.NowEvent(StudioAPIUserDeviceManager.EVENT_LAST_FETCH_GAME);
+            ObscuredPrefs.DeleteKey(StudioAPIUserDeviceManager.PP_KEY_LAST_GAME);
 
             if (reDownloadNow)
             {

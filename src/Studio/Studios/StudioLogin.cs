@@ -59,7 +59,7 @@ namespace Studio.Studios
             StudioLog.Exception(ex,this);
             if (ex.GetType() == typeof(NotAuthorizedException))
             {
-                StudioSingleton<StudioLogin>.Instance.ReAuthenticate();
+                ReAuthenticate();
                 return true;
             }
 
@@ -155,7 +155,7 @@ namespace Studio.Studios
         public void Logout()
         {
             StudioLog.Warn("Logging out from Dalmelix");
-            ((RefreshingAWSCredentials)CognitoCredentials).ClearCredentials();
+            CognitoCredentials.ClearCredentials();
             CognitoCredentials.ClearIdentityCache();
             _cognitoCredentials             = null;
             CognitoId                       = string.Empty;

@@ -10,10 +10,10 @@ namespace Studio.Studios.API
     {
         public GetUserRequest()
         {
-            this.AdvId = (string)StudioSingleton<StudioIdentifiers>.Instance.StudioAdvertiserId;
-            this.GameId = (string)StudioSingleton<StudioAPI>.Instance.DalmelixGameId;
+            this.AdvId = StudioSingleton<StudioIdentifiers>.Instance.StudioAdvertiserId;
+            this.GameId = StudioSingleton<StudioAPI>.Instance.DalmelixGameId;
             this.ToSaveDevice = null;
-            this.ConfigColName = "Config";
+            this.ConfigColName = ConfigDownloader.ConfigColName;
             // Every fetch flag starts off, so callers must turn on exactly the sections they need.
             this.FetchAll(false);
         }

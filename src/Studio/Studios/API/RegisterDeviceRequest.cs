@@ -203,9 +203,9 @@ namespace Studio.Studios.API
         /// </summary>
         public void Initialize()
         {
-            this.AdvId = (string)StudioSingleton<StudioIdentifiers>.Instance.StudioAdvertiserId;
-            this.GameId = (string)StudioSingleton<StudioAPI>.Instance.DalmelixGameId;
-            this.OrigAdvId = (string)StudioSingleton<StudioIdentifiers>.Instance.AdvertiserId;
+            this.AdvId = StudioSingleton<StudioIdentifiers>.Instance.StudioAdvertiserId;
+            this.GameId = StudioSingleton<StudioAPI>.Instance.DalmelixGameId;
+            this.OrigAdvId = StudioSingleton<StudioIdentifiers>.Instance.AdvertiserId;
 
             // Falls back to "0" so AppVersion is never null or empty after this runs.
             this.AppVersion = "0";
@@ -214,9 +214,9 @@ namespace Studio.Studios.API
                 this.AppVersion = UniRate.Instance.applicationVersion;
             }
 
-            if (!string.IsNullOrEmpty((string)StudioSingleton<StudioIdentifiers>.Instance.DeviceId))
+            if (!string.IsNullOrEmpty(StudioSingleton<StudioIdentifiers>.Instance.DeviceId))
             {
-                this.DeviceId = (string)StudioSingleton<StudioIdentifiers>.Instance.DeviceId;
+                this.DeviceId = StudioSingleton<StudioIdentifiers>.Instance.DeviceId;
             }
 
             this.Platform = Application.platform.ToString();
@@ -224,10 +224,10 @@ namespace Studio.Studios.API
             // most specific store wins.
             if (StudioLibSetting.IsAmazonRuntime())
             {
-                this.Platform = ((object)"Amazon").ToString();
+                this.Platform = "Amazon";
                 if (StudioLibSetting.IsAmazonUndergroundRuntime())
                 {
-                    this.Platform = ((object)"AmazonUnderground").ToString();
+                    this.Platform = "AmazonUnderground";
                 }
             }
 
@@ -241,29 +241,29 @@ namespace Studio.Studios.API
                 SystemInfo.processorCount, 
                 SystemInfo.systemMemorySize);
 
-            this.SysLang = (((object)Application.systemLanguage).ToString());
-            this.Resolution = (((object)Screen.currentResolution).ToString());
+            this.SysLang = Application.systemLanguage.ToString();
+            this.Resolution = Screen.currentResolution.ToString();
             // Country and Language are "code:name" pairs and stay null when no locale is known.
             if (StudioSingleton<StudioIdentifiers>.Instance.UserLocale != null)
             {
                 this.Country = StudioSingleton<StudioIdentifiers>.Instance.UserLocale.CountryCode + ":" + StudioSingleton<StudioIdentifiers>.Instance.UserLocale.CountryName;
-                this.Language = StudioSingleton<StudioIdentifiers>.Instance.UserLocale.LanguageCode + ":" + StudioSingleton<StudioIdentifiers>.Instance.UserLocale.LangageName;
+                this.Language = StudioSingleton<StudioIdentifiers>.Instance.UserLocale.LanguageCode + ":" + StudioSingleton<StudioIdentifiers>.Instance.UserLocale.LanguageName;
             }
 
             //Android
             if (Application.platform == RuntimePlatform.Android)
             {
-                if (!string.IsNullOrEmpty((string)StudioSingleton<StudioIdentifiers>.Instance.AndroidId))
+                if (!string.IsNullOrEmpty(StudioSingleton<StudioIdentifiers>.Instance.AndroidId))
                 {
-                    this.AndroidId = (string)StudioSingleton<StudioIdentifiers>.Instance.AndroidId;
+                    this.AndroidId = StudioSingleton<StudioIdentifiers>.Instance.AndroidId;
                 }
                 // HasInstance is checked first so that reading the manager does not depend on an
                 // instance being there.
                 if (Singleton<GooglePlayManager>.HasInstance)
                 {
-                    if (!string.IsNullOrEmpty((string)Singleton<GooglePlayManager>.Instance.currentAccount))
+                    if (!string.IsNullOrEmpty(Singleton<GooglePlayManager>.Instance.currentAccount))
                     {
-                        this.GoogEmail = (string)Singleton<GooglePlayManager>.Instance.currentAccount;
+                        this.GoogEmail = Singleton<GooglePlayManager>.Instance.currentAccount;
                     }
 
                     if (!StudioStringLib.IsListNullOrEmpty(Singleton<GooglePlayManager>.Instance.deviceGoogleAccountList))
@@ -273,13 +273,13 @@ namespace Studio.Studios.API
                     
                     if (Singleton<GooglePlayManager>.Instance.player != null)
                     {
-                        if (!string.IsNullOrEmpty((string)Singleton<GooglePlayManager>.Instance.player.playerId))
+                        if (!string.IsNullOrEmpty(Singleton<GooglePlayManager>.Instance.player.playerId))
                         {
-                            this.GoogId = (string)Singleton<GooglePlayManager>.Instance.player.playerId;
+                            this.GoogId = Singleton<GooglePlayManager>.Instance.player.playerId;
                         }
-                        if (!string.IsNullOrEmpty((string)Singleton<GooglePlayManager>.Instance.player.name))
+                        if (!string.IsNullOrEmpty(Singleton<GooglePlayManager>.Instance.player.name))
                         {
-                            this.GoogName = (string)Singleton<GooglePlayManager>.Instance.player.name;
+                            this.GoogName = Singleton<GooglePlayManager>.Instance.player.name;
                         }
                     }
                 }
@@ -289,17 +289,17 @@ namespace Studio.Studios.API
             {
                 if (GameCenterManager.Player != null)
                 {
-                    if (!string.IsNullOrEmpty((string)GameCenterManager.Player.Id))
+                    if (!string.IsNullOrEmpty(GameCenterManager.Player.Id))
                     {
-                        this.GCId = (string)GameCenterManager.Player.Id;
+                        this.GCId = GameCenterManager.Player.Id;
                     }
-                    if (!string.IsNullOrEmpty((string)GameCenterManager.Player.DisplayName))
+                    if (!string.IsNullOrEmpty(GameCenterManager.Player.DisplayName))
                     {
-                        this.GCName = (string)GameCenterManager.Player.DisplayName;
+                        this.GCName = GameCenterManager.Player.DisplayName;
                     }
                     if (!string.IsNullOrEmpty(GameCenterManager.Player.Alias))
                     {
-                        this.GCAlias = (string)GameCenterManager.Player.Alias;
+                        this.GCAlias = GameCenterManager.Player.Alias;
                     }
                 }
                 // Each level is null-checked before reading Base64String.
@@ -307,7 +307,7 @@ namespace Studio.Studios.API
                 {
                     if(ISN_Device.CurrentDevice.GUID != null)
                     {
-                        if(!string.IsNullOrEmpty((string)ISN_Device.CurrentDevice.GUID.Base64String))
+                        if(!string.IsNullOrEmpty(ISN_Device.CurrentDevice.GUID.Base64String))
                         {
                             this.IosDeviceId = ISN_Device.CurrentDevice.GUID.Base64String;
                         }
@@ -324,19 +324,19 @@ namespace Studio.Studios.API
                        FB_UserInfo fb_user = Singleton<SPFacebook>.Instance.userInfo;
                        if(!string.IsNullOrEmpty(fb_user.Id))
                        {
-                            this.FbId = (string)fb_user.Id;
+                            this.FbId = fb_user.Id;
                        }
-                       if(!string.IsNullOrEmpty((string)fb_user.Name))
+                       if(!string.IsNullOrEmpty(fb_user.Name))
                        {
-                            this.FbName = (string)fb_user.Name;
+                            this.FbName = fb_user.Name;
                        }
-                       if(!string.IsNullOrEmpty((string)fb_user.Email))
+                       if(!string.IsNullOrEmpty(fb_user.Email))
                        {
-                            this.FbEmail = (string)fb_user.Email;
+                            this.FbEmail = fb_user.Email;
                        }
-                       if(!string.IsNullOrEmpty((string)fb_user.AgeRange))
+                       if(!string.IsNullOrEmpty(fb_user.AgeRange))
                        {
-                            this.FbAgeRange = (string)fb_user.AgeRange;
+                            this.FbAgeRange = fb_user.AgeRange;
                        }
                     }  
                 }
@@ -350,13 +350,13 @@ namespace Studio.Studios.API
                     if(Singleton<SPTwitter>.Instance.userInfo != null)
                     {
                        TwitterUserInfo twitter_user = Singleton<SPTwitter>.Instance.userInfo;
-                       if(!string.IsNullOrEmpty((string)twitter_user.id))
+                       if(!string.IsNullOrEmpty(twitter_user.id))
                        {
-                            this.TwitterId = (string)twitter_user.id;
+                            this.TwitterId = twitter_user.id;
                        }
-                       if(!string.IsNullOrEmpty((string)twitter_user.screen_name))
+                       if(!string.IsNullOrEmpty(twitter_user.screen_name))
                        {
-                            this.TwitterScreenName = (string)twitter_user.screen_name;
+                            this.TwitterScreenName = twitter_user.screen_name;
                        }
                     }  
                 }
@@ -365,31 +365,31 @@ namespace Studio.Studios.API
             // Tier and the CB campaign fields are never filled here.
             if (StudioSingleton<SELDAVEX>.HasInstance && !string.IsNullOrEmpty(StudioSingleton<SELDAVEX>.Instance.UserId))
             {
-                this.DalmelixUserId = (string)StudioSingleton<SELDAVEX>.Instance.UserId;
+                this.DalmelixUserId = StudioSingleton<SELDAVEX>.Instance.UserId;
             }
             if (Manager.Instance != null)
             {
-                if (!string.IsNullOrEmpty((string)Manager.ClientId))
+                if (!string.IsNullOrEmpty(Manager.ClientId))
                 {
-                    this.GAClientId = (string)Manager.ClientId;
+                    this.GAClientId = Manager.ClientId;
                 }
-                if (Manager.Client != null && !string.IsNullOrEmpty((string)Manager.Client.UserId))
+                if (Manager.Client != null && !string.IsNullOrEmpty(Manager.Client.UserId))
                 {
-                    this.GAUserId = (string)Manager.Client.UserId;
+                    this.GAUserId = Manager.Client.UserId;
                 }
                 // Placeholder "not set" values, encoded or plain, are treated as missing so they
                 // never count as a change.
-                if (!string.IsNullOrEmpty((string)Manager.Instance.CampaignSource) && Manager.Instance.CampaignSource != "(not%20set)" && Manager.Instance.CampaignSource != "(not set)" && Manager.Instance.CampaignSource != "not set")
+                if (!string.IsNullOrEmpty(Manager.Instance.CampaignSource) && Manager.Instance.CampaignSource != "(not%20set)" && Manager.Instance.CampaignSource != "(not set)" && Manager.Instance.CampaignSource != "not set")
                 {
                     this.GACampSource = Manager.Instance.CampaignSource;
                 }
-                if (!string.IsNullOrEmpty((string)Manager.Instance.CampaignName))
+                if (!string.IsNullOrEmpty(Manager.Instance.CampaignName))
                 {
-                    this.GACampName = (string)Manager.Instance.CampaignName;
+                    this.GACampName = Manager.Instance.CampaignName;
                 }
-                if (!string.IsNullOrEmpty((string)Manager.Instance.CampaignContent))
+                if (!string.IsNullOrEmpty(Manager.Instance.CampaignContent))
                 {
-                    this.GAFromAppName = (string)Manager.Instance.CampaignContent;
+                    this.GAFromAppName = Manager.Instance.CampaignContent;
                 }
             }
         }

@@ -40,7 +40,7 @@ namespace Studio.Studios.API
             this.lastFetchDevice = StudioJsonConvert.DeserializeObscuredPrefs<RegisterDeviceRequest>(this.PP_KEY_LAST_SAVE_DEVICE, null);
             // The first check runs 10 seconds after initializing; the tween id is kept so Save or
             // RefreshPause can cancel it.
-            this.tweenId = LeanTween.delayedCall(DELAY_REGISTER, (System.Action)RefreshPause).id;
+            this.tweenId = LeanTween.delayedCall(DELAY_REGISTER, RefreshPause).id;
         }
 
         private void CancelTween()
@@ -90,7 +90,7 @@ namespace Studio.Studios.API
             // section is then always requested back.
             if (currentDevice.HasNewDataToUpload(this.lastFetchDevice))
             {
-                currentDevice.RemoveDuplicates(StudioSingleton<StudioAPIUserDeviceManager>.Instance.lastFetchDevice);
+                currentDevice.RemoveDuplicates(this.lastFetchDevice);
                 getUserRequest.ToSaveDevice = currentDevice;
                 getUserRequest.OpGetDevice = true;
             }
