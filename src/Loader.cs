@@ -99,7 +99,7 @@ public class Loader : MonoBehaviour
         GameGiftConfigDownloader.Instance.Initialize();
         BonusLevelManager.Instance.Initialize();
 
-        StudioLog.Dbg1("New File Downloaded... " + this);
+        StudioLog.Dbg("New File Downloaded... " + this);
     }
     IEnumerator StartGameCoroutine()
     {

@@ -48,7 +48,7 @@ namespace Studio
 			case AdLocation.MENU_SCREEN:
 				return 90;
 			default:
-				StudioLog.Error("GetUnlockLevel: " + loc);
+				StudioLog.Error("GetUnlockTotalMinutes: " + loc);
 				return 0;
 			}
 		}
@@ -77,7 +77,7 @@ namespace Studio
 				return false;
 			}
 
-			if (StudioSingleton<AdvManager>.Instance.GetPremimumFactor() > 0)
+			if (StudioSingleton<AdvManager>.Instance.GetPremiumFactor() > 0)
 			{
 				return false;
 			}

@@ -153,9 +153,8 @@ namespace Studio
 
         public bool CanRewardPostToTwitter()
         {
-            // The level gate compares against FbInviteHours, so Twitter needs level 40 or more,
-            // the same number as that cooldown.
-            if (!TEST_SOCIAL_REWARDS && StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < FbInviteHours) {
+            // Twitter needs level 40 or more.
+            if (!TEST_SOCIAL_REWARDS && StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < 40) {
                 return false;
             }
             return Singleton<SPTwitter>.Instance.IsInited && StudioSingleton<StudioEventManager>.Instance.IsReady(TwitterPostKey);
@@ -170,8 +169,8 @@ namespace Studio
             // The reward is held in a field because the completion event carries only the result.
             twitterReward = reward;
             // Removing before adding keeps one handler however many times a post is started.
-            Singleton<SPTwitter>.Instance.OnPostingCompleteAction -= TwitterPostComplted;
-            Singleton<SPTwitter>.Instance.OnPostingCompleteAction += TwitterPostComplted;
+            Singleton<SPTwitter>.Instance.OnPostingCompleteAction -= TwitterPostCompleted;
+            Singleton<SPTwitter>.Instance.OnPostingCompleteAction += TwitterPostCompleted;
             Singleton<SPTwitter>.Instance.PostWithAuthCheck(Communicator.GetSharingText());
 
         }
@@ -179,12 +178,12 @@ namespace Studio
         /// <summary>
         /// this == null catches a destroyed Unity object whose handler is still subscribed.
         /// </summary>
-        void TwitterPostComplted(TWResult res)
+        void TwitterPostCompleted(TWResult res)
         {
             if (this == null) {
                 return;
             }
-            Debug.Log("TwitterPostComplted: " + res.IsSucceeded + " , " + res.data);
+            Debug.Log("TwitterPostCompleted: " + res.IsSucceeded + " , " + res.data);
             if (res.IsSucceeded) {
                 // Readiness is checked again on completion so two posts finishing inside one
                 // cooldown pay only once.
@@ -299,9 +298,8 @@ namespace Studio
 
         public bool CanRewardPostToFb()
         {
-            // Gated by AppConfig.TEST rather than TEST_SOCIAL_REWARDS; the level threshold is
-            // FbInviteHours (40).
-            if (!AppConfig.TEST && StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < FbInviteHours) {
+            // Gated by AppConfig.TEST rather than TEST_SOCIAL_REWARDS; the level threshold is 40.
+            if (!AppConfig.TEST && StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < 40) {
                 return false;
             }
 

@@ -142,7 +142,7 @@ namespace Studio {
 			return url;
 		}
 
-        [System.Obsolete("User ToStudioString instead")]
+        [System.Obsolete("Use ToStudioString instead")]
         public static string ToListString<T>(IEnumerable<T> objs) {
             return objs.ToStudioString();
         }
@@ -188,7 +188,7 @@ namespace Studio {
 			}
 		}
 
-        [System.Obsolete("User ToStudioString instead")]
+        [System.Obsolete("Use ToStudioString instead")]
 		public static string GetTimeString(TimeSpan span) {
             return span.ToStudioString();
 		}
@@ -291,7 +291,7 @@ namespace Studio {
 
 
         /**
-         * Truncate stirng if name is too long
+         * Truncate string if name is too long
          * @param name
          * @param maxLength
          * @return

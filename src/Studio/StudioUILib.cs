@@ -23,7 +23,7 @@ namespace Studio {
 	    /// Cached blend factor: 0 at 4:3 and 1 at 16:9.
 	    /// </summary>
 	    private static float? myLerp;  //IPAD = 0 , IPHONE=1
-	    private const float EPSILION = 0.01f;
+	    private const float EPSILON = 0.01f;
 
 		/// <summary>
 		/// Channels are 0-255 and alpha stays 1.
@@ -47,11 +47,11 @@ namespace Studio {
 				//Since aspect ratio of minor devices are unknown
 				//1.5 = 3:2 aspect ratio
 				//1.32 = 4:3 aspect ratio
-				if (deviceRatioRes < IPAD_RES - EPSILION) {
+				if (deviceRatioRes < IPAD_RES - EPSILON) {
 					//LOWER IPAD or something
 					deviceRatioRes = IPAD_RES;
 					ScreenAspectRatio = ARRange.LOWER_IPAD;
-				} else if (deviceRatioRes > IPHONE_RES + EPSILION) {
+				} else if (deviceRatioRes > IPHONE_RES + EPSILON) {
 					//MORE IPHONE or something
 					deviceRatioRes = IPHONE_RES;
 					ScreenAspectRatio = ARRange.MORE_IPHONE;
@@ -183,7 +183,7 @@ namespace Studio {
 			return false;
 		}
 
-		public static float GAMEPLAY_ERRORY {
+		public static float GAMEPLAY_ERROR_Y {
 			get {
 				// Scales 0.355 by the band offset over 80: a 1.85 ratio gives 0.355 * 10 / 80 ≈
 				// 0.044.

@@ -62,7 +62,7 @@ namespace Studio
             public string CountryCode { get; set; }
             public string CountryName { get; set; }
             public string LanguageCode { get; set; }
-            public string LangageName { get; set; }
+            public string LanguageName { get; set; }
         }
 
         public string DeviceId { get; private set; }
@@ -95,7 +95,7 @@ namespace Studio
                 CountryCode = region.TwoLetterISORegionName,
                 CountryName = region.EnglishName,
                 LanguageCode = culture.TwoLetterISOLanguageName,
-                LangageName = culture.EnglishName
+                LanguageName = culture.EnglishName
             };
         }
 

@@ -31,11 +31,6 @@ namespace Studio
             }
         }
 
-        public static void Dbg1(string message)
-        {
-            Dbg(message);
-        }
-
         public static void Info(string message, UnityEngine.Object context = null)
         {
             Dbg(message);

@@ -145,7 +145,7 @@ namespace Studio.Studios {
 		/// Equal only when both serialize to identical JSON, so property order and every field
 		/// count.
 		/// </summary>
-		public bool IsDitto(StudiosUserData data) {
+		public bool IsSame(StudiosUserData data) {
 			return StudioJsonConvert.Serialize(this).Equals(StudioJsonConvert.Serialize(data));
 		}
 

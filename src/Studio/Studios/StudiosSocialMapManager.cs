@@ -249,7 +249,7 @@ namespace Studio.Studios
             return friends;
         }
 
-        #region Local Persistance
+        #region Local Persistence
 
         private void ReadLocal()
         {
@@ -269,9 +269,9 @@ namespace Studio.Studios
             SocialIdMapUpdated();
         }
 
-        #endregion Local
+        #endregion Local Persistence
 
-        #endregion Maps
+        #endregion Initialize
 
         #region Prefixes
 

@@ -34,7 +34,7 @@ namespace Studio.Studios
             StudiosUserData currentUserData      = new StudiosUserData();
             currentUserData.Initialize();
 
-            if (currentUserData.IsDitto(lastSavedData))
+            if (currentUserData.IsSame(lastSavedData))
             {
                 return null;
             }

@@ -69,7 +69,7 @@ namespace Studio.Studios.API
 
         #endregion General Methods
 
-        #region numbers
+        #region Server Data
 
         public void SaveDataOnServer()
         {
@@ -88,11 +88,9 @@ namespace Studio.Studios.API
                         JSONArray jsonArray = N["records"] as JSONArray;
                         JSONClass json = jsonArray[0] as JSONClass;
 
-                        UserData _tempUserData                     = null;
+                        UserData serverUserData                    = StudioJsonConvert.Deserialize<UserData>(json["JsonData"]);
 
-                        _tempUserData                              = StudioJsonConvert.Deserialize<UserData>(json["JsonData"]);
-
-                        if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked > _tempUserData.MaxUnlockLevel)
+                        if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked > serverUserData.MaxUnlockLevel)
                         {
                             UserData data                   = new UserData();
                             data.SetUserData();
@@ -153,16 +151,14 @@ namespace Studio.Studios.API
                         JSONArray jsonArray         = N["records"] as JSONArray;
                         JSONClass json              = jsonArray[0] as JSONClass;
 
-                        UserData _tempUserData      = null;
-
-                        _tempUserData               = StudioJsonConvert.Deserialize<UserData>(json["JsonData"]);
+                        UserData serverUserData     = StudioJsonConvert.Deserialize<UserData>(json["JsonData"]);
 
 
-                        if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked != _tempUserData.MaxUnlockLevel)
+                        if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked != serverUserData.MaxUnlockLevel)
                         {
-                            if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < _tempUserData.MaxUnlockLevel)
+                            if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < serverUserData.MaxUnlockLevel)
                             {
-                                StudioSingleton<ScoreManager>.Instance.UnlockedLevels(_tempUserData.MaxUnlockLevel);
+                                StudioSingleton<ScoreManager>.Instance.UnlockedLevels(serverUserData.MaxUnlockLevel);
                             }
                             else
                             {
@@ -248,8 +244,6 @@ namespace Studio.Studios.API
                     
                     if (!string.IsNullOrEmpty(w.error))
                     {
-                        string message = string.Empty;
-
                         Debug.Log("Lambda Error: " + w.text);
 
                         StudioLog.Warn("Lambda: " + w.error + " at " + apiPath);
@@ -270,6 +264,6 @@ namespace Studio.Studios.API
             }
         }
 
-        #endregion numbers
+        #endregion Server Data
     }
 }
