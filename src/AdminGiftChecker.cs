@@ -104,11 +104,11 @@ public class AdminGiftChecker : StudioSingleton<AdminGiftChecker>
 		// used.
 		if (!string.IsNullOrEmpty(gift.Message))
 		{
-			StudioDialogButton obj = StudioSingletonSafe<StudioDialog>.Instance.Show(message, dialogHeading, new string[1]
+			StudioDialogButton dialogButton = StudioSingletonSafe<StudioDialog>.Instance.Show(message, dialogHeading, new string[1]
 			{
 				TextStrings.Get(Localization.rowIds.ID_OK)
 			}, isModal: true, StudioSingletonSafe<SpriteLoader>.Instance.others.adminGift);
-			obj.Closed += delegate(string buttonText)
+			dialogButton.Closed += delegate(string buttonText)
 			{
 				if (buttonText == TextStrings.Get(Localization.rowIds.ID_OK))
 				{

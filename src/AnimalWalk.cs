@@ -26,12 +26,12 @@ public class AnimalWalk : MonoBehaviour {
 		// once.
 		OnDisable ();
         unlockedAnims.Clear ();
-        foreach (AnimalAnimator myA in myAnimals) {
-            if (StudioSingleton<UnlockManager>.Instance.IsUnlocked (myA.me)) {
-                unlockedAnims.Add (myA);
+        foreach (AnimalAnimator animalAnimator in myAnimals) {
+            if (StudioSingleton<UnlockManager>.Instance.IsUnlocked (animalAnimator.me)) {
+                unlockedAnims.Add (animalAnimator);
             }
             // Every animal starts hidden; only the one picked later is switched back on.
-            myA.gameObject.SetActive (false);
+            animalAnimator.gameObject.SetActive (false);
         }
         // With the setting off or nothing unlocked, the whole walker disables itself and no timer
         // is scheduled.
@@ -54,9 +54,9 @@ public class AnimalWalk : MonoBehaviour {
         // already in the unlocked list.
         Animals toUnlock = StudioSingleton<UnlockManager>.Instance.ToUnlockAnimal (GlobalData.GetCurrentLevel ());
         if (toUnlock != Animals.None) {
-            foreach (AnimalAnimator myA in unlockedAnims) {
-                if (myA.me == toUnlock) {
-                    animal = myA;
+            foreach (AnimalAnimator animalAnimator in unlockedAnims) {
+                if (animalAnimator.me == toUnlock) {
+                    animal = animalAnimator;
                     break;
                 }
             }

@@ -50,11 +50,11 @@ public class AnimateG2UTexts : StudioText {
                 if (this == null) {
                     return;
                 }
-                int len2 = (int) len;
-                if (len2 > 0) {
+                int length = (int) len;
+                if (length > 0) {
                     // Skips frames where the tweened length runs past the new string.
-                    if (len2 <= value.Length) {
-                        Set (value.Substring (0, (int) len));
+                    if (length <= value.Length) {
+                        Set (value.Substring (0, length));
                     }
                 }
                 else {

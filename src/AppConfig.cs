@@ -21,7 +21,7 @@ public class AppConfig {
 
     public const int PLUS_BALLS_BOOST_BALLS = 5;
 
-    public const int BOUNS_TIME_ADD_SECONDS = 2;
+    public const int BONUS_TIME_ADD_SECONDS = 2;
     public const int BONUS_LEVEL_PLAY_TIME = 60;
     public const int TENSION_TIME = 11;
 

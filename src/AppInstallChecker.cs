@@ -100,7 +100,7 @@ public class AppInstallChecker : StudioSingleton<AppInstallChecker>
 		}
 	}
 
-	private void AddtoCanPromote(PromoApp orig)
+	private void AddToCanPromote(PromoApp orig)
 	{
 		// The copy prefixes image URLs with PromoAppDir, and its status starts as NONE.
 		canPromote.Add(new PromoApp(orig, StudioSingleton<ConfigDownloader>.Instance.config.PromoAppDir));
@@ -169,7 +169,7 @@ public class AppInstallChecker : StudioSingleton<AppInstallChecker>
 			{
 				if (item.status == PromoApp.Status.NOT_INSTALLED && !CanPromoteContains(item))
 				{
-					AddtoCanPromote(item);
+					AddToCanPromote(item);
 				}
 				else if (item.status == PromoApp.Status.NONE)
 				{
@@ -222,19 +222,19 @@ public class AppInstallChecker : StudioSingleton<AppInstallChecker>
 		{
 			return null;
 		}
-		int num = 0;
-		foreach (PromoApp item in canPromote)
+		int totalWeight = 0;
+		foreach (PromoApp app in canPromote)
 		{
-			num += item.weightage;
+			totalWeight += app.weightage;
 		}
 		// Integer Range excludes the max, so the draw lies in [0, total).
-		int num2 = UnityEngine.Random.Range(0, num);
-		foreach (PromoApp item2 in canPromote)
+		int draw = UnityEngine.Random.Range(0, totalWeight);
+		foreach (PromoApp app in canPromote)
 		{
-			num2 -= item2.weightage;
-			if (num2 < 0)
+			draw -= app.weightage;
+			if (draw < 0)
 			{
-				return CacheApp(item2);
+				return CacheApp(app);
 			}
 		}
 		return CacheApp(StudioRandom.pickRandom(canPromote));

@@ -547,7 +547,7 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
     }
     #endregion
 
-    #region IGAMEPLAYANIM
+    #region IGameplayAnim
 
     void IGameplayAnim.GameStarting()
     {

@@ -42,11 +42,11 @@ public class BonusLevelManager : StudioSingleton<BonusLevelManager>
 		Initialize();
 	}
 
-	public void PaidBounsLevel()
+	public void PaidBonusLevel()
 	{
 		// The paid start costs 50 gems times the adjust factor, the price the pre-roll shows, and
 		// leaves the cooldown running.
-		if (StudioSingleton<ItemManager>.Instance.TrySpendGems((int)(AppConfig.ConfigAdjustFactor * 50),ReasonLabel.BonusLevelBuy))
+		if (StudioSingleton<ItemManager>.Instance.TrySpendGems((int)(AppConfig.ConfigAdjustFactor * AppConfig.BONUS_LEVEL_COST),ReasonLabel.BonusLevelBuy))
 		{
 			BonusLevelStarted(false);
 		}
@@ -69,7 +69,7 @@ public class BonusLevelManager : StudioSingleton<BonusLevelManager>
 		ClearAward();
 	}
 
-	public string GeRemainingSecondsString()
+	public string GetRemainingSecondsString()
 	{
 		// Whole minutes of cooldown already elapsed, using integer division. A 3600s cooldown with
 		// 1500s left gives 2100/60 = 35.
@@ -136,7 +136,7 @@ public class BonusLevelManager : StudioSingleton<BonusLevelManager>
 		coinCount += number;
 	}
 
-	public void AddBoster(int number = 1)
+	public void AddBooster(int number = 1)
 	{
 		boosterCount += number;
 	}
@@ -147,13 +147,13 @@ public class BonusLevelManager : StudioSingleton<BonusLevelManager>
 		ObscuredPrefs.DeleteKey(PP_KEY_PENDING_GIFTS);
 	}
 
-	public bool IsRewardAvaialable()
+	public bool IsRewardAvailable()
 	{
 		return bonusLevelRewards != null && bonusLevelRewards.Count > 0;
 	}
 
 	/// <summary>
-	/// Reloads from prefs on every call. IsRewardAvaialable reads only the in-memory list.
+	/// Reloads from prefs on every call. IsRewardAvailable reads only the in-memory list.
 	/// </summary>
 	public List<GiftManager.GiftReward> GetBonusLevelReward()
 	{

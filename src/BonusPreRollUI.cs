@@ -65,15 +65,15 @@ public class BonusPreRollUI : StudioUpdater
 		timerTxt.gameObject.SetActive(true);
 		timerBar.gameObject.SetActive(true);
 		
-		priceTxt.Set(GetSpinPrice() + "");
+		priceTxt.Set(GetBonusLevelPrice() + "");
 
 		notifyMe.SetActive(true);
 	}
 
-    int GetSpinPrice()
+    int GetBonusLevelPrice()
     {
         // 50 times the adjust factor, truncated. A factor of 1.5 gives 75.
-        return (int)(AppConfig.ConfigAdjustFactor * 50);
+        return (int)(AppConfig.ConfigAdjustFactor * AppConfig.BONUS_LEVEL_COST);
     }
 
 	protected override void StudioUpdate()
@@ -91,7 +91,7 @@ public class BonusPreRollUI : StudioUpdater
 			else
 			{
 				timerTxt.Set(string.Format("{0} / {1} Mins",
-					StudioSingleton<BonusLevelManager>.Instance.GeRemainingSecondsString(), totalTime));
+					StudioSingleton<BonusLevelManager>.Instance.GetRemainingSecondsString(), totalTime));
 				// The bar fills from 0 to 1 as the cooldown runs. With 900s left of 3600s it shows
 				// 0.75.
 				timerBar.CurValue = 1 -
@@ -108,7 +108,7 @@ public class BonusPreRollUI : StudioUpdater
 
 	public void PaidPlayBonusLevel()
 	{
-		StudioSingleton<BonusLevelManager>.Instance.PaidBounsLevel();
+		StudioSingleton<BonusLevelManager>.Instance.PaidBonusLevel();
 	}
 
     public void ButtonClosed()

@@ -68,7 +68,7 @@ public class BonusSceneController : MonoBehaviour
     public void OnTimeCollected(Vector3 position)
     {
         // The timer text is left unchanged here because UpdateTimer sets it every frame.
-        ShowRewardRecieveEffect(StudioSingletonSafe<SpriteLoader>.Instance.others.bonusLevelTimer, position, timerTxt, delegate
+        ShowRewardReceiveEffect(StudioSingletonSafe<SpriteLoader>.Instance.others.bonusLevelTimer, position, timerTxt, delegate
         {
             timerObj.StartTween();
         });
@@ -76,7 +76,7 @@ public class BonusSceneController : MonoBehaviour
 
     public void OnCoinCollected(int count, Vector3 position)
     {
-        ShowRewardRecieveEffect(StudioSingleton<GiftManager>.Instance.GetGiftIcon(GiftManager.GiftType.GEMS), position, coinTxt, delegate
+        ShowRewardReceiveEffect(StudioSingleton<GiftManager>.Instance.GetGiftIcon(GiftManager.GiftType.GEMS), position, coinTxt, delegate
         {
             // Counters change when the flying icon arrives, not when the bubble bursts.
             coinTxt.text = count.ToString();
@@ -86,7 +86,7 @@ public class BonusSceneController : MonoBehaviour
 
     public void OnBoostCollected(int count, Vector3 position)
     {
-        ShowRewardRecieveEffect(StudioSingleton<GiftManager>.Instance.GetGiftIcon(StudioSingleton<BonusLevelManager>.Instance.SelectedBoosterGift), position, boostTxt, delegate
+        ShowRewardReceiveEffect(StudioSingleton<GiftManager>.Instance.GetGiftIcon(StudioSingleton<BonusLevelManager>.Instance.SelectedBoosterGift), position, boostTxt, delegate
         {
 	        boostTxt.text = count.ToString();
 
@@ -120,19 +120,17 @@ public class BonusSceneController : MonoBehaviour
                 return rewardInstances[i];
         }
 
-        GameObject tempInstance = (GameObject)Instantiate(rewardPrefab, canvasUI);
+        GameObject tempInstance = Instantiate(rewardPrefab, canvasUI);
 
         rewardInstances.Add(tempInstance);
-
-        tempInstance = null;
 
         return rewardInstances[rewardInstances.Count - 1];
     }
 
-    public void ShowRewardRecieveEffect(Sprite sprite, Vector3 startPosition, TextMeshProUGUI countText, Action onMoveComplete)
+    public void ShowRewardReceiveEffect(Sprite sprite, Vector3 startPosition, TextMeshProUGUI countText, Action onMoveComplete)
     {
         // Creates a new instance for each reward, which is not added to rewardInstances.
-        GameObject instance = (GameObject)Instantiate(rewardPrefab, canvasUI);
+        GameObject instance = Instantiate(rewardPrefab, canvasUI);
         instance.transform.position = startPosition;
         instance.transform.rotation = Quaternion.identity;
         

@@ -14,7 +14,7 @@ public class BonusUIController : StudioSingletonScene<BonusUIController> {
   private void Awake() {
     base.Awake();
     // Cached once per scene load; ShowCollectReward relies on this value, not a fresh query.
-    isAnyRewardAvailable = StudioSingleton<BonusLevelManager>.Instance.IsRewardAvaialable();
+    isAnyRewardAvailable = StudioSingleton<BonusLevelManager>.Instance.IsRewardAvailable();
   }
 
   private void Start() {
@@ -69,7 +69,7 @@ public class BonusUIController : StudioSingletonScene<BonusUIController> {
 
   /* when player play bonus level by spending gems */
   public void PaidPlayBonusLevel() {
-    StudioSingleton<BonusLevelManager>.Instance.PaidBounsLevel();
+    StudioSingleton<BonusLevelManager>.Instance.PaidBonusLevel();
   }
 
   /* when player start playing bonus level */

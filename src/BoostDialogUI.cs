@@ -160,7 +160,7 @@ public class BoostDialogUI : StudioSingletonSafe<BoostDialogUI>
             if (StudioSingleton<BoostManager>.Instance.SpendBoost(myBoost))
             {
                 StudioLog.Info("Awarding boost: " + myBoost);
-                SpawingBubble(myBoost);                
+                SpawnBoostBubble(myBoost);                
                 return;
             }
         }
@@ -196,7 +196,7 @@ public class BoostDialogUI : StudioSingletonSafe<BoostDialogUI>
             if (CanAwardBoost(myBoost))
             {
                 StudioSingleton<BoostManager>.Instance.SpendBoost(myBoost);
-                SpawingBubble(myBoost);                
+                SpawnBoostBubble(myBoost);                
                 StudioFirebaseAnalytics.SendBoostPackPurchased(count);
             }
             ClosePressed();
@@ -380,7 +380,7 @@ public class BoostDialogUI : StudioSingletonSafe<BoostDialogUI>
             && controller.HasLoadedBubble() ;
     }
  
-    void SpawingBubble(BoostType boost)
+    void SpawnBoostBubble(BoostType boost)
     {
         // In a game level the controller loads the boost bubble itself; otherwise an icon flies to
         // the loaded bubble and converts it when it arrives.

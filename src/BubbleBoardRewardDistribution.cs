@@ -54,7 +54,7 @@ public class BubbleBoardRewardDistribution {
       }
       // Spreads placements evenly, e.g. 12 rows / 2 rewards = every 6th row, and at least every
       // row when the band has more rewards than rows.
-      int rowInterval = Mathf.Max(1, (int)(currIndex - lastIndex) / (int)(currRewardIndex - lastRewardIndex));
+      int rowInterval = Mathf.Max(1, (currIndex - lastIndex) / (currRewardIndex - lastRewardIndex));
       for (int j = lastIndex; j < currIndex; j += rowInterval) {
         if (bubbleboardRows[j] != null && bubbleboardRows[j].Count > 0) {
           PlaceReward(ref mapData, ref rewardBubbles, ref bubbleboardRows, j);

@@ -10,11 +10,11 @@ public class ButtonEventBinder : MonoBehaviour
         button.IsInteractable = false;
     }
 
-    public void BindEvent(System.Action onClick, float dealyEnableDuataion)
+    public void BindEvent(System.Action onClick, float delayEnableDuration)
     {
         button.IsInteractable = false;
         // Estimated time lets the delay run even while timeScale is 0.
-        LeanTween.delayedCall(gameObject, dealyEnableDuataion, () =>
+        LeanTween.delayedCall(gameObject, delayEnableDuration, () =>
         {
             // The delayed call can outlive this object. The Unity null check skips it then.
             if (this != null)

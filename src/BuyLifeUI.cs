@@ -152,6 +152,6 @@ public class BuyLifeUI : StudioUpdater
     {
         // Example: a factor of 1.5 gives a cost of 75, while 1.25 gives 62.5, which is truncated
         // to 62.
-        return (int)(configAdjustFactor * 50);
+        return (int)(configAdjustFactor * AppConfig.FULL_LIFE_COST);
     }
 }

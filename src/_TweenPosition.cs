@@ -52,7 +52,7 @@ public class _TweenPosition : MonoBehaviour
 	float startTime;
 	float singlePointDuration;
 
-	Vector3 startPostion;
+	Vector3 startPosition;
 	Vector3 endPosition;
 	Vector3 tempPosition;
 
@@ -90,15 +90,15 @@ public class _TweenPosition : MonoBehaviour
 			
 			float zFactor = tweenCurves[curve].z.Evaluate(lerpTime/singlePointDuration);
 			
-			FinalPosition = GetEvaluatedValue(startPostion, endPosition, xFactor, yFactor, zFactor);
+			FinalPosition = GetEvaluatedValue(startPosition, endPosition, xFactor, yFactor, zFactor);
 			
 			// Segment done: step to the next waypoint or finish.
 			if(lerpTime == singlePointDuration)
 			{
 				
-				FinalPosition = GetEvaluatedValue(startPostion, endPosition, xFactor, yFactor, zFactor);
+				FinalPosition = GetEvaluatedValue(startPosition, endPosition, xFactor, yFactor, zFactor);
 				
-				startPostion = waypoints[currentWaypoint];
+				startPosition = waypoints[currentWaypoint];
 				currentWaypoint += tweenDirection;
 				if(currentWaypoint < 0 || currentWaypoint >= waypoints.Count)
 				{
@@ -157,14 +157,14 @@ public class _TweenPosition : MonoBehaviour
 		currentWaypoint = tweenDirection == 1 ? 0 : waypoints.Count - 1;
 		totalDuration = duration;
 		singlePointDuration = totalDuration * durations[durationIndex];
-		startPostion = waypoints[currentWaypoint];
+		startPosition = waypoints[currentWaypoint];
 
 		currentWaypoint += tweenDirection;
 		
 		endPosition = waypoints[currentWaypoint];
 		// Snaps to the first point immediately, so the tween never eases in from wherever the
 		// object was.
-		FinalPosition = startPostion;
+		FinalPosition = startPosition;
 		startTime = Time.time;
 		isTweening = true;
 	}

@@ -176,7 +176,7 @@ namespace Game.Tests
 
             Assert.Equal(gems + 6, ItemManager.Gems);
             Assert.Equal(boosts + 2, BoostManager.Instance.boostPurchased.Values.Sum());
-            Assert.False(BonusLevelManager.Instance.IsRewardAvaialable());
+            Assert.False(BonusLevelManager.Instance.IsRewardAvailable());
             Assert.False(BonusUIController.Instance.IsAnyRewardAvailable());
         }
     }
