@@ -198,12 +198,12 @@ public class FbGiftsUI : MonoBehaviour
     {
         // Unknown object ids fall through to the same 5-gem reward as the gem gift.
         if (req.Object.Id == GEM_GIFT_OBJECT_ID)
-            return new GiftManager.GiftReward(GiftManager.GiftType.GEMS, 5, ReasonLabel.FbGifts);
+            return new GiftManager.GiftReward(GiftManager.GiftType.GEMS, AppConfig.FB_GIFT_GEM_GIFT_VALUE, ReasonLabel.FbGifts);
 
         if (req.Object.Id == LIFE_GIFT_OBJECT_ID)
-            return new GiftManager.GiftReward(GiftManager.GiftType.LIFE, 1, ReasonLabel.FbGifts);
+            return new GiftManager.GiftReward(GiftManager.GiftType.LIFE, AppConfig.FB_GIFT_LIFE_GIFT_VALUE, ReasonLabel.FbGifts);
 
-        return new GiftManager.GiftReward(GiftManager.GiftType.GEMS, 5, ReasonLabel.FbGifts);
+        return new GiftManager.GiftReward(GiftManager.GiftType.GEMS, AppConfig.FB_GIFT_GEM_GIFT_VALUE, ReasonLabel.FbGifts);
     }
 
     void AcceptRequest(FB_AppRequest req, System.Action<bool> onComplete = null)

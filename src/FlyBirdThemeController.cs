@@ -20,11 +20,11 @@ public static class FlyBirdThemeController
     public static void SelectRandomTheme()
     {
         var list = new List<Animals>();
-        foreach (Animals as_ in Enum.GetValues(typeof(Animals)))
+        foreach (Animals animal in Enum.GetValues(typeof(Animals)))
         {
-            if (as_.IsFlyBird() && UnlockManager.Instance.IsUnlocked(as_))
+            if (animal.IsFlyBird() && UnlockManager.Instance.IsUnlocked(animal))
             {
-                list.Add(as_);
+                list.Add(animal);
             }
         }
         SELECTED_ANIMAL_THEME = StudioRandom.pickRandom(list);

@@ -81,10 +81,10 @@ public class GameSceneController : StudioSingletonScene<GameSceneController>
     /// <summary>
     /// Pause or continue the game
     /// </summary>
-    /// <param name="isGamePased">If set to <c>true</c> is game pased.</param>
-    public void PauseGame(bool isGamePased)
+    /// <param name="isGamePaused">If set to <c>true</c> the game is paused.</param>
+    public void PauseGame(bool isGamePaused)
     {
-        if (isGamePased == false)
+        if (isGamePaused == false)
         {
             GameplayController.Instance.gamePaused = false;
             settingButton.interactable = true;
@@ -359,7 +359,7 @@ public class GameSceneController : StudioSingletonScene<GameSceneController>
         return boostType==BoostType.Bomb?0 : (boostType == BoostType.Magic?1: (boostType == BoostType.Fireball?2: (boostType == BoostType.Snake?3:4)));
     }
 
-    public void SetLatern()
+    public void SetLantern()
     {
         lanternImage.fillAmount = 0;
     }

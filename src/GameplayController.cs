@@ -130,7 +130,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         if (StudioSingletonScene<GameSceneController>.HasInstance)
         {
             StudioSingletonScene<GameSceneController>.Instance.ManageHud(true, true, true);
-            StudioSingletonScene<GameSceneController>.Instance.SetLatern();
+            StudioSingletonScene<GameSceneController>.Instance.SetLantern();
         }
         GameplayScoreBoard scoreBoard = FindObjectOfType<GameplayScoreBoard>();
         if (scoreBoard != null)
