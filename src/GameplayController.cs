@@ -184,7 +184,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         {
             _loadedBubble.id = 0;
         }
-        StudioSingleton<LevelPlayMonitor>.Instance.BallShooted();
+        StudioSingleton<LevelPlayMonitor>.Instance.BallShot();
         if (StudioSingletonScene<GameplayAnimReporter>.HasInstance)
         {
             StudioSingletonScene<GameplayAnimReporter>.Instance.Throw();
@@ -268,7 +268,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         {
             LevelSelectController.NewUnlockedLevel = level + 1;
             LevelSelectController.FinishedMoveSquirrelIcon = false;
-            LevelSelectController.NewLevelRewardRecieved = false;
+            LevelSelectController.NewLevelRewardReceived = false;
             StudioSingleton<ScoreManager>.Instance.SubmitScore(level + 1);
         }
         canPlayNextLevel = level + 1 <= StudioSingleton<ScoreManager>.Instance.MAX_LEVELS;

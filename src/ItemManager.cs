@@ -22,7 +22,7 @@ public class ItemManager : StudioSingleton<ItemManager>
     /// <summary>
     /// One life refills every 960 seconds (16 minutes).
     /// </summary>
-    private const float LIFE_TIMER_SEC = 16 * 60;
+    private const float LIFE_TIMER_SEC = AppConfig.LIFE_TIMER_SEC;
     private const string PP_KEY_CAP_OF_LIFE = "CapOfLife";
     private const string PP_KEY_LIFES = "Lifes";
     private const string PP_KEY_GEMS = "Gems";
@@ -359,7 +359,7 @@ public class ItemManager : StudioSingleton<ItemManager>
 
     private void ScheduleSpinWheelNotification()
     {
-        double seconds = StudioSingleton<StudioEventManager>.Instance.GetTimeRemaining("SpinWheelEvent").TotalSeconds;
+        double seconds = StudioSingleton<StudioEventManager>.Instance.GetTimeRemaining(SpinWheelUI.MY_EVENT_KEY).TotalSeconds;
         // Under a minute left on the wheel timer, no reminder is scheduled.
         if (seconds < 60)
         {

@@ -22,7 +22,7 @@ public class LanguageUIContent : MonoBehaviour
     /// <summary>
     /// Runs once. isInited stops a second call from adding duplicate buttons.
     /// </summary>
-    public void Intiialize()
+    public void Initialize()
     {
         if (isInited)
         {
@@ -59,7 +59,7 @@ public class LanguageUIContent : MonoBehaviour
 
 	public void Show()
 	{
-        Intiialize();
+        Initialize();
 
         tweener.Show();
 	}
@@ -67,7 +67,7 @@ public class LanguageUIContent : MonoBehaviour
 	public void Close()
 	{
         // Ensures tweener is fetched even if Close comes before any Show.
-        Intiialize();
+        Initialize();
         
         tweener.Close(() => {
             tweener.gameObject.SetActive(false);

@@ -60,8 +60,7 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 		// The prefab and face templates live in the scene only as clone sources, so they are
 		// hidden once here.
 		babyBirdPrefab.gameObject.SetActive(false);
-		BabyBirdItem[] array = babyBirdFaces;
-		foreach (BabyBirdItem babyBirdItem in array)
+		foreach (BabyBirdItem babyBirdItem in babyBirdFaces)
 		{
 			babyBirdItem.gameObject.SetActive(false);
 		}
@@ -73,7 +72,7 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 	private void SpawnBabyBirdAtInternal(Vector3 pos)
 	{
 		BabyBirdController babyBirdController = Object.Instantiate(babyBirdPrefab);
-		babyBirdController.transform.SetParent(base.transform, false);
+		babyBirdController.transform.SetParent(transform, false);
 		babyBirdController.transform.position = pos;
 		babyBirdController.gameObject.SetActive(true);
 	}
@@ -81,8 +80,7 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 	private BabyBirdItem PickDragonBird()
 	{
 		List<BabyBirdItem> list = new List<BabyBirdItem>();
-		BabyBirdItem[] array = babyBirdFaces;
-		foreach (BabyBirdItem babyBirdItem in array)
+		foreach (BabyBirdItem babyBirdItem in babyBirdFaces)
 		{
 			if (babyBirdItem.me.IsDragonBird())
 			{
@@ -105,12 +103,11 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 			// Outside dragon levels the requested theme is always replaced by the yellow bird, and
 			// that value is also what gets passed on as the int theme.
 			birdTheme = RescueBirdTheme.FlyAway_Bird_Yellow;
-			BabyBirdItem[] array = babyBirdFaces;
-			foreach (BabyBirdItem babyBirdItem2 in array)
+			foreach (BabyBirdItem face in babyBirdFaces)
 			{
-				if (babyBirdItem2.me == birdTheme)
+				if (face.me == birdTheme)
 				{
-					babyBirdItem = babyBirdItem2;
+					babyBirdItem = face;
 					break;
 				}
 			}
@@ -126,7 +123,7 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 		// The face is cloned too, so each bird owns its own face object instead of sharing the
 		// template.
 		babyBirdController.InitializeForLevel(Object.Instantiate(babyBirdItem).GetComponent<BabyBirdItem>(), (int)birdTheme);
-		babyBirdController.transform.SetParent(base.transform, false);
+		babyBirdController.transform.SetParent(transform, false);
 		babyBirdController.transform.position = pos;
 		babyBirdController.gameObject.SetActive(true);
 	}
@@ -184,8 +181,7 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 		{
 			AppConfig.power_up_assign_value = 19;
 		}
-		CharacterItemSpawner[] array = characters;
-		foreach (CharacterItemSpawner characterItemSpawner in array)
+		foreach (CharacterItemSpawner characterItemSpawner in characters)
 		{
 			if (characterItemSpawner != null && characterItemSpawner.me == pickedCharTheme)
 			{
@@ -202,7 +198,7 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 			// Fallback takes any child CharacterItem, including inactive ones, so the reporter
 			// below still gets an entry.
 			selectedCharacter = GetComponentInChildren<CharacterItem>(true);
-			StudioLog.Error(base.gameObject.name + " : No character is selected ");
+			StudioLog.Error(gameObject.name + " : No character is selected ");
 		}
 		StudioSingletonScene<GameplayAnimReporter>.Instance.Add(selectedCharacter);
 	}
@@ -246,8 +242,7 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 				pickedDragonTheme = EnemyTheme.Minion_First;
 			}
 		}
-		DragonItemSpawner[] array = dragons;
-		foreach (DragonItemSpawner dragonItemSpawner in array)
+		foreach (DragonItemSpawner dragonItemSpawner in dragons)
 		{
 			if (dragonItemSpawner != null && dragonItemSpawner.me == pickedDragonTheme)
 			{
@@ -265,7 +260,7 @@ public class LevelCharacterManager : StudioSingletonScene<LevelCharacterManager>
 		{
 			// Picks a random spawner even if it was freed above.
 			selectedDragon = dragons.pickRandom().Spawn();
-			StudioLog.Error(base.gameObject.name + " : No dragon is unlocked ");
+			StudioLog.Error(gameObject.name + " : No dragon is unlocked ");
 		}
 		StudioSingletonScene<GameplayAnimReporter>.Instance.Add(selectedDragon);
 

@@ -19,8 +19,8 @@ public class LevelPlayMonitor : StudioSingleton<LevelPlayMonitor>
 	{
 		myBallCount = 0;
 		myLevelNum = level;
-		// Levels outside 1..2700 are tracked but never reported as started.
-		if (level >= 1 && level <= 2700)
+		// Levels outside 1..MAXLEVEL are tracked but never reported as started.
+		if (level >= 1 && level <= LevelSelectController.MAXLEVEL)
 		{
 			LocalAnalytics.Instance.ReportLevelPlay(level);
 			StudioFirebaseAnalytics.SendLevelStartHit(level);
@@ -33,20 +33,19 @@ public class LevelPlayMonitor : StudioSingleton<LevelPlayMonitor>
 	/// </summary>
 	private float GetSamplingPercent()
 	{
-		int num = myLevelNum;
-		if (num >= 1 && num <= 10)
+		if (myLevelNum >= 1 && myLevelNum <= 10)
 		{
 			return 10f;
 		}
-		if (num <= 25)
+		if (myLevelNum <= 25)
 		{
 			return 25f;
 		}
-		if (num <= 50)
+		if (myLevelNum <= 50)
 		{
 			return 50f;
 		}
-		if (num <= 100)
+		if (myLevelNum <= 100)
 		{
 			return 75f;
 		}
@@ -55,18 +54,18 @@ public class LevelPlayMonitor : StudioSingleton<LevelPlayMonitor>
 
 	public void LevelFinished(bool won, bool usedLevelUp, int score)
 	{
-		string text = "Lose";
+		string result = "Lose";
 		if (won)
 		{
-			text = "Win";
+			result = "Win";
 			if (usedLevelUp)
 			{
-				text = "LevelUp";
+				result = "LevelUp";
 			}
 		}
-		StudioFirebaseAnalytics.SendLevelMonitorHit(myLevelNum, myBallCount, score, text, LevelPlayerPrefs.GetStar(myLevelNum, score));
-		string text2 = myLevelNum.ToLevelString();
-		string arg = "Game-" + text2;
+		StudioFirebaseAnalytics.SendLevelMonitorHit(myLevelNum, myBallCount, score, result, LevelPlayerPrefs.GetStar(myLevelNum, score));
+		string levelString = myLevelNum.ToLevelString();
+		string screenName = "Game-" + levelString;
 		// Level-up wins are always sent; other results only pass the sampling roll.
 		if (!usedLevelUp && !StudioRandom.getRandomWeightageBool(GetSamplingPercent()))
 		{
@@ -74,20 +73,20 @@ public class LevelPlayMonitor : StudioSingleton<LevelPlayMonitor>
 		}
 		if (won && !usedLevelUp)
 		{
-			StudioGoogleAnalytics.Client.SendEventHit("LevelMonitor", "Win", text2, myBallCount, null, null, arg, false);
+			StudioGoogleAnalytics.Client.SendEventHit(CATEGORY, "Win", levelString, myBallCount, null, null, screenName, false);
 		}
 		else if (won && usedLevelUp)
 		{
 			// Ball count is sent as -1 for level-up wins.
-			StudioGoogleAnalytics.Client.SendEventHit("LevelMonitor", "LevelUp", text2, -1, null, null, arg, false);
+			StudioGoogleAnalytics.Client.SendEventHit(CATEGORY, "LevelUp", levelString, -1, null, null, screenName, false);
 		}
 		else
 		{
-			StudioGoogleAnalytics.Client.SendEventHit("LevelMonitor", "Lose", text2, myBallCount, null, null, arg, false);
+			StudioGoogleAnalytics.Client.SendEventHit(CATEGORY, "Lose", levelString, myBallCount, null, null, screenName, false);
 		}
 	}
 
-	public void BallShooted()
+	public void BallShot()
 	{
 		myBallCount++;
 	}

@@ -147,12 +147,12 @@ public class LevelPlayerPrefs : MonoBehaviour
 	{
 		if (totalStarsUpdatePending)
 		{
-			int num = 0;
-			for (int i = 1; i <= 2700; i++)
+			int totalStars = 0;
+			for (int i = 1; i <= LevelSelectController.MAXLEVEL; i++)
 			{
-				num += GetStar(i);
+				totalStars += GetStar(i);
 			}
-			SetTotalStars(num);
+			SetTotalStars(totalStars);
 		}
 		totalStarsUpdatePending = false;
 	}

@@ -13,7 +13,7 @@ public class LevelSelectController : MonoBehaviour
 
     public static bool FinishedSetup = false;
     public static bool FinishedMoveSquirrelIcon = true;
-    public static bool NewLevelRewardRecieved = true;
+    public static bool NewLevelRewardReceived = true;
 
     public MoveMeManipulated lifeSpawnerIcon;
     public Transform lifeSpawnerIconParent;
@@ -450,10 +450,10 @@ public class LevelSelectController : MonoBehaviour
     {
         PlayButtonLayover.SetActive(true);
         toPlayClick.Play();
-        StartCoroutine(PlayGameCorountine());
+        StartCoroutine(PlayGameCoroutine());
     }
 
-    IEnumerator PlayGameCorountine()
+    IEnumerator PlayGameCoroutine()
     {
         yield return new WaitForSeconds(0.1f * DelayMulti());
 

@@ -34,22 +34,22 @@ public class LevelThemeManager : MonoBehaviour
 	private void OnEnable()
 	{
 		// Region index selects the view; an invalid one falls back to view 0.
-		int num = UnlockManager.Instance.GetMyRegion(GlobalData.GetCurrentLevel());
-		if (num < 0 || num >= views.Length)
+		int viewIndex = UnlockManager.Instance.GetMyRegion(GlobalData.GetCurrentLevel());
+		if (viewIndex < 0 || viewIndex >= views.Length)
 		{
-			StudioLog.Error("Invalid Index: " + num + " for level : " + GlobalData.GetCurrentLevel());
-			num = 0;
+			StudioLog.Error("Invalid Index: " + viewIndex + " for level : " + GlobalData.GetCurrentLevel());
+			viewIndex = 0;
 		}
 		// In test builds the view is random, which overrides the region.
 		if (AppConfig.TEST)
 		{
-			num = UnityEngine.Random.Range(0, views.Length);
+			viewIndex = UnityEngine.Random.Range(0, views.Length);
 		}
 		// Applying the theme is deferred briefly, so it happens after this enable pass rather than
 		// inside it.
 		DelayCall(0.01f, delegate
 		{
-			Activate(num);
+			Activate(viewIndex);
 		});
 	}
 
@@ -58,23 +58,23 @@ public class LevelThemeManager : MonoBehaviour
 		if (index < 0 || index >= views.Length)
 		{
 			StudioLog.Error("Invalid index to activate: " + index);
-			topBgs[0].sprite = StudioSingleton<ResourceLoader>.Instance.GetSprite("upper-beach");
-			topBgs[1].sprite = StudioSingleton<ResourceLoader>.Instance.GetSprite("upper-beach");
-			topBgs[2].sprite = StudioSingleton<ResourceLoader>.Instance.GetSprite("upper-beach");
+			topBgs[0].sprite = StudioSingleton<ResourceLoader>.Instance.GetSprite(DEFAULT_BG);
+			topBgs[1].sprite = StudioSingleton<ResourceLoader>.Instance.GetSprite(DEFAULT_BG);
+			topBgs[2].sprite = StudioSingleton<ResourceLoader>.Instance.GetSprite(DEFAULT_BG);
 			return;
 		}
 		SpriteLoader.GameView gameView = views[index];
 		// The clip is always forced to InGame_1, so the empty-clip check below never fires.
-		gameView.bgClipName = "InGame_1";
+		gameView.bgClipName = DEFAULT_CLIP;
 		if (string.IsNullOrEmpty(gameView.topBgName))
 		{
 			StudioLog.Error("Top bg name is empty: " + index);
-			gameView.topBgName = "upper-beach";
+			gameView.topBgName = DEFAULT_BG;
 		}
 		if (string.IsNullOrEmpty(gameView.bgClipName))
 		{
 			StudioLog.Error("Top bg clip name is empty: " + index);
-			gameView.bgClipName = "InGame_1";
+			gameView.bgClipName = DEFAULT_CLIP;
 		}
 		// A failed background load is only logged; music and walls are still applied.
 		try
@@ -88,8 +88,7 @@ public class LevelThemeManager : MonoBehaviour
 			StudioLog.Error(ex.Message);
 		}
 		StudioSingletonSafe<BgMusicManager>.Instance.PlayGameClip(gameView.bgClipName);
-		SpriteRenderer[] array = walls;
-		foreach (SpriteRenderer spriteRenderer in array)
+		foreach (SpriteRenderer spriteRenderer in walls)
 		{
 			// Wall colours not listed here leave each renderer's colour unchanged.
 			if (gameView.wallColor == WallColor.GRAY)

@@ -56,7 +56,7 @@ public class LevelUpBoostVisibility : StudioUpdater
 	private void Awake()
 	{
 		content.gameObject.SetActive(false);
-		base.gameObject.SetActive(GlobalData.IsValidLevel());
+		gameObject.SetActive(GlobalData.IsValidLevel());
 		levelUpIconImage.sprite = StudioSingletonSafe<SpriteLoader>.Instance.GetLevelUpIcon();
 	}
 
@@ -64,7 +64,7 @@ public class LevelUpBoostVisibility : StudioUpdater
 	{
 		// Waits one second so the controller has set remainBubbleShoot before it is taken as the
 		// baseline.
-		LeanTween.delayedCall(base.gameObject, 1f, (Action)delegate
+		LeanTween.delayedCall(gameObject, 1f, (Action)delegate
 		{
 			if (GlobalData.IsValidLevel())
 			{
@@ -105,7 +105,7 @@ public class LevelUpBoostVisibility : StudioUpdater
 		levelUpButtonBase.material = matUnlocked;
 		levelUpIconImage.material = matUnlocked;
 		levelupUnlocked.enabled = true;
-		particlesTweenId = LeanTween.delayedCall(base.gameObject, 1f, (Action)delegate
+		particlesTweenId = LeanTween.delayedCall(gameObject, 1f, (Action)delegate
 		{
 			particlesLevelup.gameObject.SetActive(true);
 		}).id;
@@ -115,14 +115,14 @@ public class LevelUpBoostVisibility : StudioUpdater
 	private void OnDestroy()
 	{
 		// Cancels the delayed calls tied to this object.
-		LeanTween.cancel(base.gameObject);
+		LeanTween.cancel(gameObject);
 	}
 
 	protected override void StudioUpdate()
 	{
 		base.StudioUpdate();
 		// Shows once remaining shots fall to half the baseline, e.g. 40 shots gives 20 or fewer.
-		if (canShowLevelUp && !content.gameObject.activeSelf && controller.IsGameTouchable() && (float)controller.remainBubbleShoot <= (float)origBubble / 2f)
+		if (canShowLevelUp && !content.gameObject.activeSelf && controller.IsGameTouchable() && controller.remainBubbleShoot <= origBubble / 2f)
 		{
 			Show();
 		}

@@ -15,7 +15,7 @@ public class LevelUpMonitor : StudioSingleton<LevelUpMonitor>
 	public void Initialize()
 	{
 		// Writes an empty map on first run so ReadMap always finds a key.
-		if (!ObscuredPrefs.HasKey("LevelMonitorKey"))
+		if (!ObscuredPrefs.HasKey(PP_KEY))
 		{
 			levelToPlayCountMap = new Dictionary<int, int>();
 			SaveMap();
@@ -38,7 +38,7 @@ public class LevelUpMonitor : StudioSingleton<LevelUpMonitor>
 
 	public bool CheckLevelUpPopup(int levelNum)
 	{
-		bool flag = false;
+		bool showLevelUp = false;
 		// Starting at 3 and taking minimums gives 3 up to level 30, 2 up to 100, then 1.
 		int minPlayCount = 3;
 		if (levelNum <= 30)
@@ -59,12 +59,12 @@ public class LevelUpMonitor : StudioSingleton<LevelUpMonitor>
 			minPlayCount = System.Math.Min(minPlayCount, 1);
 		}
 		int playCount = GetPlayCount(levelNum);
-		flag = playCount >= minPlayCount;
-		if (flag)
+		showLevelUp = playCount >= minPlayCount;
+		if (showLevelUp)
 		{
 			StudioLog.Info("Will show level up now as user have played : " + playCount);
 		}
-		return flag;
+		return showLevelUp;
 	}
 
 	public int GetPlayCount(int levelNum)
@@ -87,50 +87,50 @@ public class LevelUpMonitor : StudioSingleton<LevelUpMonitor>
 	/// </summary>
 	private int GetBonusBalls(int playCount)
 	{
-		int num = 5;
-		int num2 = 0;
+		int step = 5;
+		int bonusBalls = 0;
 		if (playCount >= 4)
 		{
-			num2 += num;
+			bonusBalls += step;
 		}
 		if (playCount >= 8)
 		{
-			num2 += num;
+			bonusBalls += step;
 		}
 		if (playCount >= 13)
 		{
-			num2 += num;
+			bonusBalls += step;
 		}
 		if (playCount >= 18)
 		{
-			num2 += 2 * num;
+			bonusBalls += 2 * step;
 		}
 		if (playCount >= 25)
 		{
-			num2 += 2 * num;
+			bonusBalls += 2 * step;
 		}
 		if (playCount >= 33)
 		{
-			num2 += 2 * num;
+			bonusBalls += 2 * step;
 		}
 		if (playCount >= 40)
 		{
-			num2 += (1 + (playCount - 40) / 10) * num;
+			bonusBalls += (1 + (playCount - 40) / 10) * step;
 		}
-		StudioLog.Info("LevelUpMonitor:Player stuck PlayCount = " + playCount + " Awarding: " + num2);
-		return num2;
+		StudioLog.Info("LevelUpMonitor:Player stuck PlayCount = " + playCount + " Awarding: " + bonusBalls);
+		return bonusBalls;
 	}
 
 	private void ReadMap()
 	{
-		if (ObscuredPrefs.HasKey("LevelMonitorKey"))
+		if (ObscuredPrefs.HasKey(PP_KEY))
 		{
-			levelToPlayCountMap = ObscuredPrefs.GetString("LevelMonitorKey").DeserializeObject<Dictionary<int, int>>();
+			levelToPlayCountMap = ObscuredPrefs.GetString(PP_KEY).DeserializeObject<Dictionary<int, int>>();
 		}
 	}
 
 	private void SaveMap()
 	{
-		ObscuredPrefs.SetString("LevelMonitorKey", levelToPlayCountMap.SerializeObject());
+		ObscuredPrefs.SetString(PP_KEY, levelToPlayCountMap.SerializeObject());
 	}
 }

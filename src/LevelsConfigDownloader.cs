@@ -174,7 +174,7 @@ public class LevelsConfigDownloader:StudioSingleton<LevelsConfigDownloader>
         }
         else
         {
-            StudioLog.Error("Somehting wrong in level csv");
+            StudioLog.Error("Something wrong in level csv");
             //no version found
         }
 

@@ -17,7 +17,7 @@ public class LifeTimer : StudioUpdater
     public Sprite normalIcon;
     public Sprite infiniteIcon;
 
-    string EVENT_LIFE_TIMER { get { return "ItemManager.EVENT_LIFE_TIMER"; } }
+    string EVENT_LIFE_TIMER { get { return ItemManager.EVENT_LIFE_TIMER; } }
  
 
     const string INFINITY = "∞";

@@ -49,7 +49,7 @@ public class MapAchievementBox : MonoBehaviour
         }
         else if (!hasOpened && UnlockManager.Instance.MaxLevelUnlocked == myAchievement.Level + 1 
             && LevelSelectController.NewUnlockedLevel == myAchievement.Level + 1 
-            && !LevelSelectController.NewLevelRewardRecieved )
+            && !LevelSelectController.NewLevelRewardReceived )
         {
             if(!gameObject.activeSelf)
             {
@@ -79,7 +79,7 @@ public class MapAchievementBox : MonoBehaviour
 
         // Setting this flag stops other boxes or refreshes from giving the same new-level reward
         // again.
-        LevelSelectController.NewLevelRewardRecieved = true;
+        LevelSelectController.NewLevelRewardReceived = true;
     }
 
     void PlayAnim(string animName, bool loop = true)

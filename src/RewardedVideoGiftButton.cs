@@ -49,7 +49,7 @@ public class RewardedVideoGiftButton : CancelAutoPlayButton
 		if (checkVisibility)
 		{
 			bool flag = CanShowRewardedVideo();
-			base.gameObject.SetActive(flag);
+			gameObject.SetActive(flag);
 			// The fourth counter button takes the slot whenever the video button is hidden.
 			fourthCounterButton.SetActive(!flag);
 		}
@@ -114,8 +114,8 @@ public class RewardedVideoGiftButton : CancelAutoPlayButton
 	{
 		if (preRoll == null)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("RewardedVideoPreRoll")) as GameObject;
-			gameObject.name = "RewardedVideoPreRoll";
+			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load(RESOURCE_NAME)) as GameObject;
+			gameObject.name = RESOURCE_NAME;
 			gameObject.transform.SetParent(preRollParent, worldPositionStays: false);
 			gameObject.SetActive(value: false);
 			preRoll = gameObject.GetComponent<RewardedVideoPreRoll>();

@@ -15,12 +15,12 @@ public class RewardedVideoPreRoll : MonoBehaviour
 	private void Awake()
 	{
 		content = GetComponent<PlaneTweener>();
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(value: false);
 	}
 
 	public void Show(Action onWatchVideo = null)
 	{
-		base.gameObject.SetActive(value: true);
+		gameObject.SetActive(value: true);
 		this.onWatchVideo = onWatchVideo;
 		content.Show();
 	}

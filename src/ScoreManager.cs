@@ -46,7 +46,7 @@ public class ScoreManager : StudioSingleton<ScoreManager>
         // When the event is not ready, nothing is read, saved or unlocked on this connect.
         if (StudioEventManager.Instance.IsReady(EVENT_HIGH_SCORE))
         {
-            var playerScore = Singleton<UM_GameServiceManager>.Instance.GetCurrentPlayerScore("LevelScore", UM_TimeSpan.ALL_TIME, UM_CollectionType.FRIENDS_WITH_PLAYER);
+            var playerScore = Singleton<UM_GameServiceManager>.Instance.GetCurrentPlayerScore(GameServiceManager.SCORE_LEADERBOARD_ID, UM_TimeSpan.ALL_TIME, UM_CollectionType.FRIENDS_WITH_PLAYER);
             if (playerScore != null)
             {
                 var highScoreCloud = playerScore.LongScore;
@@ -73,7 +73,7 @@ public class ScoreManager : StudioSingleton<ScoreManager>
     public void LoadDataFromGameService()
     {
 
-        var playerScore = Singleton<UM_GameServiceManager>.Instance.GetCurrentPlayerScore("LevelScore", UM_TimeSpan.ALL_TIME, UM_CollectionType.FRIENDS_WITH_PLAYER);
+        var playerScore = Singleton<UM_GameServiceManager>.Instance.GetCurrentPlayerScore(GameServiceManager.SCORE_LEADERBOARD_ID, UM_TimeSpan.ALL_TIME, UM_CollectionType.FRIENDS_WITH_PLAYER);
         if (playerScore != null)
         {
             var highScoreCloud = playerScore.LongScore;
@@ -103,7 +103,7 @@ public class ScoreManager : StudioSingleton<ScoreManager>
                     StudioLog.Warn("Not submitting Testing score : " + score);
                     return;
                 }
-                Singleton<UM_GameServiceManager>.Instance.SubmitScore("LevelScore", score, 0L);
+                Singleton<UM_GameServiceManager>.Instance.SubmitScore(GameServiceManager.SCORE_LEADERBOARD_ID, score, 0L);
             }
         }
 

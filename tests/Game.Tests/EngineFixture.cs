@@ -29,7 +29,7 @@ namespace Game.Tests
         protected static void NewProcess()
         {
             LevelSelectController.LastVisit = LevelSelectController.NewUnlockedLevel = -1;
-            LevelSelectController.FinishedMoveSquirrelIcon = LevelSelectController.NewLevelRewardRecieved = true;
+            LevelSelectController.FinishedMoveSquirrelIcon = LevelSelectController.NewLevelRewardReceived = true;
             LevelSelectController.UsingLevelUp = LevelSelectController.needShowPlayDialog = LevelSelectController.IsSecondWitchAttack = false;
             typeof(GameServiceData).GetField("_startedToLoadAvatar", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             typeof(FacebookManager).GetField("OnLogin", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, (Action)delegate { });
