@@ -94,7 +94,7 @@ namespace Studio
 
         public void Initialize()
         {
-            studioGoogleAds = base.gameObject.AddComponent<StudioGoogleAdsManager>();
+            studioGoogleAds = gameObject.AddComponent<StudioGoogleAdsManager>();
         }
 
         public void ShowInterstitial(float delay)

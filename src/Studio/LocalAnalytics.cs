@@ -208,7 +208,7 @@ namespace Studio
         {
             // Valid levels are 1 to 2700, the same as ScoreManager.MAX_LEVELS; anything else maps
             // to 0.
-            if (level <= 0 || level > 2700)
+            if (level <= 0 || level > LevelSelectController.MAXLEVEL)
             {
                 return 0;
             }

@@ -138,7 +138,7 @@ public class WebCacher : MonoBehaviour
 
     public void Initialize()
     {
-        string folder = System.IO.Path.Combine(Application.persistentDataPath, "img");
+        string folder = System.IO.Path.Combine(Application.persistentDataPath, Studio.DownloadImage.FOLDER_NAME);
         if (!System.IO.Directory.Exists(folder))
         {
             return;
