@@ -34,7 +34,7 @@ public class AdminGiftChecker : StudioSingleton<AdminGiftChecker>
 		ConfigDownloader.ConfigUpdated -= Check;
 		ConfigDownloader.ConfigUpdated += Check;
 		// Writes the empty list on first run, so ReadList always finds stored JSON.
-		if (!ObscuredPrefs.HasKey("AdminGiftChecker.AdminGiftUsed"))
+		if (!ObscuredPrefs.HasKey(PP_GIFT_ID_USED))
 		{
 			SaveList();
 		}
@@ -70,7 +70,7 @@ public class AdminGiftChecker : StudioSingleton<AdminGiftChecker>
 	{
 		// Declining the dialog silences the gift for one hour. Returns true when an award was
 		// attempted, even if no dialog ends up shown.
-		if (MyGiftAvailable && StudioSingleton<InMemoryMap>.Instance.Get("AdminGiftChecker.GiftSilenced", DateTime.MinValue) < UnbiasedTime.Instance.UtcNow())
+		if (MyGiftAvailable && StudioSingleton<InMemoryMap>.Instance.Get(PP_KEY, DateTime.MinValue) < UnbiasedTime.Instance.UtcNow())
 		{
 			AwardGift();
 			return true;
@@ -133,7 +133,7 @@ public class AdminGiftChecker : StudioSingleton<AdminGiftChecker>
 				{
 					// Any button other than OK pushes the next offer one hour past the current
 					// unbiased time.
-					StudioSingleton<InMemoryMap>.Instance.Set("AdminGiftChecker.GiftSilenced", UnbiasedTime.Instance.UtcNow().AddHours(1.0));
+					StudioSingleton<InMemoryMap>.Instance.Set(PP_KEY, UnbiasedTime.Instance.UtcNow().AddHours(1.0));
 				}
 			};
 		}
@@ -172,12 +172,12 @@ public class AdminGiftChecker : StudioSingleton<AdminGiftChecker>
 
 	private void SaveList()
 	{
-		ObscuredPrefs.SetString("AdminGiftChecker.AdminGiftUsed", JsonConvert.SerializeObject(giftUsed));
+		ObscuredPrefs.SetString(PP_GIFT_ID_USED, JsonConvert.SerializeObject(giftUsed));
 	}
 
 	private void ReadList()
 	{
-		giftUsed = JsonConvert.DeserializeObject<List<string>>(ObscuredPrefs.GetString("AdminGiftChecker.AdminGiftUsed"));
+		giftUsed = JsonConvert.DeserializeObject<List<string>>(ObscuredPrefs.GetString(PP_GIFT_ID_USED));
 	}
 
 	public void ReceivedPushAdminGift(string giftPushJson)
