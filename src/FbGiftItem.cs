@@ -108,12 +108,12 @@ public class FbGiftItem : MonoBehaviour
     {
         if (req.ActionType == FB_RequestActionType.SEND)
         {
-            if (req.Object.Id == "YOUR_FB_GEM_GIFT_OBJECT_ID")
+            if (req.Object.Id == FbGiftManager.GEM_GIFT_OBJECT_ID)
             {
                 message.Set(TextStrings.Get(rowIds.ID_NEED_GEMS));
                 actionImage.overrideSprite = sendGold;
             }
-            else if (req.Object.Id == "YOUR_FB_LIFE_GIFT_OBJECT_ID")
+            else if (req.Object.Id == FbGiftManager.LIFE_GIFT_OBJECT_ID)
             {
                 message.Set(TextStrings.Get(rowIds.ID_NEED_LIFE));
                 actionImage.overrideSprite = sendLife;
@@ -122,12 +122,12 @@ public class FbGiftItem : MonoBehaviour
         }
         else if (req.ActionType == FB_RequestActionType.ACCEPT)
         {
-            if (req.Object.Id == "YOUR_FB_GEM_GIFT_OBJECT_ID")
+            if (req.Object.Id == FbGiftManager.GEM_GIFT_OBJECT_ID)
             {
                 message.Set(TextStrings.Get(rowIds.ID_SENT_GEMS));
                 actionImage.overrideSprite = acceptGold;
             }
-            else if (req.Object.Id == "YOUR_FB_LIFE_GIFT_OBJECT_ID")
+            else if (req.Object.Id == FbGiftManager.LIFE_GIFT_OBJECT_ID)
             {
                 message.Set(TextStrings.Get(rowIds.ID_SENT_LIFE));
                 actionImage.overrideSprite = acceptLife;

@@ -37,10 +37,10 @@ public class GateItem : MonoBehaviour {
 				var level = (myIndex + 1) * 20;
 				var unlockText = TextStrings.GetFmt(Localization.rowIds.ID_WORLD_UNLOCK, (myIndex + 1) * 20);
 				unlockText = TextStrings.IsRTL ? StudioExtensions.ValidateRTL(unlockText) : unlockText;
-				text.text = level == 2700 ? TextStrings.Get(Localization.rowIds.ID_COMING_SOON) : unlockText;
+				text.text = level == LevelSelectController.MAXLEVEL ? TextStrings.Get(Localization.rowIds.ID_COMING_SOON) : unlockText;
 				text.isRightToLeftText = TextStrings.IsRTL;
 				// Relies on the prefab having this child path. A missing child throws.
-				transform.GetChild(0).GetChild(0).GetChild(2).gameObject.SetActive(level == 2700);
+				transform.GetChild(0).GetChild(0).GetChild(2).gameObject.SetActive(level == LevelSelectController.MAXLEVEL);
 			}
 
 			if (UnlockManager.Instance.AmUnlocking(myIndex)){
