@@ -207,7 +207,7 @@ public class GameplayController : StudioSingletonScene<GameplayController>
         }
         for (int i = 0; i < count; i++)
         {
-            StudioSingleton<StudioQuestManager>.Instance.BallBursed(bubbleId);
+            StudioSingleton<StudioQuestManager>.Instance.BallBurst(bubbleId);
             if (GlobalData.IsBonusLevel())
             {
                 StudioSingletonScene<BonusGameplayController>.Instance.OnRewardBubbleBurst(bubbleId, transform.position);

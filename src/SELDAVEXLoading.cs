@@ -67,7 +67,7 @@ public class SELDAVEXLoading : StudioSingletonSafe<SELDAVEXLoading>
 
     private bool ShouldShowSnowFlakes (Scene scene)
     {
-        return scene.buildIndex == 5 || scene.buildIndex == (int)SceneID.mapScene || scene.buildIndex == (int)SceneID.mainMenu;
+        return scene.buildIndex == (int)SceneID.Game || scene.buildIndex == (int)SceneID.mapScene || scene.buildIndex == (int)SceneID.mainMenu;
     }
 
     private float GetLevelLoadingDelay (Scene scene)

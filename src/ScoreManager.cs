@@ -14,7 +14,7 @@ public class ScoreManager : StudioSingleton<ScoreManager>
     public const string HIGH_SCORE_PP = "HighScorePP";
     private const string EVENT_HIGH_SCORE = "EventFetchScore";
     public long HighScore;
-    public int MAX_LEVELS { get { return 2700; } }
+    public int MAX_LEVELS { get { return LevelSelectController.MAXLEVEL; } }
 
     /// <summary>
     /// 1. Read max-score from PlayerPrefs

@@ -33,7 +33,7 @@ public class SelectLevel : StudioButtonInteractable
     {
         get
         {
-            return (ID == 2700) ?
+            return (ID == LevelSelectController.MAXLEVEL) ?
                 LevelPlayerPrefs.GetScore(ID) > 0
                 : StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked > ID;
         }
@@ -92,7 +92,7 @@ public class SelectLevel : StudioButtonInteractable
         // their place.
         bgroundSprite.color = new Color(1f, 1f, 1f, 0.01f);
 
-        var obj = (GameObject)Instantiate(BranchPairSetup.Instance.MapAchievementBoxPrefab);
+        var obj = Instantiate(BranchPairSetup.Instance.MapAchievementBoxPrefab);
         obj.transform.SetParent(transform, true);
         obj.transform.position = this.transform.position;
         obj.SetActive(true);
@@ -138,7 +138,7 @@ public class SelectLevel : StudioButtonInteractable
             MapName.Set(ID.ToString());
 
             bool isPower = 
-                ID == 2700 ||
+                ID == LevelSelectController.MAXLEVEL ||
                 StudioSingleton<UnlockManager>.Instance.ToUnlockAnimal(ID) != Animals.None ||
                 StudioSingleton<UnlockManager>.Instance.ToUnlockBoost(ID) != BoostType.None ||
                 StudioSingleton<UnlockManager>.Instance.ToUnlockCharacterTheme(ID) != CharacterTheme.None ||

@@ -21,10 +21,10 @@ public class StudioGoogleAdsManager : MonoBehaviour
 	private void Start()
 	{
 		GoogleMobileAd.Init();
-		GoogleMobileAd.OnInterstitialLoaded += OnInterstisialsLoaded;
-		GoogleMobileAd.OnInterstitialOpened += OnInterstisialsOpen;
+		GoogleMobileAd.OnInterstitialLoaded += OnInterstitialLoaded;
+		GoogleMobileAd.OnInterstitialOpened += OnInterstitialOpen;
 		GoogleMobileAd.OnInterstitialFailedLoading += OnInterstitialFailedLoading;
-		GoogleMobileAd.OnInterstitialClosed += OnInterstisialsClosed;
+		GoogleMobileAd.OnInterstitialClosed += OnInterstitialClosed;
 		GoogleMobileAd.OnAdInAppRequest += OnAdInAppRequest;
 		// The rewarded unit id is set before the first CacheVideo, so that load uses it.
 		GoogleMobileAd.controller.SetRewardedVideoAdUnitID(GetRewardedVideoId());
@@ -90,7 +90,7 @@ public class StudioGoogleAdsManager : MonoBehaviour
 		}
 	}
 
-	private void OnInterstisialsLoaded()
+	private void OnInterstitialLoaded()
 	{
 	}
 
@@ -98,15 +98,15 @@ public class StudioGoogleAdsManager : MonoBehaviour
 	{
 	}
 
-	private void OnInterstisialsOpen()
+	private void OnInterstitialOpen()
 	{
-		StudioLog.Info("googleads  OnInterstisialsOpen");
+		StudioLog.Info("googleads  OnInterstitialOpen");
 		StudioSingleton<AdvManager>.Instance.AdOpen();
 	}
 
-	private void OnInterstisialsClosed()
+	private void OnInterstitialClosed()
 	{
-		StudioLog.Info("googleads  OnInterstisialsClosed");
+		StudioLog.Info("googleads  OnInterstitialClosed");
 		StudioSingleton<AdvManager>.Instance.AdClosed();
 		// Reloads after each close so the next interstitial is ready.
 		CacheInterstitial();

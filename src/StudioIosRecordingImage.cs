@@ -31,7 +31,7 @@ public class StudioIosRecordingImage : StudioButtonInteractable {
     {
         ISN_ReplayKit.ActionRecordStarted -= HandleActionRecordStarted;
         // Also drops the stop handler, which is only attached once a stop has been requested.
-        ISN_ReplayKit.ActionRecordStoped -= this.HandleActionRecordStoped;
+        ISN_ReplayKit.ActionRecordStoped -= this.HandleActionRecordStopped;
     }
 
 
@@ -49,9 +49,9 @@ public class StudioIosRecordingImage : StudioButtonInteractable {
     /// One-shot: detaches itself, so each stop request shares the recording at most once, and only
     /// on success.
     /// </summary>
-    void HandleActionRecordStoped(SA.Common.Models.Result res)
+    void HandleActionRecordStopped(SA.Common.Models.Result res)
     {
-        ISN_ReplayKit.ActionRecordStoped -= this.HandleActionRecordStoped;
+        ISN_ReplayKit.ActionRecordStoped -= this.HandleActionRecordStopped;
         if (res.IsSucceeded)
         {
             StudioSingleton<StudioIosRecorder>.Instance.ShareRec();
@@ -83,8 +83,8 @@ public class StudioIosRecordingImage : StudioButtonInteractable {
                     StudioSingleton<StudioIosRecorder>.Instance.StopRec();
                     // Same remove-then-add pattern keeps a single handler even if stop is chosen
                     // repeatedly.
-                    ISN_ReplayKit.ActionRecordStoped -= this.HandleActionRecordStoped;
-                    ISN_ReplayKit.ActionRecordStoped += this.HandleActionRecordStoped;
+                    ISN_ReplayKit.ActionRecordStoped -= this.HandleActionRecordStopped;
+                    ISN_ReplayKit.ActionRecordStoped += this.HandleActionRecordStopped;
                 }
             };
            

@@ -63,7 +63,7 @@ public class StudioMapAchievementManager : StudioSingleton<StudioMapAchievementM
     public bool IsAchievementLevel(int level)
     {
         // Levels outside 1..2700 are never achievement levels, even if listed in the file.
-        if (level > 0 && level <= 2700)
+        if (level > 0 && level <= LevelSelectController.MAXLEVEL)
         {
            foreach (StudioMapAchievement achievement in achievements)
             {

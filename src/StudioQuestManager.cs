@@ -33,12 +33,12 @@ public class StudioQuestManager : StudioSingleton<StudioQuestManager>
         // A missing or expired saved quest is replaced, which resets progress each day.
         if (activeQuest == null || !activeQuest.IsActive())
         {
-            IntitializeNewQuest();
+            InitializeNewQuest();
         }
         Validate();
     }
 
-    private void IntitializeNewQuest()
+    private void InitializeNewQuest()
     {
 		activeQuest = new StudioQuest();
         if (IS_TEST)
@@ -206,7 +206,7 @@ public class StudioQuestManager : StudioSingleton<StudioQuestManager>
         AddToQuest(task);
     }
 
-    public void BallBursed(int id)
+    public void BallBurst(int id)
     {
         activeQuest.UpdateTask(StudioQuestType.BUBBLE, id.ToString());
     }

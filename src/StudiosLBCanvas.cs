@@ -175,7 +175,7 @@ public class StudiosLBCanvas : StudioSingletonSafe<StudiosLBCanvas>
 		Clean ();
 
 		// Levels outside 1..2700 have no per-level board, so the highest-level board is used.
-		if(levelId <= 0 || levelId > 2700)
+		if(levelId <= 0 || levelId > LevelSelectController.MAXLEVEL)
 			highLevelLB = true;
 
 		// On the highest-level board levelId is 0, so the gap check below always passes.
@@ -245,10 +245,10 @@ public class StudiosLBCanvas : StudioSingletonSafe<StudiosLBCanvas>
 		if (StudioSPFacebook.HasInstance && StudioSPFacebook.Instance.StudioInvitableFriends != null &&
 			StudioSPFacebook.Instance.StudioInvitableFriends.Count > 0)
 		{	
-			int num = 0;
+			int added = 0;
 			// Stops at max or at the pool size, so a small pool still ends the loop once every
 			// distinct friend is taken.
-			while(num < max && num < StudioSPFacebook.Instance.StudioInvitableFriends.Count)
+			while(added < max && added < StudioSPFacebook.Instance.StudioInvitableFriends.Count)
 			{
 				// Pick a random person form the first few invitableFriends
 				// as the dictionary is reconstructed every new Fb data loads, this is to prevent same pick from FB
@@ -260,7 +260,7 @@ public class StudiosLBCanvas : StudioSingletonSafe<StudiosLBCanvas>
 				{
 					// Add the photo directly via the URL
 					res.Add(new StudiosLBFriend(invitableFriend.Id, invitableFriend.Name, StudioSPFacebook.Instance.GetProfilePicUrl(invitableFriend)));
-					num++;
+					added++;
 				}
 			}
 		}

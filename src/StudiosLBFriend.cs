@@ -24,7 +24,7 @@ public class StudiosLBFriend
 	{
 		// Invitables get the "Facebook." prefix so GetFbId and IsFbUser treat them like Facebook
 		// friends.
-		this.SocialId = "Facebook." + invitableToken;
+		this.SocialId = StudiosSocialMapManager.FACEBOOK_PREFIX + invitableToken;
 		this.UserId = string.Empty;
 		this.Name = name;
 		this.PhotoUrl = photoUrl;
@@ -89,22 +89,22 @@ public class StudiosLBFriend
 	
 	public bool IsFbUser()
 	{
-		return SocialId.StartsWith ("Facebook.");
+		return SocialId.StartsWith (StudiosSocialMapManager.FACEBOOK_PREFIX);
 	}
 	
 	public string GetFbId()
 	{
-		return IsFbUser()? SocialId.Substring("Facebook.".Length) : string.Empty;
+		return IsFbUser()? SocialId.Substring(StudiosSocialMapManager.FACEBOOK_PREFIX.Length) : string.Empty;
 	}
 	
 	public bool IsNativeUser()
 	{
-		return SocialId.StartsWith ("Google.");
+		return SocialId.StartsWith (StudiosSocialMapManager.GOOGLE_PREFIX);
 	}
 	
 	public string GetNativeId()
 	{
-		return IsNativeUser()? SocialId.Substring("Google.".Length) : string.Empty;
+		return IsNativeUser()? SocialId.Substring(StudiosSocialMapManager.GOOGLE_PREFIX.Length) : string.Empty;
 	}
 	
 	/// <summary>

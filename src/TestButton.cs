@@ -39,7 +39,7 @@ public class TestButton : MonoBehaviour {
     /// <summary>
     /// Inclusive bound: levels 0 through 2700 are written, 2701 in all, each with score 0.
     /// </summary>
-    void UnlockAllLevels(int max = 2700)
+    void UnlockAllLevels(int max = LevelSelectController.MAXLEVEL)
     {
         for (int i = 0; i <= max; i++)
         {

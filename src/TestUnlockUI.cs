@@ -49,11 +49,11 @@ public class TestUnlockUI : MonoBehaviour
 		}
 
 		if (GUI.Button (new Rect (Screen.width - 100, yIndex+2*incrementIndex, 80, 50), "Dragon")) {
-			var dragginObj = StudioRandom.pickRandom (new EnemyTheme[] {
+			var dragonTheme = StudioRandom.pickRandom (new EnemyTheme[] {
 				EnemyTheme.Minion_First, EnemyTheme.Minion_Second, EnemyTheme.Minion_Third, EnemyTheme.MiniBoss, EnemyTheme.Boss });
 
-			Debug.Log ("Unlocking Dragon: "+ dragginObj);
-			StudioSingletonSafe<UnlockUI>.Instance.UnlockDragonTheme(dragginObj, StudioPivot.Middle, false);
+			Debug.Log ("Unlocking Dragon: "+ dragonTheme);
+			StudioSingletonSafe<UnlockUI>.Instance.UnlockDragonTheme(dragonTheme, StudioPivot.Middle, false);
 		}
 
 

@@ -86,12 +86,12 @@ public class TextStrings : StudioSingleton<TextStrings>
 		IsRTL = false;
 		// A stored choice takes priority over the device language; the device language is
 		// consulted only on first launch.
-		if (!PlayerPrefs.HasKey("LanguageCode"))
+		if (!PlayerPrefs.HasKey(PP_KEY))
 		{
 			SetLanguage(Application.systemLanguage.ToString());
 		}
 		// If SetLanguage matched nothing, this falls back to the field default "EN".
-		Initialize(PlayerPrefs.GetString("LanguageCode", LanguageCode));
+		Initialize(PlayerPrefs.GetString(PP_KEY, LanguageCode));
 	}
 
 	private bool SetLanguage(string systemLanguage)
@@ -104,7 +104,7 @@ public class TextStrings : StudioSingleton<TextStrings>
 			if (string.Equals(systemLanguage, row[i], StringComparison.OrdinalIgnoreCase) && IsSupported(Google2u.Localization.Instance.GetRow(rowIds.HEADER_CODE).GetStringDataByIndex(i)))
 			{
 				LanguageCode = Google2u.Localization.Instance.GetRow(rowIds.HEADER_CODE).GetStringDataByIndex(i);
-				PlayerPrefs.SetString("LanguageCode", LanguageCode);
+				PlayerPrefs.SetString(PP_KEY, LanguageCode);
 				return true;
 			}
 		}
@@ -112,7 +112,7 @@ public class TextStrings : StudioSingleton<TextStrings>
 		// "ZH-CN".
 		if (systemLanguage.Contains("Chinese")) {
 			LanguageCode = "ZH-CN";
-			PlayerPrefs.SetString("LanguageCode", LanguageCode);
+			PlayerPrefs.SetString(PP_KEY, LanguageCode);
 			return true;
 		}
 		return false;
@@ -137,7 +137,7 @@ public class TextStrings : StudioSingleton<TextStrings>
 			if (IsUnicode) {
                 ValidateUnicodeFont();
 			}
-			PlayerPrefs.SetString("LanguageCode", LanguageCode);
+			PlayerPrefs.SetString(PP_KEY, LanguageCode);
 			// Fired after the code and flags are set, so handlers read the new language.
 			LanguageChanged();
 		}
@@ -162,8 +162,8 @@ public class TextStrings : StudioSingleton<TextStrings>
         {
             // Searches every loaded Font, preferring one named "Tahoma"; if none has that name,
             // the first font found is used.
-            Font[] array = Resources.FindObjectsOfTypeAll<Font>();
-            foreach (Font font in array)
+            Font[] fonts = Resources.FindObjectsOfTypeAll<Font>();
+            foreach (Font font in fonts)
             {
                 if (font.name == "Tahoma")
                 {
@@ -172,9 +172,9 @@ public class TextStrings : StudioSingleton<TextStrings>
                     break;
                 }
             }
-            if (unicodeFont == null && array.Length > 0)
+            if (unicodeFont == null && fonts.Length > 0)
             {
-                unicodeFont = array[0];
+                unicodeFont = fonts[0];
             }
         }
     }

@@ -288,12 +288,12 @@ public class ThemeUI : StudioSingletonSafe<ThemeUI> {
             // curve.
             int prevUnlockLevel = GetPrevCharacterLevel(myTheme);
             int nextUnlockLevel = StudioSingleton<UnlockManager>.Instance.characterThemeUnlockMap[myTheme];
-            float curLevel = (float)(StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked - prevUnlockLevel);
+            float curLevel = StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked - prevUnlockLevel;
             // If two characters share an unlock level this is zero and the division gives infinity
             // or NaN.
-            float totalLevelToUnlockNext = (float)(nextUnlockLevel - prevUnlockLevel);
+            float totalLevelToUnlockNext = nextUnlockLevel - prevUnlockLevel;
             unlockFloatValue = unlockFillCurve.Evaluate(curLevel / totalLevelToUnlockNext);
-            unlockImgMat.SetFloat("_Fill", (float)unlockFloatValue);
+            unlockImgMat.SetFloat("_Fill", unlockFloatValue);
 
         }
     }

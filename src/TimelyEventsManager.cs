@@ -46,7 +46,7 @@ public class TimelyEventsManager
 
     private static BonusEventState[] bonusEventInfo = null;
 
-    public static void Initilize()
+    public static void Initialize()
     {
         // Array positions must equal the BonusEvents enum values, because lookups index by
         // (int)value.
@@ -63,7 +63,7 @@ public class TimelyEventsManager
         {
             if (bonusEventInfo == null)
             {
-                Initilize();
+                Initialize();
             }
             return bonusEventInfo;
         }
@@ -94,7 +94,7 @@ public class TimelyEventsManager
 
     public static void ResetTime(int index)
     {
-        // Uses the backing field directly, so Initilize or BonusEventInfo must have run first;
+        // Uses the backing field directly, so Initialize or BonusEventInfo must have run first;
         // only entries with a key are persisted.
         bonusEventInfo[index].nextTime = UnbiasedTime.Instance.Now().AddSeconds(bonusEventInfo[index].refreshDelayInSeconds);
         if (bonusEventInfo[index].key != null)

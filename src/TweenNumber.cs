@@ -6,15 +6,15 @@ public class TweenNumber : StudioText {
 
     void OnEnable()
     {
-        int num = 0;
+        int target = 0;
         // Counts up from 0 to the current text; text that is not a number or is not positive is
         // left as it is.
-        if (int.TryParse(Get(), out num) && num > 0)
+        if (int.TryParse(Get(), out target) && target > 0)
         {
             LeanTween.value(gameObject, (float val) =>
             {
                 Set(((int)val).ToString());
-            }, 0, num, GetTweenTime(num));
+            }, 0, target, GetTweenTime(target));
         }
     }
 

@@ -43,7 +43,7 @@ public class TweenVolume : MonoBehaviour
 	/// <summary>
 	/// is tweeening
 	/// </summary>
-	private bool isTweeening;
+	private bool isTweening;
 
 	/// <summary>
 	/// The awake.
@@ -61,7 +61,7 @@ public class TweenVolume : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		if (isTweeening)
+		if (isTweening)
 		{
 			// Unscaled time keeps the fade running while the game is paused or slowed.
 			float sinceTime = Mathf.Min(Time.unscaledTime - startTime, duration);
@@ -73,7 +73,7 @@ public class TweenVolume : MonoBehaviour
 			// Exact compare is sound because Mathf.Min returns duration itself once it is reached.
 			if (sinceTime == duration)
 			{
-				isTweeening = false;
+				isTweening = false;
 				audioSource.volume = endVol;
 			}
 		}
@@ -93,7 +93,7 @@ public class TweenVolume : MonoBehaviour
 		startVol = from;
 		endVol = to;
 		duration = d;
-		isTweeening = true;
+		isTweening = true;
 	}
 
 	#endregion

@@ -491,10 +491,10 @@ public class UnlockManager : StudioSingleton<UnlockManager>
 		{
 			if (gateLevels[i] > MaxLevelUnlocked)
 			{
-				return UnityEngine.Mathf.Min(2700, gateLevels[i] - 1);
+				return UnityEngine.Mathf.Min(LevelSelectController.MAXLEVEL, gateLevels[i] - 1);
 			}
 		}
-		return 2700;
+		return LevelSelectController.MAXLEVEL;
 	}
 
 	/// <summary>
@@ -502,7 +502,7 @@ public class UnlockManager : StudioSingleton<UnlockManager>
 	/// </summary>
 	public int MaxLevelUnlocked
 	{
-		get { return UnityEngine.Mathf.Clamp(LevelPlayerPrefs.GetMaxUnlockedLevel(), 1, 2700); }
+		get { return UnityEngine.Mathf.Clamp(LevelPlayerPrefs.GetMaxUnlockedLevel(), 1, LevelSelectController.MAXLEVEL); }
 	}
 
 	/// <summary>

@@ -63,7 +63,7 @@ namespace Game.Tests
 
             foreach (StudioQuestTask task in quest.tasks)
             {
-                if (task.type == StudioQuestType.BUBBLE) StudioQuestManager.Instance.BallBursed(int.Parse(task.identifier));
+                if (task.type == StudioQuestType.BUBBLE) StudioQuestManager.Instance.BallBurst(int.Parse(task.identifier));
                 if (task.type == StudioQuestType.STARS) StudioQuestManager.Instance.LevelWon(3);
                 if (task.type == StudioQuestType.BOOST) StudioQuestManager.Instance.BoostUsed(task.identifier.ToEnum<BoostType>());
                 if (task.type == StudioQuestType.DRAGON) StudioQuestManager.Instance.KilledDragon(task.identifier.ToEnum<EnemyTheme>());

@@ -51,7 +51,7 @@ namespace Game.Tests
                 TimelyEventsManager.ResetTime(TimelyEventsManager.BonusEvents.Life);
                 DateTime due = TimelyEventsManager.GetNextFireTime(TimelyEventsManager.BonusEvents.Life);
                 CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-                TimelyEventsManager.Initilize();
+                TimelyEventsManager.Initialize();
                 Assert.InRange((TimelyEventsManager.GetNextFireTime(TimelyEventsManager.BonusEvents.Life) - due).TotalSeconds, -1, 1);
             }
             finally
