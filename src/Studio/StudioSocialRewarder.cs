@@ -99,7 +99,7 @@ namespace Studio
         {
             // Rewards show only from level 40 upward and while recorded in-app spend is below 25
             // dollars; the test flag skips both checks.
-            return TEST_SOCIAL_REWARDS || (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked >= 40 && StudioSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase() < 25);
+            return TEST_SOCIAL_REWARDS || (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked >= UnlockManager.SOCIAL_REWARD_LEVEL && StudioSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase() < 25);
         }
 
         public bool IsRewardsAvailable()
@@ -154,7 +154,7 @@ namespace Studio
         public bool CanRewardPostToTwitter()
         {
             // Twitter needs level 40 or more.
-            if (!TEST_SOCIAL_REWARDS && StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < 40) {
+            if (!TEST_SOCIAL_REWARDS && StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < UnlockManager.SOCIAL_REWARD_LEVEL) {
                 return false;
             }
             return Singleton<SPTwitter>.Instance.IsInited && StudioSingleton<StudioEventManager>.Instance.IsReady(TwitterPostKey);
@@ -250,7 +250,7 @@ namespace Studio
         {
             // Invites need level 30 or more, more than 10 invitable friends, a valid login, a
             // ready cooldown and the request manager's 48-hour gap check.
-            if (!TEST_SOCIAL_REWARDS && StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < 30) {
+            if (!TEST_SOCIAL_REWARDS && StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < UnlockManager.FB_INVITE_LEVEL) {
                 return false;
             }
 
@@ -299,7 +299,7 @@ namespace Studio
         public bool CanRewardPostToFb()
         {
             // Gated by AppConfig.TEST rather than TEST_SOCIAL_REWARDS; the level threshold is 40.
-            if (!AppConfig.TEST && StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < 40) {
+            if (!AppConfig.TEST && StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < UnlockManager.SOCIAL_REWARD_LEVEL) {
                 return false;
             }
 
