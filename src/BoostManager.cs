@@ -161,28 +161,28 @@ public class BoostManager : StudioSingleton<BoostManager>
         Check();
         switch (myBoost)
         {
-            case BoostType.Magic: //Magic
-                return 40;
+            case BoostType.Magic:
+                return AppConfig.BoostCost.MAGIC;
             case BoostType.Bomb:
-                return 40;
+                return AppConfig.BoostCost.BOMB;
             case BoostType.Arrow:
-                return 40;
+                return AppConfig.BoostCost.ARROW;
             case BoostType.PeekUp:
-                return 20;
+                return AppConfig.BoostCost.PEEK;
             case BoostType.ThreeBubbles:
-                return 40;
+                return AppConfig.BoostCost.THREE_BUBBLE;
             case BoostType.DoubleScore:
-                return 40;
+                return AppConfig.BoostCost.DOUBLE_SCORE;
             case BoostType.Fireball:
-                return 50;
+                return AppConfig.BoostCost.FIREBALL;
             case BoostType.Snake:
-                return 50;
+                return AppConfig.BoostCost.SNAKE;
             case BoostType.PlusBalls:
-                return 40;
+                return AppConfig.BoostCost.PLUS_BALLS;
             case BoostType.Splash:
-                return 40;
+                return AppConfig.BoostCost.SPLASH;
             case BoostType.RowBomb:
-                return 60;
+                return AppConfig.BoostCost.ROWBOMB;
             default:
                 StudioLog.Error("Asking cost for unknown boost: " + myBoost);
                 return 0;
@@ -231,7 +231,7 @@ public class BoostManager : StudioSingleton<BoostManager>
                     StudioSingletonSafe<StudioToast>.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_SNAKE, quantity));
                     break;
                 case BoostType.PlusBalls:
-                    StudioSingletonSafe<StudioToast>.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_PLUS_BALLS, quantity,5));
+                    StudioSingletonSafe<StudioToast>.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_PLUS_BALLS, quantity,AppConfig.PLUS_BALLS_BOOST_BALLS));
                     break;
                 case BoostType.Splash:
                     StudioSingletonSafe<StudioToast>.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_SPLASH_ADDED, quantity));
