@@ -27,9 +27,7 @@ public static class Extensions {
 				return TextStrings.Get (rowIds.ID_DOUBLE_SCORE);
 
 			case BoostType.PlusBalls:
-				// The count passed to the format string is fixed at 5, the same as
-				// AppConfig.PLUS_BALLS_BOOST_BALLS; change both together.
-				return TextStrings.GetFmt (rowIds.ID_PLUS_BALLS, 5);
+				return TextStrings.GetFmt (rowIds.ID_PLUS_BALLS, AppConfig.PLUS_BALLS_BOOST_BALLS);
 			case BoostType.Snake:
 				return TextStrings.Get (rowIds.ID_SNAKE);
 			case BoostType.Fireball:
