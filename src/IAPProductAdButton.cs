@@ -41,7 +41,7 @@ public class IAPProductAdButton : CancelAutoPlayButton
     /// </summary>
     void OnEnable() {
         base.OnEnable();
-        bool isLocked = !AppConfig.TEST && Studio.StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < 11;
+        bool isLocked = !AppConfig.TEST && Studio.StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < UnlockManager.InAppProductUnlockLevel;
          
         // Entries can be null (GetComponent finds no Image), so the loop skips them.
         var imgs = new List<Image>(GetComponentsInChildren<Image>(true));

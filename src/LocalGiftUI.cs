@@ -46,7 +46,7 @@ public class LocalGiftUI : StudioUpdater
     // Use this for initialization
     void Start()
     {
-        isLocked = !AppConfig.TEST && UnlockManager.Instance.MaxLevelUnlocked < 6;
+        isLocked = !AppConfig.TEST && UnlockManager.Instance.MaxLevelUnlocked < UnlockManager.LocalGiftUnlockLevel;
 
         // The list takes children and inactive objects, then adds the root's own Image, which may
         // be null. The null check below covers that case.

@@ -18,7 +18,7 @@ public class QuestButton : CancelAutoPlayButton {
     void OnEnable() {
         base.OnEnable ();
         // The button stays locked until level 20 is unlocked, unless AppConfig.TEST is set.
-        bool isLocked = !AppConfig.TEST && UnlockManager.Instance.MaxLevelUnlocked < 20;
+        bool isLocked = !AppConfig.TEST && UnlockManager.Instance.MaxLevelUnlocked < UnlockManager.QuestUnlockLevel;
         List<Image> images = new List<Image>(GetComponentsInChildren<Image>(true));
          // GetComponentsInChildren may already include this Image, and then it gets the same
          // material twice; a missing one adds null, which the check below skips.

@@ -20,7 +20,7 @@ public class QuestWiggleAnimator : StudioUpdater {
 
         // Wiggles only while the active quest is complete but not yet awarded, using the same
         // level-20 threshold as the quest button.
-        isAnimating = StudioQuestManager.Instance.ActiveQuest.IsCompleted() && !StudioQuestManager.Instance.ActiveQuest.IsAwarded && UnlockManager.Instance.MaxLevelUnlocked >= 20;
+        isAnimating = StudioQuestManager.Instance.ActiveQuest.IsCompleted() && !StudioQuestManager.Instance.ActiveQuest.IsAwarded && UnlockManager.Instance.MaxLevelUnlocked >= UnlockManager.QuestUnlockLevel;
         if (isAnimating != anim.enabled) {
             anim.enabled = isAnimating;
             // When the wiggle stops, scale and rotation are reset so the clip does not leave the
