@@ -49,7 +49,7 @@ public class SaleAdButton : CancelAutoPlayButton
         SetContentActive(false);
         // Below max unlocked level 8, the button keeps its locked look and shows neither sale nor
         // backup.
-        if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked >= 8)
+        if (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked >= UnlockManager.SaleButtonUnlockLevel)
         {
             Set();
         }

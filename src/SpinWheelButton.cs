@@ -25,7 +25,7 @@ public class SpinWheelButton : CancelAutoPlayButton
     {
         base.OnEnable();
         bool isLocked = (!AppConfig.TEST &&
-                        StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < 10);
+                        StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked < UnlockManager.SpinWheelUnlockLevel);
 
         // The true argument also collects images on inactive children, so hidden parts get the
         // lock material too.
