@@ -49,17 +49,17 @@ public class AppInstallChecker : StudioSingleton<AppInstallChecker>
 		{
 			return null;
 		}
-		string text = urls[0];
+		string lowest = urls[0];
 		foreach (string url in urls)
 		{
 			// Strict greater-than keeps the earliest of equal counts. For example, counts a:2,
 			// b:1, c:1 give b.
-			if (GetViewCount(text) > GetViewCount(url))
+			if (GetViewCount(lowest) > GetViewCount(url))
 			{
-				text = url;
+				lowest = url;
 			}
 		}
-		return text;
+		return lowest;
 	}
 
 	public void Viewed(string url)
@@ -122,7 +122,7 @@ public class AppInstallChecker : StudioSingleton<AppInstallChecker>
 	private void OnPackageCheckResult(AN_PackageCheckResult result)
 	{
 		// The native result can arrive after this object is destroyed.
-		if (!(this == null))
+		if (this != null)
 		{
 			UpdateStatusAndroid(result.packageName, result.IsSucceeded);
 			// Clearing the flag lets Update start the next check.
