@@ -48,10 +48,10 @@ public class RewardedVideoGiftButton : CancelAutoPlayButton
 	{
 		if (checkVisibility)
 		{
-			bool flag = CanShowRewardedVideo();
-			gameObject.SetActive(flag);
+			bool canShow = CanShowRewardedVideo();
+			gameObject.SetActive(canShow);
 			// The fourth counter button takes the slot whenever the video button is hidden.
-			fourthCounterButton.SetActive(!flag);
+			fourthCounterButton.SetActive(!canShow);
 		}
 	}
 
@@ -97,7 +97,7 @@ public class RewardedVideoGiftButton : CancelAutoPlayButton
 	{
 		// The reward can arrive after this button is destroyed. Unity's == treats destroyed
 		// objects as null.
-		if (!(this == null))
+		if (this != null)
 		{
 			if (preRoll != null && preRoll.gameObject.activeInHierarchy)
 			{
@@ -114,12 +114,12 @@ public class RewardedVideoGiftButton : CancelAutoPlayButton
 	{
 		if (preRoll == null)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load(RESOURCE_NAME)) as GameObject;
-			gameObject.name = RESOURCE_NAME;
-			gameObject.transform.SetParent(preRollParent, worldPositionStays: false);
-			gameObject.SetActive(value: false);
-			preRoll = gameObject.GetComponent<RewardedVideoPreRoll>();
+			GameObject preRollObject = UnityEngine.Object.Instantiate(Resources.Load(RESOURCE_NAME)) as GameObject;
+			preRollObject.name = RESOURCE_NAME;
+			preRollObject.transform.SetParent(preRollParent, worldPositionStays: false);
+			preRollObject.SetActive(false);
+			preRoll = preRollObject.GetComponent<RewardedVideoPreRoll>();
 		}
-		preRoll.gameObject.SetActive(value: true);
+		preRoll.gameObject.SetActive(true);
 	}
 }

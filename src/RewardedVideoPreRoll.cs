@@ -15,12 +15,12 @@ public class RewardedVideoPreRoll : MonoBehaviour
 	private void Awake()
 	{
 		content = GetComponent<PlaneTweener>();
-		gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 	}
 
 	public void Show(Action onWatchVideo = null)
 	{
-		gameObject.SetActive(value: true);
+		gameObject.SetActive(true);
 		this.onWatchVideo = onWatchVideo;
 		content.Show();
 	}
