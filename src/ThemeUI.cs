@@ -259,7 +259,7 @@ public class ThemeUI : StudioSingletonSafe<ThemeUI> {
             // Exactly one of selected and select is active: selected when this is the current
             // character theme.
             selectedObj.SetActive(myTheme == StudioSingleton<BubbleThemeManager>.Instance.charTheme);
-            selectObj.SetActive(!(myTheme == StudioSingleton<BubbleThemeManager>.Instance.charTheme));
+            selectObj.SetActive(myTheme != StudioSingleton<BubbleThemeManager>.Instance.charTheme);
         }
         else
         {
