@@ -207,7 +207,6 @@ namespace Studio {
 		public static float MAP_OFFSET{
 			get{
 				var temp = 1.2f;
-				var ratio = (float)Screen.height / (float)Screen.width;
 				// IsIphoneX returns false, so this yields 0.8.
 				if (IsIphoneX ()) {
 					return temp;
