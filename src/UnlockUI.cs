@@ -38,9 +38,6 @@ public class UnlockUI : StudioSingletonSafe<UnlockUI>
 	private StudioAudioSource mogAudioSource;
 
 	private float playableCharacterScale = 0.8f;
-	private float bossScale = 0.25f;
-	private float minibossScale = 0.25f;
-	private float minionScale = 1.4f;
 
 	private float bgAnimalScale = 0.65f;
 	private float rescuedAnimalScale = 2.5f;
@@ -159,11 +156,6 @@ public class UnlockUI : StudioSingletonSafe<UnlockUI>
 		titleText.Set(title);
 		descriptionText.Set(desc);
 
-		var isBoss = toShow == EnemyTheme.Boss;
-		var isMiniBoss = toShow == EnemyTheme.MiniBoss;
-		float scale = isBoss ? bossScale : isMiniBoss ? minibossScale : minionScale;
-		Vector3 offset = (Vector3.right * -1.0f + Vector3.up);
-
 		Debug.Log("No Boss To Show.... " + toShow.ToString());
 		ResetCharacters();
 
@@ -227,11 +219,6 @@ public class UnlockUI : StudioSingletonSafe<UnlockUI>
 			titleText.Refresh();
 			descriptionText.Set(toUnlock.GetName());
 		}
-
-		var isBoss = toUnlock == EnemyTheme.Boss;
-		var isMiniBoss = toUnlock == EnemyTheme.MiniBoss;
-		float scale = isBoss ? bossScale : isMiniBoss ? minibossScale : minionScale;
-		Vector3 offset = (Vector3.right * -1.0f + Vector3.up);
 
 		Debug.Log("No Boss To Show.... " + toUnlock.ToString());
 		ResetCharacters();
