@@ -223,7 +223,7 @@ namespace Studio {
 		{
 			try {
 				return Decimal.Parse (price, NumberStyles.AllowDecimalPoint | NumberStyles.AllowCurrencySymbol | NumberStyles.AllowParentheses | NumberStyles.Number);
-			} catch (Exception e) {
+			} catch (Exception) {
 
 			}
 
@@ -238,7 +238,7 @@ namespace Studio {
 				}
 
 				return Decimal.Parse (price, NumberStyles.AllowDecimalPoint | NumberStyles.AllowCurrencySymbol | NumberStyles.AllowParentheses | NumberStyles.Number);
-			} catch (Exception e) {
+			} catch (Exception) {
 
 			}
 			return null;
