@@ -180,7 +180,7 @@ public class StudioGoogleAdsManager : MonoBehaviour
 		}
 	}
 
-	private void OnRewarded(string dummy, int dumm)
+	private void OnRewarded(string rewardType, int amount)
 	{
 		Debug.Log("GoogleMobileAd.OnRewarded" + IsVideoLoaded);
 		GoogleMobileAd.OnRewarded -= OnRewarded;
