@@ -77,7 +77,7 @@ namespace Studio
 				return false;
 			}
 
-			if (StudioSingleton<AdvManager>.Instance.GetPremiumFactor() > 0)
+			if (StudioSingleton<AdvManager>.Instance.GetPremimumFactor() > 0)
 			{
 				return false;
 			}

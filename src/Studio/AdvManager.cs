@@ -49,7 +49,7 @@ namespace Studio
 
         public bool IsPremiumUser()
         {
-            return GetPremiumFactor() >= 1f;
+            return GetPremimumFactor() >= 1f;
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace Studio
         /// with tier 30 gives 0.5. Only $10 or more spent reaches 1, because tier alone tops out at
         /// 0.9.
         /// </summary>
-        public float GetPremiumFactor()
+        public float GetPremimumFactor()
         {
             if (StudioLibSetting.IsAmazonUnderground())
             {
