@@ -59,7 +59,7 @@ public class RewardedVideoGiftButton : CancelAutoPlayButton
 	{
 		// Requires the max unlocked level above 20 and purchases of 30 or less. Checking
 		// availability also starts a video load.
-		return StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked > UnlockManager.REWARDED_VIDEO_BUTTON_LEVEL && StudioSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase() <= MAX_PURCHASE_AMOUNT && StudioSingleton<AdvManager>.Instance.HasRewardedVideo(cache: true);
+		return StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked > UnlockManager.REWARDED_VIDEO_BUTTON_LEVEL && StudioSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase() <= 30 && StudioSingleton<AdvManager>.Instance.HasRewardedVideo(cache: true);
 	}
 
 	private void RandomizeGems()
