@@ -99,7 +99,7 @@ namespace Studio
         {
             // Rewards show only from level 40 upward and while recorded in-app spend is below 25
             // dollars; the test flag skips both checks.
-            return TEST_SOCIAL_REWARDS || (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked >= UnlockManager.SOCIAL_REWARD_LEVEL && StudioSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase() < 25);
+            return TEST_SOCIAL_REWARDS || (StudioSingleton<UnlockManager>.Instance.MaxLevelUnlocked >= 40 && StudioSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase() < 25);
         }
 
         public bool IsRewardsAvailable()
