@@ -124,7 +124,7 @@ public class BonusSceneController : MonoBehaviour
 
         rewardInstances.Add(tempInstance);
 
-        return rewardInstances[rewardInstances.Count - 1];
+        return tempInstance;
     }
 
     public void ShowRewardReceiveEffect(Sprite sprite, Vector3 startPosition, TextMeshProUGUI countText, Action onMoveComplete)
